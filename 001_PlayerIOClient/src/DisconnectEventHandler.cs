@@ -1,0 +1,9 @@
+using System;
+
+namespace PlayerIOClient
+{
+	/// <summary>
+	/// Disconnect handler; message is plain text, not an ErrorCode.
+	/// </summary>
+	public delegate void DisconnectEventHandler(Object sender, String message);
+}

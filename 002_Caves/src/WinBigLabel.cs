@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Window holding just one large label.
+/// </summary>
+public class WinBigLabel : WinNGUIElement
+{
+    public UILabel label;
+}
