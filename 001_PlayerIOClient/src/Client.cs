@@ -7,15 +7,6 @@ namespace PlayerIOClient
     {
         Multiplayer multiplayer;
         BigDB bigDB;
-        ErrorLog errorlog;
-        Notifications notifications;
-        GameFS gameFS;
-        PayVault payVault;
-        PlayerInsight playerInsight;
-        GameRequests gameRequests;
-        Achievements achievements;
-        Yahoo yahoo;
-        OneScore oneScore;
 
         /// <summary>
         /// Subclasses supply the concrete services; each factory runs at most once per Client

@@ -168,7 +168,7 @@ namespace PlayerIOClient
             con = new MsgConnection { Owner = this };
             con.Setup(socket, endpoint, null, 0, 0, useSecureConnection);
             // The protocol choice is sent before any message so the server knows to parse binary.
-            con.SendProtocolSelection(PlayerIOConnectionType.Binary);
+            con.SendProtocolSelection(WebsocketProtocol.Binary);
 
             var joinMsg = Message.Create("join", joinKey);
             if (joinData != null)

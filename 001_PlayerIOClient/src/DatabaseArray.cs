@@ -15,7 +15,7 @@ namespace PlayerIOClient
 
         int count;
 
-        protected DatabaseArray(PropertyBag<int> core)
+        internal DatabaseArray(PropertyBag<int> core)
         {
             Core = core;
             // Count is the highest index plus one, not the number of stored entries; entries at 0

@@ -27,7 +27,7 @@ namespace PlayerIOClient
             Core = new HybridDictionary();
         }
 
-        protected DatabaseObject(BigDB owner, string table, string key, string version, PropertyBag<string> core, bool createIfMissingSave)
+        internal DatabaseObject(BigDB owner, string table, string key, string version, PropertyBag<string> core, bool createIfMissingSave)
         {
             this.owner = owner;
             Table = table;
@@ -56,14 +56,21 @@ namespace PlayerIOClient
 
         public bool Contains(string propertyExpression)
         {
-            return Core.PerformDeepAction(propertyExpression, DeepAction.Get, null) != null;
+            return Core.PerformDeepAction(propertyExpression, PropertyOperation.Get, null) != null;
         }
 
         public string GetString(string propertyExpression)
         {
             // Required getters pass true and throw on a missing path; GetBytes, GetObject,
-            // GetArray and the defaulted GetInt return null or the default instead.
+            // GetArray and the defaulted overloads return null or the default instead.
             return Core.DeepGet(propertyExpression, true).GetString();
+        }
+
+        public string GetString(string propertyExpression, string defaultValue)
+        {
+            var prop = Core.DeepGet(propertyExpression, false);
+            if (prop == null) return defaultValue;
+            return prop.GetString();
         }
 
         public int GetInt(string propertyExpression)
@@ -80,6 +87,13 @@ namespace PlayerIOClient
         public bool GetBool(string propertyExpression)
         {
             return Core.DeepGet(propertyExpression, true).GetBool();
+        }
+
+        public bool GetBool(string propertyExpression, bool defaultValue)
+        {
+            var prop = Core.DeepGet(propertyExpression, false);
+            if (prop == null) return defaultValue;
+            return prop.GetBool();
         }
 
         public float GetFloat(string propertyExpression)

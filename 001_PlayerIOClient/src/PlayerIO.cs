@@ -40,7 +40,7 @@ namespace PlayerIOClient
         }
 		
 		//Get a seed from the server with information about where we should stick to for the server-side API calls
-		private static identifier115.identifier169 serverApiSecurity;
+		private static ServiceChannel.ConnectionSecurity serverApiSecurity;
 		/// <summary>
 		/// Starts with no endpoints, so Current is null until this is replaced.
 		/// </summary>
@@ -50,15 +50,15 @@ namespace PlayerIOClient
 		{
 			//Get the correct server api url
 			string baseUrl = serverApiEndpoints.Current ?? ApiServerHost ?? "api.playerio.com";
-			var useHttps = serverApiSecurity == identifier115.identifier169.UseHttps || (serverApiSecurity == identifier115.identifier169.Inherit && UseSecureApiRequests);
+			var useHttps = serverApiSecurity == ServiceChannel.ConnectionSecurity.UseHttps || (serverApiSecurity == ServiceChannel.ConnectionSecurity.RespectClientSetting && UseSecureApiRequests);
 			baseUrl = (useHttps ? "https://" : "http://") + baseUrl + "/api";		
 			return baseUrl;
 		}
 
-        internal static identifier115 GetChannel()
+        internal static ServiceChannel GetChannel()
         {
             // Each call builds a new channel from the current URL.
-            return new identifier115.identifier815(getApiUrl());
+            return new ServiceChannel.WebChannel(getApiUrl());
         }
 				
 		internal static string GetClientAPI()
@@ -91,12 +91,12 @@ namespace PlayerIOClient
 			/// Once ConstantError is set, every call fails with it and never reaches the inner
 			/// channel.
 			/// </summary>
-			private class LogoutChannel : identifier115
+			private class LogoutChannel : ServiceChannel
 			{
-				private identifier115 inner;
+				private ServiceChannel inner;
 				public PlayerIOError ConstantError;
 
-				public LogoutChannel(identifier115 channel)
+				public LogoutChannel(ServiceChannel channel)
 				{
 					inner = channel;
 				}
@@ -121,15 +121,15 @@ namespace PlayerIOClient
 						inner.Call<A, O, E>(methodId, args, success, error);
                 }
 
-                public override string identifier116
+                public override string PlayerToken
                 {
-                    set { inner.identifier116 = value; }
+                    set { inner.PlayerToken = value; }
                 }
 
-                internal override string identifier117
+                internal override string EndpointUrl
                 {
-                    get { return inner.identifier117; }
-                    set { inner.identifier117 = value; }
+                    get { return inner.EndpointUrl; }
+                    set { inner.EndpointUrl = value; }
                 }
             }
             private LogoutChannel channel;
@@ -137,15 +137,15 @@ namespace PlayerIOClient
             private string gameId;
             private bool showBranding;
             private bool isSocialNetworkUser;
-            private identifier115.identifier137 playerInsightState;
+            private ServiceChannel.PlayerInsightState playerInsightState;
 
-            internal ClientImpl(identifier115 channel, string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, bool isSocialNetworkUser, identifier115.identifier137 playerInsightState)
+            internal ClientImpl(ServiceChannel channel, string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, bool isSocialNetworkUser, ServiceChannel.PlayerInsightState playerInsightState)
 			{
 				identifier910.SetMap(gameId, gameFSRedirectMap);
 
 				// The token is set on the inner channel before wrapping. The wrapper forwards
 				// later token changes through its setter.
-				channel.identifier116 = token;
+				channel.PlayerToken = token;
 				this.channel = new LogoutChannel(channel);
 				this.gameId = gameId;
 				this.connectUserId = connectUserId;
@@ -164,7 +164,7 @@ namespace PlayerIOClient
 				return new identifier912(channel);
 			}
         }
-        public static string ApiServerHost { get { return apiServerHost; } }
+        public static string ApiServerHost { get { return apiServerHost; } set { apiServerHost = value; } }
         public static bool UseSecureApiRequests { get { return useSecureApiRequests; } }
         private static string apiServerHost;
         private static bool useSecureApiRequests;

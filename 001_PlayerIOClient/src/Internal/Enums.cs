@@ -1,5 +1,5 @@
 namespace PlayerIOClient.Internal {
-	internal delegate Client CreateClientDelegate(string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, string partnerId, identifier115.identifier137 playerInsightState);
+	internal delegate Client CreateClientDelegate(string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, string partnerId, ServiceChannel.PlayerInsightState playerInsightState);
 
     /// <summary>
     /// Members take the values 0 to 10 in declaration order, so inserting one shifts every later
@@ -22,9 +22,9 @@ namespace PlayerIOClient.Internal {
 
     internal interface IBinarySerializable
     {
-        void Serialize(identifier1084 writer, object sizeCacheId);
+        void Serialize(MessageWriter writer, object sizeCacheId);
 
-        void Deserialize(identifier1082 reader);
+        void Deserialize(MessageReader reader);
 
         int CalculateSize(object cacheId);
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Security.Cryptography;
+using Protocol = PlayerIOClient.Internal.WebsocketProtocol;
 
 namespace PlayerIOClient.Internal
 {
@@ -69,7 +70,7 @@ namespace PlayerIOClient.Internal
         {
             PerfMon.Sent(0, 1);
 
-            Message.BufferSegment bufferData = null;
+            identifier1013.identifier1019 bufferData = null;
             
             switch (CurrentProtocol)
             {
@@ -82,7 +83,7 @@ namespace PlayerIOClient.Internal
                         using (var stream = new MessageStreamWriter())
                         {
                             serializer.Serialize(message, stream);
-                            message.SerializedCache_Binary = new Message.BufferSegment(stream.GetBytes());
+                            message.SerializedCache_Binary = new identifier1013.identifier1019(stream.GetBytes());
                         }
                     }
                     bufferData = message.SerializedCache_Binary;
@@ -152,13 +153,13 @@ namespace PlayerIOClient.Internal
                         break;
             }
         }
-        HttpRequest httpRequest;
+        WebSocket httpRequest;
 
         private void handleHttp(byte[] buffer, int start, int count)
         {
             // Request bytes build up across calls. Nothing is sent until AddBytes returns true.
             if (httpRequest == null)
-                httpRequest = new HttpRequest();
+                httpRequest = new WebSocket();
             // Keep track of all the bytes we have received, so we may reply to some of them
             if (httpRequest.AddBytes(buffer, start, count))
             {
@@ -322,7 +323,7 @@ namespace PlayerIOClient.Internal
         /// <summary>
         /// Returning null closes the connection without sending any HTTP reply.
         /// </summary>
-        public virtual HttpResponse GetHttpReply(HttpRequest request) { return null; }
+        public virtual HttpResponse GetHttpReply(WebSocket request) { return null; }
 
         #endregion
 

@@ -158,7 +158,7 @@ namespace PlayerIOClient.Internal
             {
                 socket.IOControl(IOControlCode.KeepAliveValues, keepAliveValues, null);
             }
-            catch (NotImplementedException)
+            catch (Exception e) when (e is NotImplementedException || e is PlatformNotSupportedException)
             {
             }
         }

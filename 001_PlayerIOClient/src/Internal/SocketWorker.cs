@@ -34,7 +34,7 @@ namespace PlayerIOClient.Internal
         private int MaxOutstandingPackets = 200;
         private static int errorCounter;
 
-        private identifier1003 _bandwidth;
+        private NetworkMeasureBase _bandwidth;
 
         /// <summary>
         /// Queues a null entry as the disconnect marker, so packets already queued are still sent
@@ -101,7 +101,7 @@ namespace PlayerIOClient.Internal
                     {
                         LogWarn(message, e);
                         string methodname = "PlayerIOClient.SocketLibrary";
-                        identifier115 channel = PlayerIO.GetChannel();
+                        ServiceChannel channel = PlayerIO.GetChannel();
                         channel.WriteError(methodname, e.Message, Environment.MachineName, e.StackTrace, null);
                     }
                     catch
@@ -144,7 +144,7 @@ namespace PlayerIOClient.Internal
 			this.socket.Blocking = true;
 			this.stream = new NetworkStream(this.socket);
 
-            identifier1011.SetKeepAlive(socket);
+            SocketSetup.SetKeepAlive(socket);
             socket.NoDelay = true;
 
 			if (useSecureConnection)
@@ -519,10 +519,10 @@ namespace PlayerIOClient.Internal
 
         public abstract void Disconnected(SocketError error, string message);
 
-        public identifier1003 Bandwidth
+        public NetworkMeasureBase Bandwidth
         {
             // Created on first use.
-            get { return _bandwidth ?? (_bandwidth = new identifier1004(TimeSpan.FromSeconds(1))); }
+            get { return _bandwidth ?? (_bandwidth = new NetworkMeasure(TimeSpan.FromSeconds(1))); }
         }
 
         private void authenticateAsClientComplete(IAsyncResult ar)

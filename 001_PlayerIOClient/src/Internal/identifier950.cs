@@ -10,10 +10,10 @@ namespace PlayerIOClient.Internal {
 	/// in order until one connects or none remain.
 	/// </summary>
 	internal class identifier950 : Multiplayer {
-		private identifier115 channel;
+		private ServiceChannel channel;
 		private Action<string> debugChannel;
 
-		public identifier950(identifier115 channel) {
+		public identifier950(ServiceChannel channel) {
 			this.channel = channel;
 		}
 
@@ -41,7 +41,7 @@ namespace PlayerIOClient.Internal {
 					// With no success callback the join response is dropped and no connection is
 					// attempted.
 					if (successCallback != null) {
-						connect(convertToIPEndpoints(filterEndpoints(result.JoinEndpoints)), result.JoinKey, new Dictionary<string, bool>(), joinData, successCallback, errorCallback);
+						connect(convertToIPEndpoints(filterEndpoints(result.Endpoints)), result.JoinKey, new Dictionary<string, bool>(), joinData, successCallback, errorCallback);
 					}
 				}, errorCallback);
 		}
@@ -50,7 +50,7 @@ namespace PlayerIOClient.Internal {
 		/// Literal IPs pass through; host names expand to one endpoint per resolved address,
 		/// keeping the port. A name that resolves to nothing adds no endpoints.
 		/// </summary>
-		private List<IPEndPoint> convertToIPEndpoints(List<identifier115.identifier187> endpoints) {
+		private List<IPEndPoint> convertToIPEndpoints(List<ServiceChannel.RoomServerEndpoint> endpoints) {
 			var convertedEndpoints = new List<IPEndPoint>();
 			foreach (var e in endpoints) {
 				IPAddress ip;
@@ -188,11 +188,11 @@ namespace PlayerIOClient.Internal {
 		}
 
 		/// <summary>
-		/// Callbacks are queued, not invoked inline, so they run wherever identifier49 drains its
+		/// Callbacks are queued, not invoked inline, so they run wherever CallbackQueue drains its
 		/// queue.
 		/// </summary>
 		private void fireCallback<T>(Callback<T> callback, T value) {
-			identifier49.Enqueue(new identifier49.identifier51<T>() {
+			CallbackQueue.Enqueue(new CallbackQueue.identifier51<T>() {
 				Callback = callback,
 				Value = value
 			}, true);
@@ -202,12 +202,12 @@ namespace PlayerIOClient.Internal {
 		/// Priority: a development server replaces everything, then a user filter, then the
 		/// mobile-data reorder. The first two mutate and return the caller's list.
 		/// </summary>
-		private List<identifier115.identifier187> filterEndpoints(List<identifier115.identifier187> endpoints) {
-			if (endpoints == null) endpoints = new List<identifier115.identifier187>();
+		private List<ServiceChannel.RoomServerEndpoint> filterEndpoints(List<ServiceChannel.RoomServerEndpoint> endpoints) {
+			if (endpoints == null) endpoints = new List<ServiceChannel.RoomServerEndpoint>();
 
 			if (DevelopmentServer != null) {
 				endpoints.Clear();
-				endpoints.Add(new identifier115.identifier187() {
+				endpoints.Add(new ServiceChannel.RoomServerEndpoint() {
 					Address = DevelopmentServer.Address,
 					Port = DevelopmentServer.Port,
 				});
@@ -222,7 +222,7 @@ namespace PlayerIOClient.Internal {
 				var newEnds = GameServerEndpointFilter(converted);
 				endpoints.Clear();
 				foreach (var ep in newEnds) {
-					endpoints.Add(new identifier115.identifier187() {
+					endpoints.Add(new ServiceChannel.RoomServerEndpoint() {
 						Address = ep.Address,
 						Port = ep.Port,
 					});
@@ -231,7 +231,7 @@ namespace PlayerIOClient.Internal {
 			}
 
 			if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.ReachableViaCarrierDataNetwork) {
-				var endpointsNew = new List<identifier115.identifier187>();
+				var endpointsNew = new List<ServiceChannel.RoomServerEndpoint>();
 				foreach (var ep in endpoints) {
 					// On carrier data, ports of 1024 and above move to the front and low ports
 					// keep their order at the back. Each high port is inserted at index 0, so high

@@ -5,9 +5,9 @@ namespace PlayerIOClient.Internal {
 	/// player insight data.
 	/// </summary>
 	internal class identifier961 : PlayerIOClient.QuickConnect {
-		private identifier115 channel;
-		private identifier960 createClient;
-		public identifier961(identifier115 channel, identifier960 createClient) {
+		private ServiceChannel channel;
+		private CreateClientDelegate createClient;
+		public identifier961(ServiceChannel channel, CreateClientDelegate createClient) {
 			this.channel = channel;
 			this.createClient = createClient;
 		}
@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal {
 					// A success result is discarded when no success callback is given; errors go
 					// straight to errorCallback.
 					if (successCallback != null) {
-						successCallback(createClient(gameId, result.userID, result.authorizationToken, result.playerInsightID, result.playerInsightToken, result.playerInsightSegments, result.isNewUser));
+						successCallback(createClient(gameId, result.GameFSRedirectMap, result.Token, result.UserId, result.ShowBranding, result.PartnerId, result.PlayerInsightState));
 					}
 				}, errorCallback);
 		}
@@ -29,7 +29,7 @@ namespace PlayerIOClient.Internal {
 			channel.SimpleRegister(gameId, username, password, email, captchaKey, captchaValue, extraData, partnerId, identifier92.GetSegments(playerInsightSegments), PlayerIO.GetClientAPI(), PlayerIO.GetClientInfo(),
 				result =>  {
 					if (successCallback != null) {
-						successCallback(createClient(gameId, result.userID, result.authorizationToken, result.playerInsightID, result.playerInsightToken, result.playerInsightSegments, result.isNewUser));
+						successCallback(createClient(gameId, result.GameFSRedirectMap, result.Token, result.UserId, result.ShowBranding, result.PartnerId, result.PlayerInsightState));
 					}
 				}, errorCallback);
 		}

@@ -1,0 +1,10 @@
+namespace PlayerIOClient.Internal
+{
+    /// <summary>
+    /// A message as a connection hands it on. Every received message is an identifier1013, so
+    /// receivers cast it to PlayerIOClient.Message.
+    /// </summary>
+    internal interface IPlayerIOMessage
+    {
+    }
+}

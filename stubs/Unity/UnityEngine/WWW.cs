@@ -1,0 +1,90 @@
+// Stand-in for the engine's WWW: a real HTTP request through HttpClient; a coroutine that yields it resumes once it is done.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient client = new HttpClient();
+
+        readonly Task task;
+        volatile bool done;
+        byte[] body;
+        string failure;
+
+        public WWW(string url) : this(url, null, null) { }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+
+        // POST when postData is given, GET otherwise; header names are sent as given (a "host" header replaces the Host).
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
+            if (postData != null)
+            {
+                request.Content = new ByteArrayContent(postData);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+            }
+            if (headers != null)
+                foreach (KeyValuePair<string, string> h in headers)
+                {
+                    if (request.Content != null && h.Key.StartsWith("content-", StringComparison.OrdinalIgnoreCase))
+                    {
+                        request.Content.Headers.Remove(h.Key);
+                        request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    }
+                    else if (h.Key.Equals("host", StringComparison.OrdinalIgnoreCase)) request.Headers.Host = h.Value;
+                    else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                }
+            task = Send(request);
+        }
+
+        async Task Send(HttpRequestMessage request)
+        {
+            try
+            {
+                using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
+                {
+                    body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) headers[h.Key] = string.Join(", ", h.Value);
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
+                    responseHeaders = headers;
+                    if ((int)response.StatusCode >= 400) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                failure = e.InnerException != null ? e.InnerException.Message : e.Message;
+                body = new byte[0];
+            }
+            finally
+            {
+                request.Dispose();
+                done = true;
+            }
+        }
+
+        public string url { get; private set; }
+
+        public bool isDone { get { return done; } }
+
+        public override bool keepWaiting { get { return !done; } }
+
+        // Null on success; the transport failure or the HTTP status line otherwise.
+        public string error { get { return done ? failure : null; } }
+
+        public byte[] bytes { get { return done ? body : new byte[0]; } }
+
+        public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
+
+        public void Dispose() { }
+    }
+}
