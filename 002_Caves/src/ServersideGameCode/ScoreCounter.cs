@@ -12,7 +12,7 @@ namespace ServersideGameCode
 
         private float _bonus, _boostCoinBonus;
 
-        public ScoreCounter(DatabaseObject obj, float bonus, float boostCoinBonus, float comboWindowMlpl)
+        public ScoreCounter(DatabaseObject obj, float bonus, float boostCoinBonus, float comboWindowMlpl = 1f)
         {
             // A start of -100 keeps the first coin outside any combo window.
             _coinComboTimer = -100;

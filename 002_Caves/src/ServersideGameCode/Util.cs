@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
-using Unity.IO.Compression;
+using System.IO.Compression;
 
 namespace ServersideGameCode
 {

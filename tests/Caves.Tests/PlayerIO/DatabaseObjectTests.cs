@@ -7,7 +7,7 @@ using PlayerIOClient.Internal;
 using Xunit;
 using Wire = PlayerIOClient.Internal.ServiceChannel;
 
-namespace Caves.Tests.PlayerIO
+namespace Caves.Tests.Library
 {
     // A BigDB object as the service sends it (protocol buffer bytes), read back as the game reads it.
     public class DatabaseObjectTests

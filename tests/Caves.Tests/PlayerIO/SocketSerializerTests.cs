@@ -5,7 +5,7 @@ using PlayerIOClient;
 using PlayerIOClient.Internal;
 using Xunit;
 
-namespace Caves.Tests.PlayerIO
+namespace Caves.Tests.Library
 {
     // The room server's byte stream: messages written by the socket serializer and parsed back from
     // chunks cut anywhere.

@@ -12,7 +12,7 @@ using PlayerIOClient.Internal;
 using UnityEngine;
 using Xunit;
 
-namespace Caves.Tests.PlayerIO
+namespace Caves.Tests.Library
 {
     // The service API's HTTP framing as WebChannel reads it: [1, u16 length, token] when a new token
     // follows, then a status byte, 1 for the output message, anything else for an error message.

@@ -88,6 +88,14 @@ namespace ServersideGameCode.Cups
             return Cup.Rest;
         }
 
+        /// <summary>
+        /// Index into a league's Prizes; a double gold pays as gold.
+        /// </summary>
+        public int CupToReward(Cup cup)
+        {
+            return cup == Cup.GoldDouble ? (int)Cup.Gold : (int)cup;
+        }
+
         public LeagueInfo GetLeagueInfo(int league)
         {
             return _leagueInfo[league];

@@ -1,0 +1,9 @@
+namespace ServersideGameCode.Energy
+{
+    public enum EnergyStatus
+    {
+        Unlimited,
+        Exist,
+        Zero
+    }
+}
