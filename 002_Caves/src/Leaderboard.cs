@@ -141,10 +141,9 @@ public class Leaderboard {
     }
 
 	public static void getLeaderboardsFromServer(){
-		// caveCurrent is one-based. The letter picks the table namespace for the current cave.
-		string namespaceCurrent = User.I.caveLetter[User.I.caveCurrent - 1];
+		// The user's current table, the same one Load and the leaderboard manager read.
         Registry.I.client.BigDB.LoadRange(
-				LeaderboardManager.GetCurrentLeaderboard(Registry.I.settingsTournamentId) + namespaceCurrent,
+				LeaderboardUtils.GetLeaderboardTable(User.I.TableCurrent),
 				"Score",
 				new object[] {},
 				null,
@@ -175,7 +174,8 @@ public class Leaderboard {
 	public static void addListHall(GameObject gameObject, LeaderboardHallState hallType) {
         List<HallOfFameData> dataContext = null;
 
-		if (hallType == LeaderboardHallState.HallMonth) {
+		// hallOfFame2 is the hall WinHallOfFame asks for (Hall2); Load fills it.
+		if (hallType == LeaderboardHallState.Hall2) {
 			dataContext = Registry.I.hallOfFame2;
         } else {
 			Debug.LogError("WRONG HALL REQUESTED");

@@ -220,10 +220,10 @@ public class Player : FlxSprite
         FlxControl.members[num].setCursorControl(false, false, true, true);
         
         if (Type == PlayerType.Player)
-            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, JUMP_HEIGHT, String.Empty);
+            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, JUMP_HEIGHT, string.Empty);
 
         if (Type == PlayerType.Bot)
-            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, SPEED_GRAVITY, String.Empty);
+            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, SPEED_GRAVITY, string.Empty);
 
         FlxControl.members[num].setMovementSpeed(SPEED_ACCELERATION_NORMAL, 0, SpeedMaxX, SPEED_MAX_Y_NORMAL, SPEED_DECELERATION_NORMAL, 0);
 		FlxControl.members[num].setGravity(0, SPEED_GRAVITY);
@@ -371,7 +371,7 @@ public class Player : FlxSprite
         CurrentHealth += lavaRegenValue * regenValue;
     }
 
-    public void IncreaseTotalHealth(float count, bool increaseCurrentHealth)
+    public void IncreaseTotalHealth(float count, bool increaseCurrentHealth = true)
     {
         TotalHealth += count;
         if (increaseCurrentHealth)

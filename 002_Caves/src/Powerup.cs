@@ -1,6 +1,5 @@
 using System;
 using Caves.src;
-using Caves.src.Achievements;
 using Caves.System;
 using UnityEngine;
 

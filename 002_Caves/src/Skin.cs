@@ -198,11 +198,11 @@ public class Skin{
             hInfo.HatName.text = Localization.Get (info[realIndex].title);
                 hInfo.Hero.sprite2D = info[realIndex].imgSmall.Default;
 
-            // An owned hat shows Equiped if it is the current skin, otherwise Available. -1 is
+            // An owned hat shows Equipped if it is the current skin, otherwise Equip. -1 is
             // passed where no price applies.
             if(state[realIndex] == STATE_AVAILABLE){
                 hInfo.SetLocked (false, -1);
-                hInfo.SetButton ((realIndex == User.I.skin) ? HatInfo.ButtonType.Equiped : HatInfo.ButtonType.Available, realIndex, -1);
+                hInfo.SetButton ((realIndex == User.I.skin) ? HatInfo.ButtonType.Equipped : HatInfo.ButtonType.Equip, realIndex, -1);
             }
             else
             if(User.I.Level >= Definition[realIndex].RequiredLevel){

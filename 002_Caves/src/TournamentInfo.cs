@@ -11,4 +11,5 @@ public class TournamentInfo : WinNGUIElement
     public UILabel Player;
     public UILabel Level;
     public UILabel Score;
+    public Caves.UI.Parts.MedalView MedalView;
 }

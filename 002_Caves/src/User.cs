@@ -75,6 +75,19 @@ public class User{
 
     public int V11Cups{ get; set; }
 
+    bool _pro;
+    public bool Pro{
+        get { return _pro; }
+        set { _pro = value; if(OnProChanged != null) OnProChanged (); }
+    }
+    public event Action OnProChanged;
+
+    public string TableCurrent{ get; set; }
+    public string TablePrevious{ get; set; }
+
+    public Caves.Energy.EnergySystem EnergySystem = new Caves.Energy.EnergySystem ();
+    public Caves.SupplyBox.SupplyBoxSystem SupplyBoxSystem = new Caves.SupplyBox.SupplyBoxSystem ();
+
     /// <summary>
     /// Each total returns its "2" counter unchanged.
     /// </summary>

@@ -5,7 +5,6 @@ using ServersideGameCode;
 using ServersideGameCode.Cups;
 using ServersideGameCode.ServerMessages.RequestsWithResponses;
 using ServersideGameCode.Skin;
-using UI2D;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using ServersideGameCode;
 using ServersideGameCode.Cups;
 using System;
 using System.Linq;
-using UI2D;
 using UnityEngine;
 using Caves.UI;
 using Caves;

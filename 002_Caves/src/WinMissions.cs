@@ -1,4 +1,3 @@
-using Caves.Mission;
 using ServersideGameCode;
 using ServersideGameCode.Mission;
 using UnityEngine;

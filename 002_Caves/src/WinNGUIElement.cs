@@ -1,7 +1,6 @@
 using Caves.System;
 using Caves.UI;
 using NodeCanvas.StateMachines;
-using UI2D;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using Caves.System;
-using Caves.System.SocialServices;
 using Caves.UI.Keyboard;
 using DG.Tweening;
 using Rensatix.Generators.Nickname;

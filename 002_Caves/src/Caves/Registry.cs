@@ -5,30 +5,11 @@ using PlayerIOClient;
 using ServersideGameCode;
 
 namespace Caves {
-	using building;
-	using Analytics;
-	using Locations;
-	using Achievements;
-	using Util;
-	using Mechanic.Controls;
 	using Boost;
-	using Friends;
-	using Skin;
 	using Outfit;
-	using FreeRewards;
 	using LevelUp;
-	using Constant;
-	using Services;
-	using AnalyticsTool;
-	using Service;
-	using House;
-	using Chat;
-	using PushNotification;
 	using UI;
-	using Audio;
-    using Tournament2;
     using NodeCanvas.Framework;
-    using Localization = Locations.Localization;
 
 	namespace src {
 		/// <summary>

@@ -40,6 +40,8 @@ namespace UnityEngine
             return true;
         }
 
+        internal bool WaitsFor(Coroutine other) { return ReferenceEquals(waitingFor, other); }
+
         // Runs until the next yield that must wait; a finished nested enumerator resumes its parent at once.
         internal void Step()
         {

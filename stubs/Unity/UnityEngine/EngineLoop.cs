@@ -45,6 +45,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Invoke(b, "Update");
 
+            WWW.AwaitAny(deltaTime);
             StepCoroutines(false);
 
             foreach (MonoBehaviour b in behaviours)
@@ -63,6 +64,8 @@ namespace UnityEngine
             {
                 if (done()) return true;
                 Frame(deltaTime);
+                // socket and HTTP replies arrive on other threads: give them real time to land
+                global::System.Threading.Thread.Sleep(1);
             }
             return done();
         }
@@ -352,8 +355,21 @@ namespace UnityEngine
             {
                 if (c.done || !c.Ready(endOfFrame)) continue;
                 c.Step();
+                ResumeWaiters(c);
             }
             coroutines.RemoveAll(c => c.done);
+        }
+
+        // A coroutine that yielded a finished one goes on in the same frame.
+        static void ResumeWaiters(Coroutine finished)
+        {
+            if (!finished.done) return;
+            foreach (Coroutine w in coroutines.ToArray())
+                if (!w.done && w.WaitsFor(finished))
+                {
+                    w.Step();
+                    ResumeWaiters(w);
+                }
         }
 
         // ---- lifecycle messages (private methods found by reflection, cached per type) ----
@@ -365,14 +381,15 @@ namespace UnityEngine
             Dictionary<string, MethodInfo> methods;
             if (!messageCache.TryGetValue(type, out methods)) messageCache[type] = methods = new Dictionary<string, MethodInfo>();
             MethodInfo found;
-            if (methods.TryGetValue(message, out found)) return found;
+            string key = args == 0 ? message : message + "/" + args;
+            if (methods.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (m.Name == message && m.GetParameters().Length == args && !m.IsGenericMethodDefinition) { found = m; break; }
                 if (found != null) break;
             }
-            methods[message] = found;
+            methods[key] = found;
             return found;
         }
 
@@ -388,6 +405,27 @@ namespace UnityEngine
                 if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+        }
+
+        // Calls methodName (no argument, or the one parameter) on each receiver that has it; true if any had it.
+        internal static bool SendMessage(IEnumerable<MonoBehaviour> receivers, string methodName, object parameter)
+        {
+            bool received = false;
+            foreach (MonoBehaviour b in receivers)
+            {
+                if (b.destroyed) continue;
+                if (FindMessage(b.GetType(), methodName, 0) != null)
+                {
+                    received = true;
+                    Invoke(b, methodName);
+                }
+                else if (FindMessage(b.GetType(), methodName, 1) != null)
+                {
+                    received = true;
+                    Invoke(b, methodName, new object[] { parameter });
+                }
+            }
+            return received;
         }
 
         internal static void WakeAsset(ScriptableObject so)

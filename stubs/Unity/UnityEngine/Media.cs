@@ -4,9 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+
     public class Texture : Object
     {
         [SerializeField] int texWidth, texHeight;
+        [SerializeField] FilterMode texFilterMode = FilterMode.Bilinear;
+
+        public FilterMode filterMode { get { return texFilterMode; } set { texFilterMode = value; } }
 
         public virtual int width { get { return texWidth; } set { texWidth = value; } }
 
@@ -64,6 +69,8 @@ namespace UnityEngine
         public int depth { get; private set; }
 
         public RenderTextureFormat format { get; private set; }
+
+        public bool generateMips { get; set; } = true;
 
         // Reuses a released texture of the same description.
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
@@ -157,8 +164,11 @@ namespace UnityEngine
     {
         [SerializeField] bool rendererEnabled = true;
         [SerializeField] int order;
+        [SerializeField] string layerName = "Default";
 
         public bool enabled { get { return rendererEnabled; } set { rendererEnabled = value; } }
+
+        public string sortingLayerName { get { return layerName; } set { layerName = value; } }
 
         public int sortingOrder { get { return order; } set { order = value; } }
     }
@@ -182,6 +192,10 @@ namespace UnityEngine
     {
         [SerializeField] float cameraOrthographicSize = 5f;
         [SerializeField] bool cameraOrthographic;
+        [SerializeField] RenderTexture cameraTargetTexture;
+
+        // Null renders to the screen.
+        public RenderTexture targetTexture { get { return cameraTargetTexture; } set { cameraTargetTexture = value; } }
 
         // The enabled camera tagged MainCamera, else the first enabled camera.
         public static Camera main

@@ -212,6 +212,17 @@ namespace UnityEngine
             return default(T);
         }
 
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+
+        // Calls the method on every MonoBehaviour of this object and its active children, enabled or not.
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            if (!EngineLoop.SendMessage(GetComponentsInChildren<MonoBehaviour>(), methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
         // Depth first, this object first; inactive objects are skipped unless asked for.
         IEnumerable<T> EnumerateInChildren<T>(bool includeInactive)
         {
@@ -302,7 +313,18 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
+
+        public void BroadcastMessage(string methodName) { gameObjectRef.BroadcastMessage(methodName); }
+
+        public void BroadcastMessage(string methodName, object parameter) { gameObjectRef.BroadcastMessage(methodName, parameter); }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            gameObjectRef.BroadcastMessage(methodName, parameter, options);
+        }
     }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public class Behaviour : Component
     {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -10,6 +11,8 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
+        static readonly object inFlightLock = new object();
+        static int inFlight;
 
         readonly Task task;
         volatile bool done;
@@ -41,7 +44,16 @@ namespace UnityEngine
                     else if (h.Key.Equals("host", StringComparison.OrdinalIgnoreCase)) request.Headers.Host = h.Value;
                     else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
+            lock (inFlightLock) inFlight++;
             task = Send(request);
+        }
+
+        // A frame of a real player lasts real time: while a request is in flight the frame waits up to
+        // deltaTime seconds, less when a response comes in first.
+        internal static void AwaitAny(float deltaTime)
+        {
+            lock (inFlightLock)
+                if (inFlight > 0) Monitor.Wait(inFlightLock, TimeSpan.FromSeconds(deltaTime));
         }
 
         async Task Send(HttpRequestMessage request)
@@ -67,6 +79,11 @@ namespace UnityEngine
             {
                 request.Dispose();
                 done = true;
+                lock (inFlightLock)
+                {
+                    inFlight--;
+                    Monitor.PulseAll(inFlightLock);
+                }
             }
         }
 

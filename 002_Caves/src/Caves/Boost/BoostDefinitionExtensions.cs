@@ -1,6 +1,5 @@
 using ServersideGameCode.Boosts;
 using UnityEngine;
-using Assets;
 
 namespace Caves.Boost
 {

@@ -1,14 +1,8 @@
 using System;
 using PlayerIOClient;
 using System.Linq;
-using Caves.Boosts;
 using Caves.Data;
 using Caves.ApplicationManager;
-using Caves.ApplicationManager.LeagueManagement;
-using Caves.ApplicationManager.Storage;
-using Caves.ApplicationManager.Storage.StorageInfo;
-using Caves.src.Storage;
-using Caves.src.Utility;
 
 namespace Caves.Data
 {

@@ -12,5 +12,6 @@ namespace Caves.Data
         public string name;
         public int skin;
         public int level;
+        public string replayGuid;
     }
 }

@@ -18,9 +18,12 @@ namespace Caves.Data
                                         SuccessCallback onSuccess,
                                         Callback<PlayerIOError> onError,
                                         int cacheTime = -1)
-            : base(table, index, quantity, converter, onSuccess, onError, cacheTime)
+            : base(table, index, quantity, null, onSuccess, onError, cacheTime)
         {
+            _dataConverter = converter;
         }
+
+        private IDataConverter<T> _dataConverter;
 
         protected override void MakeServerRequest()
         {
@@ -33,7 +36,7 @@ namespace Caves.Data
         {
             // The converter takes a collection, so the one loaded object is wrapped in a
             // one-element array.
-            Finishize(_converter.Convert(new[] { dbo }));
+            Finishize(_dataConverter.Convert(new[] { dbo }));
         }
     }
 }

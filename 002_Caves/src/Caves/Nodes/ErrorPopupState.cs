@@ -19,7 +19,7 @@ namespace Caves.Nodes
             Popup.value.SetError(ErrorString.value);
             // Analytics falls back to the Nothing mode when no play state exists, such as errors
             // raised from menus.
-            Analitika.track2("Error", ErrorString.value, PlayState.Instance != null ? PlayState.Instance.Mode.ToString() : BasePlayState.PSMode.Nothing.ToString());
+            Analitika.track2("Error", ErrorString.value, PlayState.Instance != null ? PlayState.Instance.Mode.ToString() : "Nothing");
             Gui.show(Popup.value);
         }
 

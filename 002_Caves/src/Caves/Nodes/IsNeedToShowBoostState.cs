@@ -1,6 +1,5 @@
 using NodeCanvas.StateMachines;
 using ParadoxNotion.Design;
-using Caves.Mode;
 
 namespace Caves.Nodes
 {

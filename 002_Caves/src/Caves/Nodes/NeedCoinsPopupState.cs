@@ -8,7 +8,7 @@ namespace Caves.Nodes
     [Category("Caves State")]
     public class NeedCoinsPopupState : FSMState
     {
-        public BBParameter<Caves.UI.Popups.WinPopupNeedCurrency> Popup;
+        public BBParameter<WinPopupNeedCurrency> Popup;
         public BBParameter<int> CurrencyCount;
 
         /// <summary>

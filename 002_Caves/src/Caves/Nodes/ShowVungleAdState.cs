@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Caves.Sound;
 using NodeCanvas.StateMachines;
 using ParadoxNotion.Design;
 

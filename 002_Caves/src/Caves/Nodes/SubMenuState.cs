@@ -4,7 +4,6 @@ using Caves.src;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using ParadoxNotion.Design;
-using Caves.Mode;
 using UnityEngine;
 
 namespace Caves.Nodes

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Caves.InApps;
+using Caves.src;
 using PlayerIOClient;
 using UnityEngine;
 

@@ -11,7 +11,7 @@ namespace Caves.UI
         public UILabel[] missionsInProgress; 
 
         private UIWidget _widget;
-        private Tweener _tweener;
+        private DG.Tweening.Tweener _tweener;
 
         [SerializeField]
         private float _timeToDisapper = 0.5f;

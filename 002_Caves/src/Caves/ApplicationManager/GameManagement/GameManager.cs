@@ -1,7 +1,6 @@
 using Caves;
 using Caves.Game;
 using Caves.Game.Base;
-using Caves.Modules.DoubleJump;
 using Caves.ApplicationManager.Provider.Interfaces;
 using System.Collections.Generic;
 

@@ -22,16 +22,17 @@ namespace Caves.ApplicationManager.Notification
         {
             _notifications = new List<INotification>();
 
-            // The "ends soon" notice uses a 2-minute delay and is removed on opening; the "ended"
-            // notice has no delay and is kept.
+            // As the old NotificationCreator: the "ends soon" reminder is armed from 2 hours before
+            // the end, with sound, and worded by top place; the "ended" notice fires at the end,
+            // silent.
             _notifications.Add(new LeagueNotification("NOTIFICATION_TOURNAMENT_ENDSOON",
-                showInEditor:false, removeNotificationOnOpenApp:true, delayMinutes: 2));
+                true, true, 2, 100000, true));
             _notifications.Add(new LeagueNotification("NOTIFICATION_TOURNAMENT_END",
-                showInEditor:false, removeNotificationOnOpenApp:false, delayMinutes: 0));
+                false, false, 0, 100000, false));
             _notifications.Add(new EnergyNotification("NOTIFICATION_ENERGY",
-                showInEditor: false, removeNotificationOnOpenApp: false));
+                true, true));
             _notifications.Add(new SupplyBoxNotification("NOTIFICATION_SUPPLYBOX",
-                showInEditor: false, removeNotificationOnOpenApp: true));
+                true, true));
         }
 
         /// <summary>

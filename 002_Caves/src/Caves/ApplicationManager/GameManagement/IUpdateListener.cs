@@ -1,0 +1,10 @@
+namespace Caves.ApplicationManager.GameManagement
+{
+    /// <summary>
+    /// A registered controller that GameManager updates every frame, after the game.
+    /// </summary>
+    public interface IUpdateListener
+    {
+        void Update();
+    }
+}

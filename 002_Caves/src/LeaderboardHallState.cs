@@ -1,0 +1,8 @@
+/// <summary>
+/// Which hall of fame Leaderboard.addListHall builds.
+/// </summary>
+public enum LeaderboardHallState
+{
+    HallMonth,
+    Hall2
+}

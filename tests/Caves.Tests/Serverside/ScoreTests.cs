@@ -1,0 +1,56 @@
+using System.Globalization;
+using System.Linq;
+using ServersideGameCode;
+using Xunit;
+
+namespace Caves.Tests.Serverside
+{
+    public class ScoreTests
+    {
+        private const string Settings = "{\"ScorePerSecond\": 100.0, \"ScorePerCoin\": 10.0, \"ScoreComboWindow\": 1.0, \"MaxCombo\": 5}";
+
+        // events: "time:coins" picks up coins, "time:r" revives; the run ends at 2 s.
+        [Theory]
+        [InlineData("0.1:1 0.2:1 0.3:1", 60, 408)]    // combo 1, 2, 3
+        [InlineData("0.0:1 1.0:1", 20, 336)]          // a coin one window later starts a new combo
+        [InlineData("0.5:10 1.4:r 2.0:10", 300, 840)] // a revive restarts the window, so the crowns combo
+        public void ScoreCounter_TotalsTimeCoinsComboAndBonuses(string events, int coinScore, int total)
+        {
+            var counter = new ScoreCounter(TestDb.Object(Settings), 0.5f, 0.2f);
+            foreach (var e in events.Split(' ').Select(e => e.Split(':')))
+            {
+                counter.GameTimer = double.Parse(e[0], CultureInfo.InvariantCulture);
+                if (e[1] == "r") counter.Revive();
+                else counter.CountCoinScore(int.Parse(e[1]));
+            }
+            counter.GameTimer = 2.0;
+
+            Assert.Equal(coinScore, counter.CoinCurrentScore);
+            Assert.Equal(200, counter.TimeScore);
+            Assert.Equal((int)(coinScore * 0.2f), counter.CoinBoostBonusScore);
+            Assert.Equal(total, counter.TotalScore);
+        }
+
+        [Fact]
+        public void ScoreChecker_AcceptsTheReplayedScoreAndRefusesAnInflatedOne()
+        {
+            // The client's run: start at frame 10, two quick coins and a crown, a revive, 3 s in all.
+            var client = new ScoreCounter(TestDb.Object(Settings), 0.5f, 0.2f);
+            client.GameTimer = 0.80; client.CountCoinScore(1);
+            client.GameTimer = 0.96; client.CountCoinScore(1);
+            client.GameTimer = 1.60; client.CountCoinScore(10); client.Revive();
+            client.GameTimer = 3.00;
+
+            // The same run as replay frames (frame number first, then the flagged fields), sent deflated.
+            string replay = string.Join("\n", "10s", "60c1", "70x12y40c1", "110c3d2", "120k1", "198s");
+            string received = ServersideGameCode.Util.GetStringFromByteArray(ServersideGameCode.Util.GetByteArrayFromString(replay));
+
+            var checker = new ScoreChecker(TestDb.Object(Settings), 0.5f, 0.2f, 0.1f);
+            var regexes = new FrameRecordRegexes();
+            foreach (var frame in received.Split('\n')) checker.Check(regexes.ExtractData(frame));
+
+            Assert.InRange(client.TotalScore, 1, checker.CounterScore);
+            Assert.True(client.TotalScore * 1.2 > checker.CounterScore);
+        }
+    }
+}
