@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using NodeCanvas.Tasks.Actions;
 using NodeCanvas.StateMachines;
 using NodeCanvas.Framework;
 

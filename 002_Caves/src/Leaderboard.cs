@@ -141,9 +141,10 @@ public class Leaderboard {
     }
 
 	public static void getLeaderboardsFromServer(){
-		// The user's current table, the same one Load and the leaderboard manager read.
+		// caveCurrent is one-based. The letter picks the table namespace for the current cave.
+		string namespaceCurrent = User.I.caveLetter[User.I.caveCurrent - 1];
         Registry.I.client.BigDB.LoadRange(
-				LeaderboardUtils.GetLeaderboardTable(User.I.TableCurrent),
+				LeaderboardManager.GetCurrentLeaderboard(Registry.I.settingsTournamentId) + namespaceCurrent,
 				"Score",
 				new object[] {},
 				null,

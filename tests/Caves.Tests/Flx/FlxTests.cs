@@ -270,7 +270,7 @@ namespace Caves.Tests.Flx
                 Assert.Equal(recorded[frame], new[] { ghost.x, ghost.y });
             }
             Assert.True(recorded[119][0] < recorded[89][0]);
-            Assert.True(recorded.Skip(50).Take(30).Any(p => p[1] < 150));
+            Assert.Contains(recorded.Skip(50).Take(30), p => p[1] < 150);
         }
 
         [Fact]

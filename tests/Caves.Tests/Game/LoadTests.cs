@@ -44,6 +44,9 @@ namespace Caves.Tests.Game
             Registry.I = null;
             User.I = null;
             Load.I = null;
+            Skin.I = null;
+            Mission.I = null;
+            Powerup.I = null;
 
             using (var server = new backend::Backend.Server(0))
             {

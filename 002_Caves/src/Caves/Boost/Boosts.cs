@@ -1,7 +1,6 @@
 using UnityEngine;
 using PlayerIOClient;
 using DG.Tweening;
-using NodeCanvas.Tasks.Actions;
 using ServersideGameCode.Boosts;
 using NodeCanvas.Framework;
 using Caves.System;

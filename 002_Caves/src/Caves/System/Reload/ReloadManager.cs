@@ -29,6 +29,8 @@ namespace Caves.System.Reload
             {
                 Registry.I.connection.Disconnect();
             }
+            // The running game and its managers stop here; ApplicationInitializer builds them anew.
+            ApplicationManager.AM.I.Uninit();
 
             // Nulling the singletons lets each one be rebuilt fresh when "Main" loads again.
             AnimationUtils.I = null;
@@ -57,7 +59,7 @@ namespace Caves.System.Reload
             // The pause keeps this reload screen visible before the game restarts.
             yield return new WaitForSeconds(_sleepTime);
 
-            SceneManager.LoadScene("Main");
+            new GameObject("ApplicationInitializer").AddComponent<ApplicationInitializer>();
         }
     }
 }

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Caves.ApplicationManager.Configuration;
+using Caves.CameraUtils;
+using Caves.InApps;
+using Caves.System;
+using Caves.System.Reload;
+using Caves.System.RuntimeDebug;
+using Caves.UI;
+using Caves.UI.Keyboard;
+using Caves.UI.Parts;
+using Caves.UI.Popups;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// The scenes of the build, which are engine assets that did not come with the code: each builder makes the
+    /// objects that scene holds and sets their serialized fields as the scene's data would, before Awake.
+    /// Build order: 0 "Start" (ApplicationInitializer), 1 and 2 the reload screens ReloadTrigger opens by index
+    /// (tournament finished, connection lost; each holds a ReloadManager), 3 "Main".
+    /// </summary>
+    public static class MainScene
+    {
+        /// <summary>
+        /// What each NewUIProvider prefab carries: the component its caller asks for (the type PlayStateFSM.Start,
+        /// AnimationUtils or a list builder takes from it), after a rect for the windows to fade through (a UIPanel
+        /// for a Win* window, a UIWidget for a row) unless that component is a widget itself.
+        /// </summary>
+        private static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>
+        {
+            { "WinProcessing", new[] { typeof(WinNGUIElement) } },
+            { "WinBigLabel", new[] { typeof(WinBigLabel) } },
+            { "WinBigLabelShifted", new[] { typeof(WinBigLabel) } },
+            { "WinBigLabelShop", new[] { typeof(WinBigLabel) } },
+            { "WinBackButton", new[] { typeof(WinNGUIElement) } },
+            { "WinOptionsButton", new[] { typeof(WinNGUIElement) } },
+            { "WinKeyboard", new[] { typeof(WinKeyboard) } },
+            { "WinPopupNoButtonsPrefab", new[] { typeof(WinPopupNoButtons) } },
+            { "WinPopupNeedCoins", new[] { typeof(WinPopupNeedCurrency) } },
+            { "WinPopupAdNotAvailable", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupAdReviveSuccess", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupAdReward", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupAdFailed", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupResult", new[] { typeof(WinPopupResult) } },
+            { "WinPopupRegistering", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupLoading", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupSignUp", new[] { typeof(WinPopupSignUp) } },
+            { "WinPopupError", new[] { typeof(WinPopupError) } },
+            { "WinPopupAbout", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupSuccessPurchase", new[] { typeof(WinPopupSuccessPurchase) } },
+            { "WinPopupUpdate", new[] { typeof(WinPopupUpdate) } },
+            { "WinPopupMaintenance", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupBanned", new[] { typeof(WinNGUIElement) } },
+            { "WinPopupQuit", new[] { typeof(WinNGUIElement) } },
+            { "WinPlay", new[] { typeof(WinPlay) } },
+            { "WinReplay", new[] { typeof(WinNGUIElement) } },
+            { "WinTouchController", new[] { typeof(WinTouchController) } },
+            { "WinMenuHeader", new[] { typeof(WinMenuHeader) } },
+            { "WinMenu", new[] { typeof(WinMenu) } },
+            { "WinGameOverHeader", new[] { typeof(WinNGUIElement) } },
+            { "WinTournament", new[] { typeof(WinTournament) } },
+            { "WinHats", new[] { typeof(FSMOwner), typeof(WinHats) } },
+            { "WinMissions", new[] { typeof(WinMissions) } },
+            { "WinHallOfFame", new[] { typeof(WinHallOfFame) } },
+            { "WinUpgrades", new[] { typeof(WinUpgrades) } },
+            { "WinOutfits", new[] { typeof(FSMOwner), typeof(WinOutfits) } },
+            { "WinOutfitUpgrade", new[] { typeof(FSMOwner), typeof(WinOutfitUpgrade) } },
+            { "WinGameOver", new[] { typeof(WinGameOver) } },
+            { "WinShop", new[] { typeof(WinShop) } },
+            { "WinOptions", new[] { typeof(WinOptions) } },
+            { "WinBoosts", new[] { typeof(FSMOwner), typeof(WinBoosts) } },
+            { "WinLeagues", new[] { typeof(WinLeagues) } },
+            { "WinDebug", new[] { typeof(WinDebug) } },
+            { "TournamentInfo", new[] { typeof(TournamentInfo) } },
+            { "TournamentShortInfo", new[] { typeof(TournamentInfo) } },
+            { "TournamentReward", new[] { typeof(TournamentReward) } },
+            { "TournamentShortReward", new[] { typeof(TournamentReward) } },
+            { "HatInfo", new[] { typeof(HatInfo) } },
+            { "HallItemInfo", new[] { typeof(HallItemInfo) } },
+            { "MissionCompleteInfo", new[] { typeof(MissionBaseInfo) } },
+            { "UpgradeInfo", new[] { typeof(UpgradeInfo) } },
+            { "OutfitInfo", new[] { typeof(OutfitInfoUI) } },
+            { "OutfitUpgradeInfo", new[] { typeof(OutfitUpgradeInfo) } },
+            { "BoostInfo", new[] { typeof(BoostInfo) } },
+            { "BoostIconSprite", new[] { typeof(UISprite) } },
+            { "BoostIconString", new[] { typeof(UILabel) } },
+            { "MissionNotification", new[] { typeof(MissionNotification) } },
+            { "PlayerNameFormat", new[] { typeof(UILabel) } },
+            { "CoinsPrefab", new[] { typeof(UILabel) } },
+            { "DamagePrefab", new[] { typeof(UILabel) } },
+        };
+
+        /// <summary>
+        /// The build's scenes, in build order, and its Resources folder: ConfigSettings.json ships beside the program.
+        /// </summary>
+        public static void Register()
+        {
+            string shipped = Path.Combine(AppContext.BaseDirectory, "Resources");
+            if (Directory.Exists(shipped))
+                Resources.Folder = shipped;
+            EngineLoop.RegisterScene("Start", BuildStart);
+            EngineLoop.RegisterScene("ReloadTournamentFinished", BuildReload);
+            EngineLoop.RegisterScene("ReloadConnectionLost", BuildReload);
+            EngineLoop.RegisterScene("Main", BuildMain);
+        }
+
+        /// <summary>
+        /// The first scene the engine opens: the object that starts the application.
+        /// </summary>
+        public static void BuildStart()
+        {
+            new GameObject("ApplicationInitializer").AddComponent<ApplicationInitializer>();
+        }
+
+        private static void BuildReload()
+        {
+            Activate(Root("ReloadManager", typeof(ReloadManager)));
+        }
+
+        /// <summary>
+        /// "Main": the settings, art, sound and UI providers, the tweener, the render order, in-app purchases, the
+        /// camera, the NGUI root and the object tagged "PlayStateFSM" (its graph played by AbsentGraph). All are
+        /// made inactive, filled, then woken in this order.
+        /// </summary>
+        private static void BuildMain()
+        {
+            var roots = new List<GameObject>();
+
+            GameObject config = Root("CONFIG", typeof(CONFIG));
+            ConfigSettings settings = Resources.Load<ConfigSettings>("ConfigSettings");
+            Set(config.GetComponent<CONFIG>(), "_server", Server.Release_Local);
+            Set(config.GetComponent<CONFIG>(), "_serverVersion", settings.ServerVersion);
+            roots.Add(config);
+
+            GameObject embed = Root("EmbedProvider", typeof(EmbedProvider));
+            foreach (FieldInfo field in typeof(EmbedProvider).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                // No art ships: one blank sprite a container, five skeleton sets (one per 30 s of a run).
+                if (field.FieldType == typeof(SpriteContainer))
+                    field.SetValue(embed.GetComponent<EmbedProvider>(), BlankArt());
+                else if (field.FieldType == typeof(SpriteContainer[]))
+                    field.SetValue(embed.GetComponent<EmbedProvider>(), new[] { BlankArt(), BlankArt(), BlankArt(), BlankArt(), BlankArt() });
+            }
+            roots.Add(embed);
+
+            roots.Add(Root("SoundProvider", typeof(SoundProvider)));
+
+            // Prefabs sit under an inactive holder, so they get no messages until the game instantiates them.
+            GameObject prefabs = Root("Prefabs");
+            GameObject ui = Root("NewUIProvider", typeof(NewUIProvider));
+            NewUIProvider provider = ui.GetComponent<NewUIProvider>();
+            foreach (KeyValuePair<string, Type[]> prefab in PrefabComponents)
+            {
+                FieldInfo field = typeof(NewUIProvider).GetField(prefab.Key);
+                // The blank object the engine put in the unset field gives way to the prefab.
+                UnityEngine.Object.DestroyImmediate((GameObject)field.GetValue(provider));
+                GameObject go = new GameObject(prefab.Key);
+                go.transform.SetParent(prefabs.transform, false);
+                bool widget = prefab.Value[prefab.Value.Length - 1].IsSubclassOf(typeof(UIRect));
+                if (!widget)
+                    go.AddComponent(prefab.Key.StartsWith("Win") ? typeof(UIPanel) : typeof(UIWidget));
+                foreach (Type component in prefab.Value)
+                    go.AddComponent(component);
+                field.SetValue(provider, go);
+            }
+            roots.Add(ui);
+
+            roots.Add(Root("Tweener", typeof(Tweener)));
+            roots.Add(Root("RenderOrder", typeof(RenderOrder)));
+            roots.Add(Root("InApps", typeof(InAppBehaviour)));
+            // The object the touch pads hand their presses to.
+            roots.Add(Root("Main", typeof(Main)));
+            // The reload on tournament end or lost connection, the debug console's commands and the two frame
+            // counters (the console's and the one a run reports).
+            roots.Add(Root("System", typeof(CrashReporterInitializer), typeof(ReloadTrigger), typeof(DebugConsoleInitiliazer),
+                           typeof(Caves.System.RuntimeDebug.FPSDisplay), typeof(Caves.Utils.FPSDisplay)));
+
+            GameObject camera = Root("Main Camera", typeof(Camera), typeof(CameraKeepWidth), typeof(CameraFade));
+            camera.tag = "MainCamera";
+            roots.Add(camera);
+
+            GameObject nguiRoot = Root("NGUIRoot", typeof(UIRoot));
+            roots.Add(nguiRoot);
+
+            GameObject fsm = Root("PlayStateFSM", typeof(FSMOwner), typeof(PlayStateFSM), typeof(AndroidBackButton), typeof(AbsentGraph));
+            fsm.tag = "PlayStateFSM";
+            roots.Add(fsm);
+
+            foreach (GameObject root in roots)
+                Activate(root);
+        }
+
+        private static SpriteContainer BlankArt()
+        {
+            return new SpriteContainer { tiles = new[] { new Sprite() } };
+        }
+
+        /// <summary>
+        /// A scene object that stays inactive until Activate, so its fields are set before its Awake as the
+        /// scene's data would be.
+        /// </summary>
+        private static GameObject Root(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            foreach (Type component in components)
+                go.AddComponent(component);
+            return go;
+        }
+
+        private static void Activate(GameObject root)
+        {
+            root.SetActive(true);
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+    }
+}

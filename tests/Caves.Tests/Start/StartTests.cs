@@ -1,0 +1,121 @@
+extern alias backend;
+using System;
+using System.IO;
+using System.Linq;
+using Caves.ApplicationManager;
+using Caves.src;
+using Example;
+using NodeCanvas.Framework;
+using PlayerIOClient;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Caves.Tests.Start
+{
+    // The start as example/ runs it: its scenes (MainScene) and its stand-in for the absent graph (AbsentGraph),
+    // from ApplicationInitializer with empty PlayerPrefs, against the back-end stand-in in-process.
+    [Collection("Engine")]
+    public class StartTests : IDisposable
+    {
+        private backend::Backend.Server _server;
+
+        public StartTests()
+        {
+            EngineLoop.Reset(Path.Combine(Path.GetTempPath(), "caves-tests-start-" + Guid.NewGuid().ToString("N")));
+            MainScene.Register();
+            Graph.EventLog.Clear();
+            // No back-end until a test starts one: nothing listens on port 1.
+            PlayerIO.ApiServerHost = "127.0.0.1:1";
+            MainScene.BuildStart();
+        }
+
+        public void Dispose()
+        {
+            // The session ends through the game's reload screen (build index 1): it disconnects, stops the managers
+            // and drops the singletons.
+            SceneManager.LoadScene(1);
+            EngineLoop.Frame();
+            if (_server != null)
+                _server.Dispose();
+            PlayerIO.ApiServerHost = null;
+        }
+
+        private void StartBackend()
+        {
+            _server = new backend::Backend.Server(0);
+            _server.Log = line => { };
+            _server.Start();
+            PlayerIO.ApiServerHost = "127.0.0.1:" + _server.ApiPort;
+        }
+
+        // The events of this session: one sent to an earlier session's FSM (its connection closing late) is left out.
+        private static GraphEvent[] Events()
+        {
+            return Graph.EventLog.Where(e => e.Global || e.Owner).ToArray();
+        }
+
+        // Runs frames until one of the events is sent.
+        private static GraphEvent RunUntil(params string[] names)
+        {
+            Func<GraphEvent> found = () => Events().FirstOrDefault(e => names.Contains(e.Name));
+            Assert.True(EngineLoop.RunUntil(() => found() != null, 3000), "no " + string.Join("/", names) + " in " + string.Join(", ", Graph.EventLog));
+            return found();
+        }
+
+        [Fact]
+        public void FromApplicationInitializer_SignsUpSignsInLoadsTheGameAndOpensTheMenu()
+        {
+            StartBackend();
+
+            RunUntil("OnGameDataLoaded", "OnSignUpError", "OnReloadGameError");
+            GraphEvent[] events = Events();
+            Assert.Equal(new[] { "OnSignUpStarted", "OnSignUpClicked", "OnConnectStarted", "OnGameDataLoaded" }, events.Select(e => e.Name));
+            string nickname = (string)events[1].Value;
+            Assert.Equal(nickname, Save.I.loginName);
+            Assert.Equal(nickname, User.I.name);
+            Assert.Equal(CONFIG.I.ServerVersion, Registry.I.settingsServerVersion);
+            Assert.NotNull(AM.I.TournamentSettings);
+
+            // The graph's part: the menu mode behind the menu windows.
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
+            PlayStateFSM fsm = UnityEngine.Object.FindObjectOfType<PlayStateFSM>();
+            Assert.Equal(nickname, fsm.wMenuHeader.NameText.text);
+            TournamentInfo[] rows = fsm.wMenu.GetComponentsInChildren<TournamentInfo>();
+            // The short board: six rows at most, players and their prize rows.
+            Assert.Equal(6, rows.Length + fsm.wMenu.GetComponentsInChildren<Caves.UI.Parts.TournamentReward>().Length);
+            Assert.Equal(Registry.I.allLeaderbards[0].name, rows[0].Player.text);
+        }
+
+        [Theory]
+        [InlineData("ab", "POPUP_REGISTER_NAMETOSHORT")]
+        [InlineData("demo", "ERROR_USERNAME_EXISTS")]
+        public void ANameRefusedBeforeOrByTheBackEnd_ReachesOnSignUpError(string name, string text)
+        {
+            StartBackend();
+            RunUntil("OnSignUpStarted");
+
+            // What the sign-up window sends the graph when its name is submitted; the graph stand-in closes the
+            // window before its own press of Enter would submit the generated name.
+            Graph.SendGlobalEvent("OnSignUpClicked", name);
+            Assert.Equal(text, RunUntil("OnSignUpError", "OnGameDataLoaded").Value);
+        }
+
+        [Fact]
+        public void AWrongSavedPassword_ReachesOnReloadGameErrorWithTheBackEndsText()
+        {
+            StartBackend();
+            // A saved login as Save keeps it; demo is a seeded account.
+            PlayerPrefs.SetString("item_LoginName", "demo");
+            PlayerPrefs.SetString("item_LoginPass", "wrong");
+
+            Assert.Equal("GENERALERROR; INVALID PASSWORD FOR USER DEMO", RunUntil("OnReloadGameError", "OnGameDataLoaded").Value);
+        }
+
+        [Fact]
+        public void NoBackEnd_ReachesOnReloadGameErrorNoInternet()
+        {
+            Assert.Equal("ERROR_NO_INTERNET", RunUntil("OnReloadGameError", "OnGameDataLoaded").Value);
+        }
+    }
+}
