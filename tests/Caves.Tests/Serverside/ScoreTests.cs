@@ -1,10 +1,12 @@
 using System.Globalization;
 using System.Linq;
 using ServersideGameCode;
+using Caves.src;
 using Xunit;
 
 namespace Caves.Tests.Serverside
 {
+    [Collection("Engine")]
     public class ScoreTests
     {
         private const string Settings = "{\"ScorePerSecond\": 100.0, \"ScorePerCoin\": 10.0, \"ScoreComboWindow\": 1.0, \"MaxCombo\": 5}";
@@ -41,13 +43,23 @@ namespace Caves.Tests.Serverside
             client.GameTimer = 1.60; client.CountCoinScore(10); client.Revive();
             client.GameTimer = 3.00;
 
-            // The same run as replay frames (frame number first, then the flagged fields), sent deflated.
-            string replay = string.Join("\n", "10s", "60c1", "70x12y40c1", "110c3d2", "120k1", "198s");
-            string received = ServersideGameCode.Util.GetStringFromByteArray(ServersideGameCode.Util.GetByteArrayFromString(replay));
+            // The same run recorded by the game's FlxReplay, one line a frame, and sent deflated.
+            var record = new FlxReplay();
+            record.create(1);
+            RequestRecord flags = Registry.I.requestRecord;
+            for (int frame = 0; frame <= 198; frame++)
+            {
+                flags.Timestamp = frame == 10 || frame == 198;
+                flags.Coin = frame == 60 || frame == 70 ? 1 : 0;
+                flags.Crown = frame == 110 ? 1 : 0;
+                flags.DeathRevive = frame == 110;
+                record.recordFrame();
+            }
+            string received = ServersideGameCode.Util.GetStringFromByteArray(ServersideGameCode.Util.GetByteArrayFromString(record.save()));
 
             var checker = new ScoreChecker(TestDb.Object(Settings), 0.5f, 0.2f, 0.1f);
             var regexes = new FrameRecordRegexes();
-            foreach (var frame in received.Split('\n')) checker.Check(regexes.ExtractData(frame));
+            foreach (var frame in received.Split('\n', global::System.StringSplitOptions.RemoveEmptyEntries)) checker.Check(regexes.ExtractData(frame));
 
             Assert.InRange(client.TotalScore, 1, checker.CounterScore);
             Assert.True(client.TotalScore * 1.2 > checker.CounterScore);
