@@ -1,3 +1,4 @@
+// Stand-in for the play-state FSM graph asset (absent, like the scenes): the few calls the start needs.
 using System;
 using System.Collections;
 using System.Collections.Generic;

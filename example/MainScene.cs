@@ -1,3 +1,4 @@
+// Stand-in for the "Main" scene asset and the reload scenes: builds the objects they hold, as the engine would load them.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -190,7 +190,8 @@ public class Level
 
         savepoints.Add(new FlxPoint(left + TILE, GROUND_ROW * TILE - 2 * TILE));
 
-        // A floating platform with a row of coins above it.
+        // A floating platform with a row of coins above it; none at the start, where the countdown's
+        // pick-ups would come before the replay's first timestamp, which the server's recount skips.
         int platformRow = 10 + 2 * random.Next(2);
         int platformStart = 2 + random.Next(CHUNK_TILES - 10);
         int platformLength = 3 + random.Next(4);
@@ -198,7 +199,7 @@ public class Level
         {
             addTile(chunk, firstColumn + platformStart + i, platformRow);
         }
-        for (int i = 0; i < platformLength; i++)
+        for (int i = 0; index >= 2 && i < platformLength; i++)
         {
             CoinType coinType = (index >= 2 && i == platformLength / 2 && random.Next(100) < 15) ? CoinType.Crown : CoinType.Default;
             place(chunk, coins, new Coin((firstColumn + platformStart + i) * TILE, (platformRow - 2) * TILE, coinType));

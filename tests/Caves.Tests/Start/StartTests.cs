@@ -87,6 +87,35 @@ namespace Caves.Tests.Start
             Assert.Equal(Registry.I.allLeaderbards[0].name, rows[0].Player.text);
         }
 
+        [Fact]
+        public void ARunFromTheMenu_IsPlayedToTheLavaAcceptedByTheBackEndAndReachesOnGameOver()
+        {
+            StartBackend();
+            RunUntil("OnGameDataLoaded");
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
+            // The menu runs a second before its play button is pressed.
+            for (int i = 0; i < 60; i++)
+                EngineLoop.Frame();
+            string userId = Registry.I.playerObject.Key;
+            int coins = _server.Db.Get(backend::Backend.Db.PlayerObjects, userId).Value<int>("UserCoins");
+
+            // The graph's part: the play button switches to a run. After the countdown the player holds right and
+            // jumps now and then, until the lava or a hazard ends the run.
+            GameObject.FindWithTag("PlayStateFSM").GetComponent<PlayStateFSM>().SwitchToMode(PSMode.Play);
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Play && PlayState.Instance.GameTimer > 0, 600));
+            EngineLoop.SetKey(KeyCode.RightArrow, true);
+            int frame = 0;
+            Assert.True(EngineLoop.RunUntil(() => { EngineLoop.SetKey(KeyCode.UpArrow, frame++ % 90 < 10); return Registry.I.isGameover; }, 20000));
+            RunUntil("OnGameOver", "OnReloadGameError");
+            Assert.Equal("OnGameOver", Events().Last().Name);
+
+            // The back-end recounted the replay and kept the run: its coins, and its score on the board.
+            int score = Registry.I.player.ScoreCounter.TotalScore;
+            Assert.True(score > 0 && PlayState.Instance.GameTimer > 1 && PlayState.Instance.GameCoins > 0);
+            Assert.Equal(coins + PlayState.Instance.GameCoins, _server.Db.Get(backend::Backend.Db.PlayerObjects, userId).Value<int>("UserCoins"));
+            Assert.Equal(score, _server.Db.Get("TableA", userId).Value<int>("Score"));
+        }
+
         [Theory]
         [InlineData("ab", "POPUP_REGISTER_NAMETOSHORT")]
         [InlineData("demo", "ERROR_USERNAME_EXISTS")]
