@@ -1,0 +1,249 @@
+extern alias backend;
+using System.Linq;
+using Caves.Boost;
+using Caves.InApps;
+using Caves.Logic;
+using Caves.Nodes;
+using Caves.Nodes.Conditions;
+using Caves.Outfit;
+using Caves.src;
+using Caves.SupplyBox;
+using Caves.UI.Popups;
+using NodeCanvas.Framework;
+using NodeCanvas.StateMachines;
+using UnityEngine;
+using Xunit;
+using Db = backend::Backend.Db;
+using PlayerObject = backend::Backend.PlayerObject;
+using Prize = ServersideGameCode.SupplyBox.Prize;
+
+namespace Caves.Tests.Start
+{
+    // The progress jobs as the program joins them: the graph's part (absent) is played here, a Caves/Nodes request
+    // state sends what the back-end stand-in answers, and the game's own handler changes the models and raises the
+    // graph's event.
+    [Collection("Engine")]
+    public class JobsTests : StartSession
+    {
+        private PlayStateFSM _fsm;
+        private FSM _graph;
+
+        // A new account with coins, gems and a level that opens every shop, signed in to the menu.
+        private void SignInToTheMenu()
+        {
+            StartBackend();
+            _server.Db.PlayerTemplate["UserCoins"] = 5000;
+            _server.Db.PlayerTemplate["UserDiamonds"] = 100;
+            _server.Db.PlayerTemplate["UserLevel"] = 5;
+            RunUntil("OnGameDataLoaded");
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
+            // The menu runs a second before its buttons are pressed.
+            for (int i = 0; i < 60; i++)
+                EngineLoop.Frame();
+            _fsm = GameObject.FindWithTag("PlayStateFSM").GetComponent<PlayStateFSM>();
+            _graph = new FSM(_fsm.GetComponent<FSMOwner>());
+        }
+
+        // The server's player object, as the back-end stand-in keeps it.
+        private PlayerObject Player => new PlayerObject(_server.Db.Get(Db.PlayerObjects, Registry.I.playerObject.Key));
+
+        // The game's model and the server's player object both hold the value.
+        private void AssertBoth(int expected, int model, string key)
+        {
+            Assert.Equal(expected, model);
+            Assert.Equal(expected, Player.Int(key));
+        }
+
+        // The graph's request state: entered and updated once, which sends the message; then frames run until the
+        // game's handler raises the success event, if it raises one.
+        private void Request(RequestServerState state, string message, string success = null)
+        {
+            state.Message = new BBParameter<string>(message);
+            state.Enter(_graph);
+            state.Update();
+            if (success == null)
+                return;
+            GraphEvent answer = RunUntil(success, "OnReloadGameError");
+            Assert.True(answer.Name == success, answer.Name + " " + answer.Value);
+            state.Exit();
+        }
+
+        [Fact]
+        public void ReviveAfterAGameOver_SpendsTheServersGemsAndPlaysOn()
+        {
+            SignInToTheMenu();
+            _fsm.SwitchToMode(PSMode.Play);
+            // Standing still, the player is caught by the lava.
+            Assert.True(EngineLoop.RunUntil(() => Registry.I.isGameover, 20000));
+            RunUntil("OnGameOver");
+            int cost = BuyManager.ReviveCost();
+
+            BuyManager.ReviveCheck();
+            Assert.Equal("OnBuyingContinue", Events().Last().Name);
+            Request(new RequestServerState(), "RequestRevive", "OnReviveSuccess");
+            // The graph's part after "OnReviveSuccess".
+            _fsm.Revive();
+
+            AssertBoth(100 - cost, User.I.diamonds, "UserDiamonds");
+            Assert.False(Registry.I.isGameover);
+            Assert.Equal(1, PlayState.Instance.GameRevives);
+        }
+
+        [Fact]
+        public void PowerupUpgrade_TakesTheNextLevelsCoinsAndRaisesTheLevel()
+        {
+            SignInToTheMenu();
+            int price = Powerup.I.info[0].price[1];
+
+            Request(new RequestServerWithIntBool { Param1 = new BBParameter<int>(0), Param2 = new BBParameter<bool>(false) },
+                    "RequestPowerupUpgrade", "OnPowerupBuySuccess");
+
+            Assert.Equal(1, Powerup.I.state[0]);
+            Assert.Equal(1, Player.Ints("PowerupState")[0]);
+            AssertBoth(5000 - price, User.I.coins, "UserCoins");
+        }
+
+        [Fact]
+        public void HatBuyThenEquip_OwnsAndWearsTheHatThenPutsTheOldOneBackOn()
+        {
+            SignInToTheMenu();
+            int price = Skin.I.Definition[1].Price.Coins;
+
+            Request(new RequestServerWithIntBool { Param1 = new BBParameter<int>(1), Param2 = new BBParameter<bool>(false) },
+                    "RequestHatBuy", "OnHatBuySuccess");
+            Assert.Equal(Skin.STATE_AVAILABLE, Skin.I.state[1]);
+            Assert.Equal(Skin.STATE_AVAILABLE, Player.Ints("SkinState")[1]);
+            AssertBoth(5000 - price, User.I.coins, "UserCoins");
+            AssertBoth(1, User.I.skin, "UserSkin");
+
+            // The graph's part on "OnHatEquipRequested"(0).
+            FSMHelper.ChangeSkin(0);
+            Assert.True(EngineLoop.RunUntil(() => Player.Int("UserSkin") == 0, 300));
+            Assert.Equal(0, User.I.skin);
+        }
+
+        [Fact]
+        public void OutfitBuyAbilityUnlockAndUpgrade_ChangeTheOutfitStatesAndBalances()
+        {
+            SignInToTheMenu();
+            int outfitPrice = Outfits.I.Definition[1].UnlockPrice;
+            int abilityPrice = Outfits.I.GetAbilityDefinition(1, 3).UnlockPrice;
+            int upgradePrice = Outfits.I.GetAbilityDefinition(1, 3).PriceValues[1].Price;
+
+            Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(1) }, "RequestOutfitBuy", "OnOutfitBuySuccess");
+            Request(new RequestServerWithIntInt { Param1 = new BBParameter<int>(1), Param2 = new BBParameter<int>(3) },
+                    "RequestOutfitAbilityUnlock", "OnOutfitAbilityUnlocked");
+            Request(new RequestServerWithIntIntBool { Param1 = new BBParameter<int>(1), Param2 = new BBParameter<int>(3),
+                                                      Param3 = new BBParameter<bool>(false) }, "RequestOutfitAbilityUpgrade", "OnOutfitAbilityUpgraded");
+
+            Assert.True(Outfits.I.State[1].Unlocked && Player.Outfits[1].Unlocked);
+            AssertBoth(1, User.I.Outfit, "UserOutfit");
+            Assert.True(Outfits.I.GetAbilityState(1, 3).Unlocked && Player.Outfits[1].Abilities[3].Unlocked);
+            Assert.True(Outfits.I.GetAbilityState(1, 3).Level == 1 && Player.Outfits[1].Abilities[3].Level == 1);
+            AssertBoth(100 - outfitPrice - abilityPrice, User.I.diamonds, "UserDiamonds");
+            AssertBoth(5000 - upgradePrice, User.I.coins, "UserCoins");
+        }
+
+        [Theory]
+        [InlineData("RequestBoostBuy", 0, "OnBoostBuySuccess", 5)]
+        [InlineData("RequestBoostFree", 1, "OnFreeBoostActivated", 0)]
+        public void ABoostBoughtOrTakenFree_IsActivatedOnBothSides(string request, int boost, string success, int gems)
+        {
+            SignInToTheMenu();
+            Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(boost) }, request, success);
+
+            Assert.True(Boosts.I.State[boost].Activated && Player.Boosts[boost].Activated);
+            Assert.Equal(Player.Boosts[boost].FreeAvailable, Boosts.I.State[boost].FreeAvailable);
+            AssertBoth(100 - gems, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void TheAdBoost_WithNoAdvertTheGraphIsToldNone_WithOneWatchedItIsActivated()
+        {
+            SignInToTheMenu();
+            Assert.False(new CheckAdAvailable().Check());
+
+            // With an advert (the switch is back off before any assert): the graph shows it and hears it was watched.
+            Vungle.StandInAdvertAvailable = true;
+            bool available = new CheckAdAvailable().Check();
+            new ShowVungleAdState().Enter(_graph);
+            Vungle.StandInAdvertAvailable = false;
+            Assert.True(available);
+            Assert.Equal("OnAdWatched", Events().Last().Name);
+            Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(1) }, "RequestBoostAd", "OnBoostAdSuccess");
+
+            Assert.True(Boosts.I.State[1].Activated && Player.Boosts[1].Activated);
+            Assert.Equal(0, Save.I.AdGameOversCount);
+        }
+
+        [Fact]
+        public void MissionsReset_CostsTenGemsAndReopensTheFirstThree()
+        {
+            SignInToTheMenu();
+            Mission.I.state[0] = Mission.STATE_COMPLETED;
+
+            Request(new RequestServerState(), "RequestResetMissions", "OnResetMissionsSuccess");
+
+            Assert.Equal(Player.Ints("MissionState"), Mission.I.state);
+            AssertBoth(90, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void EnergyStatus_TheServersCountReachesTheEnergyModel()
+        {
+            SignInToTheMenu();
+            Player.Obj["Energy"] = 2;
+
+            Request(new RequestServerState(), "RequestEnergySystem");
+
+            Assert.True(EngineLoop.RunUntil(() => User.I.EnergySystem.Energy.Energy == 2, 300));
+            Assert.True(User.I.EnergySystem.Energy.NextEnergyIn > 0);
+        }
+
+        [Fact]
+        public void SupplyBoxOpen_GivesThePrizeCountsTheBoxAndTheRewardPopupShowsIt()
+        {
+            SignInToTheMenu();
+            int coins = Player.Int("UserCoins"), gems = Player.Int("UserDiamonds");
+            // The graph's part: the opened box's answer is its popup's result.
+            SupplyBoxResult result = default(SupplyBoxResult);
+            Registry.I.connection.addMessageHandler("ResponseSupplyBoxOpened", m => result = new SupplyBoxResult(m.GetInt(0), m.GetString(1)));
+
+            var open = new RequestWithResponse { Request = "RequestSupplyBoxOpen", Response = "ResponseSupplyBoxOpened" };
+            open.Enter(_graph);
+            Assert.True(EngineLoop.RunUntil(() => { open.Update(); return open.IsFinished && User.I.SupplyBoxSystem.SupplyBox.SupplyBoxes == 2; }, 300));
+            open.Exit();
+            // The reward window as its prefab holds it: a panel to fade.
+            var window = new GameObject("WinPopupSupplyBoxReward", typeof(UIPanel)).AddComponent<WinPopupSupplyBoxReward>();
+            var popup = new BoxSupplyRewardPopupState
+            {
+                Popup = new BBParameter<WinPopupSupplyBoxReward>(window),
+                Result = new BBParameter<SupplyBoxResult>(result)
+            };
+            popup.Enter(_graph);
+
+            Assert.Equal(2, Player.Int("SupplyBoxes"));
+            // Gems or coins: a boost is no prize while the boost is free to take, as every one is for a new account.
+            Assert.True(result.Prize == Prize.Gems ? Player.Int("UserDiamonds") > gems : Player.Int("UserCoins") > coins);
+            UILabel[] labels = window.GetComponentsInChildren<UILabel>(true);
+            Assert.Contains(labels, l => l.text == SupplyBoxUtils.GetName(result.Box));
+            Assert.Contains(labels, l => l.text == "BOX_PRIZE_" + result.Prize.ToUpper());
+        }
+
+        [Fact]
+        public void APurchase_WithTheStoreUnavailable_FailsAndGrantsNothing()
+        {
+            SignInToTheMenu();
+            var purchase = new MakePurchaseState { InApp = new BBParameter<string>("ProductDiamonds1") };
+            purchase.Enter(_graph);
+            purchase.Update();
+            purchase.Exit();
+
+            Assert.Null(InAppBehaviour.I.InAppManager.Controller);
+            Assert.Equal("OnPurchaseFailed", Events().Last().Name);
+            for (int i = 0; i < 60; i++)
+                EngineLoop.Frame();
+            AssertBoth(100, User.I.diamonds, "UserDiamonds");
+        }
+    }
+}
