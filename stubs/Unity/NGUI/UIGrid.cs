@@ -6,7 +6,6 @@ public class UIGrid : MonoBehaviour
 {
     public delegate void OnReposition();
 
-    public float cellWidth = 200f;
     public float cellHeight = 200f;
 
     public OnReposition onReposition;

@@ -8,7 +8,6 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
         Pending
     }
 

@@ -10,11 +10,6 @@ namespace UnityEngine
 
         internal AndroidJavaObject(object value) { this.value = value; }
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            throw new Exception("JNI: Unable to find class " + className + " (no Java VM on this platform)");
-        }
-
         public T Call<T>(string methodName, params object[] args)
         {
             CultureInfo locale = value as CultureInfo;

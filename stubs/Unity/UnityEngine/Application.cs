@@ -11,13 +11,12 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-        WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+        OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, LinuxPlayer = 13, WebGLPlayer = 17,
     }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
-    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+    public enum DeviceType { Desktop = 3 }
 
     public enum SystemLanguage
     {
@@ -42,8 +41,6 @@ namespace UnityEngine
         }
 
         public static bool isEditor { get { return false; } }
-
-        public static bool isPlaying { get { return true; } }
 
         public static NetworkReachability internetReachability
         {
@@ -140,8 +137,6 @@ namespace UnityEngine
             }
         }
 
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-
         // Megabytes.
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 
@@ -170,10 +165,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -183,18 +176,16 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
-            realtimeSinceStartup += dt;
         }
 
         internal static void SceneLoaded() { levelLoadTime = time; }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+            deltaTime = time = unscaledTime = levelLoadTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -208,19 +199,11 @@ namespace UnityEngine
 
         public static void Log(object message) { Console.WriteLine(Text(message)); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
 
         public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
 
-        public static void LogError(object message, Object context) { LogError(message); }
-
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
     }
@@ -231,21 +214,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return EngineLoop.KeyHeld(key); }
 
         public static bool GetKeyDown(KeyCode key) { return EngineLoop.KeyDown(key); }
-
-        public static bool GetKeyUp(KeyCode key) { return EngineLoop.KeyUp(key); }
-
-        public static int touchCount { get { return 0; } }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
-        N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Insert = 277, Home = 278, End = 279,
-        PageUp = 280, PageDown = 281, F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290,
-        F10 = 291, F11 = 292, F12 = 293, RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306,
-        RightAlt = 307, LeftAlt = 308, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, BackQuote = 96, Menu = 319,
+        Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitingFor;
@@ -23,7 +22,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 
@@ -36,7 +34,6 @@ namespace UnityEngine
             if (waitingFor is AsyncOperation) return ((AsyncOperation)waitingFor).isDone;
             if (Time.frameCount <= waitFrame) return false;
             if (waitingFor is WaitForSeconds) return Time.time >= resumeAt;
-            if (waitingFor is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= resumeAt;
             return true;
         }
 
@@ -75,7 +72,6 @@ namespace UnityEngine
                 waitingFor = y;
                 waitFrame = Time.frameCount;
                 if (y is WaitForSeconds) resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-                if (y is WaitForSecondsRealtime) resumeAt = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).seconds;
                 return;
             }
         }
@@ -86,13 +82,6 @@ namespace UnityEngine
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
@@ -117,8 +106,6 @@ namespace UnityEngine
         bool done;
 
         public bool isDone { get { return done; } }
-
-        public float progress { get { return done ? 1f : 0f; } }
 
         internal void Complete() { done = true; }
     }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -17,8 +16,8 @@ namespace UnityEngine
         static readonly List<string> sceneOrder = new List<string>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-        static HashSet<KeyCode> keysPressed = new HashSet<KeyCode>(), keysReleased = new HashSet<KeyCode>();
-        static HashSet<KeyCode> keysDownThisFrame = new HashSet<KeyCode>(), keysUpThisFrame = new HashSet<KeyCode>();
+        static HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
+        static HashSet<KeyCode> keysDownThisFrame = new HashSet<KeyCode>();
         static string pendingScene;
         static AsyncOperation pendingSceneOperation;
 
@@ -31,9 +30,7 @@ namespace UnityEngine
             LoadPendingScene();
             Time.Advance(deltaTime);
             keysDownThisFrame = keysPressed;
-            keysUpThisFrame = keysReleased;
             keysPressed = new HashSet<KeyCode>();
-            keysReleased = new HashSet<KeyCode>();
 
             List<MonoBehaviour> behaviours = LiveBehaviours();
             foreach (MonoBehaviour b in behaviours)
@@ -54,7 +51,6 @@ namespace UnityEngine
             StepCoroutines(true);
             ProcessDestroys();
             keysDownThisFrame = new HashSet<KeyCode>();
-            keysUpThisFrame = new HashSet<KeyCode>();
         }
 
         /// <summary>Runs frames until done() is true (checked before each frame); true if it became true.</summary>
@@ -89,31 +85,21 @@ namespace UnityEngine
             sceneBuilders.Clear();
             keysHeld.Clear();
             keysPressed.Clear();
-            keysReleased.Clear();
             keysDownThisFrame.Clear();
-            keysUpThisFrame.Clear();
             pendingScene = null;
             pendingSceneOperation = null;
             QuitRequested = false;
-            SceneManager.Reset();
             Application.Reset(dataPath);
             PlayerPrefs.Reset();
             Resources.Reset();
             Time.Reset();
         }
 
-        /// <summary>Presses or releases a key; GetKeyDown/GetKeyUp report the edge during the next frame.</summary>
+        /// <summary>Presses or releases a key; GetKeyDown reports the press during the next frame.</summary>
         public static void SetKey(KeyCode key, bool down)
         {
             if (down && keysHeld.Add(key)) keysPressed.Add(key);
-            if (!down && keysHeld.Remove(key)) keysReleased.Add(key);
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every active MonoBehaviour, as when the app goes to or leaves the background.</summary>
-        public static void SetPaused(bool paused)
-        {
-            foreach (MonoBehaviour b in LiveBehaviours())
-                if (b.isActiveAndEnabled && !b.destroyed) Invoke(b, "OnApplicationPause", paused);
+            if (!down) keysHeld.Remove(key);
         }
 
         /// <summary>True once Application.Quit was called (until Reset); the loop's owner stops on it.</summary>
@@ -123,7 +109,6 @@ namespace UnityEngine
 
         internal static bool KeyHeld(KeyCode key) { return keysHeld.Contains(key); }
         internal static bool KeyDown(KeyCode key) { return keysDownThisFrame.Contains(key); }
-        internal static bool KeyUp(KeyCode key) { return keysUpThisFrame.Contains(key); }
 
         // ---- objects ----
 
@@ -161,8 +146,7 @@ namespace UnityEngine
         internal static Component AddComponent(GameObject go, Type type, int depth)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t, depth);
+                if (req.m_Type0 != null && go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0, depth);
             if (type == typeof(Transform)) return go.transform;
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = go;
@@ -296,8 +280,6 @@ namespace UnityEngine
             return buildIndex >= 0 && buildIndex < sceneOrder.Count ? sceneOrder[buildIndex] : null;
         }
 
-        internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-
         // The requested scene replaces every object that was not kept with DontDestroyOnLoad.
         static void LoadPendingScene()
         {
@@ -308,7 +290,6 @@ namespace UnityEngine
             pendingSceneOperation = null;
             foreach (GameObject go in sceneObjects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyGameObject(go);
-            SceneManager.SetActive(name, SceneIndex(name));
             Time.SceneLoaded();
             try { sceneBuilders[name](); }
             catch (Exception e) { Debug.LogException(e); }
@@ -329,12 +310,6 @@ namespace UnityEngine
             coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == owner && (c == co || (routine != null && c.routine == routine))) Stop(c);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Point = 0, Bilinear = 1 }
 
     public class Texture : Object
     {
@@ -18,7 +18,7 @@ namespace UnityEngine
         public virtual int height { get { return texHeight; } set { texHeight = value; } }
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
     // Pixels are kept in memory; Apply has no GPU copy to update.
     public class Texture2D : Texture
@@ -31,28 +31,18 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.format = format;
             pixels = new Color[width * height];
         }
-
-        public TextureFormat format { get; private set; }
 
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
-        }
-
         public void Apply() { }
     }
 
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum RenderTextureFormat { ARGB32 = 0 }
 
     public class RenderTexture : Texture
     {
@@ -107,17 +97,12 @@ namespace UnityEngine
             spriteRect = rect;
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(texture, rect); }
-
-        public Texture2D texture { get { return spriteTexture; } }
-
         public Rect rect { get { return spriteRect; } }
     }
 
     // A placeholder clip: no samples.
     public class AudioClip : Object
     {
-        public float length { get { return 0f; } }
     }
 
     public class Font : Object
@@ -126,9 +111,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        [SerializeField] Color materialColor = Color.white;
-
-        public Color color { get { return materialColor; } set { materialColor = value; } }
     }
 
     public class AudioSource : Behaviour
@@ -156,17 +138,12 @@ namespace UnityEngine
 
         // One-shots layer over the source without changing what it plays.
         public void PlayOneShot(AudioClip clip) { }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class Renderer : Component
     {
-        [SerializeField] bool rendererEnabled = true;
         [SerializeField] int order;
         [SerializeField] string layerName = "Default";
-
-        public bool enabled { get { return rendererEnabled; } set { rendererEnabled = value; } }
 
         public string sortingLayerName { get { return layerName; } set { layerName = value; } }
 
@@ -177,21 +154,18 @@ namespace UnityEngine
     {
         [SerializeField] Sprite rendererSprite;
         [SerializeField] Color rendererColor = Color.white;
-        [SerializeField] bool rendererFlipX, rendererFlipY;
+        [SerializeField] bool rendererFlipX;
 
         public Sprite sprite { get { return rendererSprite; } set { rendererSprite = value; } }
 
         public Color color { get { return rendererColor; } set { rendererColor = value; } }
 
         public bool flipX { get { return rendererFlipX; } set { rendererFlipX = value; } }
-
-        public bool flipY { get { return rendererFlipY; } set { rendererFlipY = value; } }
     }
 
     public class Camera : Behaviour
     {
         [SerializeField] float cameraOrthographicSize = 5f;
-        [SerializeField] bool cameraOrthographic;
         [SerializeField] RenderTexture cameraTargetTexture;
 
         // Null renders to the screen.
@@ -214,30 +188,20 @@ namespace UnityEngine
         }
 
         public float orthographicSize { get { return cameraOrthographicSize; } set { cameraOrthographicSize = value; } }
-
-        public bool orthographic { get { return cameraOrthographic; } set { cameraOrthographic = value; } }
-
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
     }
 
     public class Collider : Component
     {
-        [SerializeField] bool colliderEnabled = true;
-
-        public bool enabled { get { return colliderEnabled; } set { colliderEnabled = value; } }
     }
 
     public class BoxCollider : Collider
     {
         [SerializeField] Vector3 boxSize = Vector3.one;
-        [SerializeField] Vector3 boxCenter;
 
         public Vector3 size { get { return boxSize; } set { boxSize = value; } }
-
-        public Vector3 center { get { return boxCenter; } set { boxCenter = value; } }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
@@ -269,13 +233,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
     }
 
     // Hermite curve through its keys, clamped before the first and after the last.
@@ -283,8 +240,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
         public float Evaluate(float time)
         {

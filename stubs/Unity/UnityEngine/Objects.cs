@@ -19,8 +19,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
@@ -59,31 +57,9 @@ namespace UnityEngine
             go.dontDestroyOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null, true); }
-
-        public static Object Instantiate(Object original, Transform parent) { return EngineLoop.Clone(original, parent, false); }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return EngineLoop.Clone(original, parent, instantiateInWorldSpace);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = EngineLoop.Clone(original, null, true);
-            Transform t = clone is GameObject ? ((GameObject)clone).transform : (clone is Component ? ((Component)clone).transform : null);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original, null, true); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineLoop.Clone(original, parent, false); }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)EngineLoop.Clone(original, parent, worldPositionStays);
-        }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
@@ -99,8 +75,6 @@ namespace UnityEngine
             foreach (Object o in EngineLoop.FindObjects(typeof(T))) found.Add((T)o);
             return found.ToArray();
         }
-
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(EngineLoop.FindObjects(type)).ToArray(); }
     }
 
     public sealed class GameObject : Object
@@ -111,8 +85,6 @@ namespace UnityEngine
         // A prefab or loaded asset: outside the scene, gets no messages until instantiated.
         internal bool isAsset;
         string tagName = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, EngineLoop.CreatingAsset) { }
 
@@ -201,20 +173,7 @@ namespace UnityEngine
             return new List<T>(EnumerateInChildren<T>(includeInactive)).ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 
         // Calls the method on every MonoBehaviour of this object and its active children, enabled or not.
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
@@ -264,14 +223,6 @@ namespace UnityEngine
                 if (go.tagName == tag && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.SceneObjects())
-                if (go.tagName == tag && go.activeInHierarchy) found.Add(go);
-            return found.ToArray();
-        }
     }
 
     public class Component : Object
@@ -290,19 +241,9 @@ namespace UnityEngine
             set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObjectRef.tag; }
-            set { gameObjectRef.tag = value; }
-        }
-
         public bool CompareTag(string tag) { return gameObjectRef.CompareTag(tag); }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(false); }
 
@@ -312,19 +253,10 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
-        public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
-
         public void BroadcastMessage(string methodName) { gameObjectRef.BroadcastMessage(methodName); }
-
-        public void BroadcastMessage(string methodName, object parameter) { gameObjectRef.BroadcastMessage(methodName, parameter); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            gameObjectRef.BroadcastMessage(methodName, parameter, options);
-        }
     }
 
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { RequireReceiver = 0 }
 
     public class Behaviour : Component
     {
@@ -348,27 +280,11 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, routine, null); }
-
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, null, routine); }
-
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        // Awake and OnEnable run at creation, as for an asset.
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            EngineLoop.WakeAsset(so);
-            return so;
-        }
-
         internal static ScriptableObject CreateUnawakened(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's PlayerPrefs: ints, floats and strings kept in PlayerPrefs.json under Application.persistentDataPath.
+// Stand-in for the engine's PlayerPrefs: ints and strings kept in PlayerPrefs.json under Application.persistentDataPath.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -11,7 +11,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -38,14 +37,6 @@ namespace UnityEngine
             return Data.Ints.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float v;
-            return Data.Floats.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
         public static string GetString(string key) { return GetString(key, ""); }
 
         public static string GetString(string key, string defaultValue)
@@ -61,13 +52,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.Floats[key] = value;
-            Save();
-        }
-
         public static void SetString(string key, string value)
         {
             Remove(key);
@@ -77,7 +61,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
+            return Data.Ints.ContainsKey(key) || Data.Strings.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -97,7 +81,6 @@ namespace UnityEngine
         static void Remove(string key)
         {
             Data.Ints.Remove(key);
-            Data.Floats.Remove(key);
             Data.Strings.Remove(key);
         }
 

@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         // The same path and type give the same object until EngineLoop.Reset.
         public static Object Load(string path, Type systemTypeInstance)
         {

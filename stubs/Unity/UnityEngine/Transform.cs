@@ -18,16 +18,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentRef != null) t = t.parentRef;
-                return t;
-            }
-        }
-
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
@@ -47,13 +37,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentRef)
-                if (t == other) return true;
-            return false;
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -14,19 +13,13 @@ namespace UnityEngine
         static readonly object inFlightLock = new object();
         static int inFlight;
 
-        readonly Task task;
         volatile bool done;
         byte[] body;
         string failure;
 
-        public WWW(string url) : this(url, null, null) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
         // POST when postData is given, GET otherwise; header names are sent as given (a "host" header replaces the Host).
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
             if (postData != null)
             {
@@ -45,7 +38,7 @@ namespace UnityEngine
                     else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
             lock (inFlightLock) inFlight++;
-            task = Send(request);
+            Send(request);
         }
 
         // A frame of a real player lasts real time: while a request is in flight the frame waits up to
@@ -63,10 +56,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
                 {
                     body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) headers[h.Key] = string.Join(", ", h.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
-                    responseHeaders = headers;
                     if ((int)response.StatusCode >= 400) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -87,20 +76,12 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
-
-        public bool isDone { get { return done; } }
-
         public override bool keepWaiting { get { return !done; } }
 
         // Null on success; the transport failure or the HTTP status line otherwise.
         public string error { get { return done ? failure : null; } }
 
         public byte[] bytes { get { return done ? body : new byte[0]; } }
-
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
-
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
         public void Dispose() { }
     }

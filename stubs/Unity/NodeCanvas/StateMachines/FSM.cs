@@ -16,11 +16,6 @@ namespace NodeCanvas.StateMachines
             _owner = owner;
         }
 
-        public FSMOwner owner
-        {
-            get { return _owner; }
-        }
-
         public void SendEvent(string name)
         {
             Post(new GraphEvent(name, null, _owner, false));
