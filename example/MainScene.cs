@@ -59,7 +59,7 @@ namespace Example
             { "WinPopupQuit", new[] { typeof(WinNGUIElement) } },
             { "WinPlay", new[] { typeof(WinPlay) } },
             { "WinReplay", new[] { typeof(WinNGUIElement) } },
-            { "WinTouchController", new[] { typeof(WinTouchController) } },
+            { "WinTouchController", new[] { typeof(WinTouchController), typeof(Caves.UI.Touch.WinTouchControllerRunner) } },
             { "WinMenuHeader", new[] { typeof(WinMenuHeader) } },
             { "WinMenu", new[] { typeof(WinMenu) } },
             { "WinGameOverHeader", new[] { typeof(WinNGUIElement) } },

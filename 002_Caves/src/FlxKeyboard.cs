@@ -23,11 +23,6 @@ public class FlxKeyboard{
         return index >= 0 && _current[index] > 0;
     }
 
-    public bool justPressed(string Key){
-        int index = System.Array.IndexOf(Names, Key);
-        return index >= 0 && _current[index] == 1;
-    }
-
     public bool justReleased(string Key){
         int index = System.Array.IndexOf(Names, Key);
         return index >= 0 && _current[index] == -1;

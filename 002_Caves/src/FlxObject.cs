@@ -11,9 +11,7 @@ public class FlxObject : FlxBasic{
     public const uint RIGHT   = 0x0010;
     public const uint UP      = 0x0100;
     public const uint DOWN    = 0x1000;
-    public const uint CEILING = UP;
     public const uint FLOOR   = DOWN;
-    public const uint ANY     = LEFT | RIGHT | UP | DOWN;
 
     /// <summary>
     /// Separation accepts an overlap up to both objects' moves this frame plus this many pixels;
