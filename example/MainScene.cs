@@ -96,6 +96,49 @@ namespace Example
         };
 
         /// <summary>
+        /// What the prefabs' parts hold that the engine's blanks lack and their code reads (GetComponent,
+        /// GetComponentInChildren, GetChild), by prefab and field (a dotted path through [Serializable] parts of the
+        /// prefab's component): the components of the field's own object, then one array a child. A component array
+        /// gets one element a child.
+        /// </summary>
+        private static readonly Dictionary<string, Type[][]> PrefabParts = new Dictionary<string, Type[][]>
+        {
+            { "HatInfo.BuyViaCoins", PriceButton },
+            { "HatInfo.BuyViaDiamonds", PriceButton },
+            { "HatInfo.Equip", ClickButton },
+            { "UpgradeInfo.Buy", PriceButton },
+            { "UpgradeInfo.Progress", Pips(15) },
+            { "OutfitInfo._buyViaDiamonds", PriceButton },
+            { "OutfitInfo._equip", ClickButton },
+            { "OutfitInfo._lockedView._powerSprites", Pips(4) },
+            { "OutfitInfo._lockedView._powerLabels", Pips(4) },
+            { "OutfitInfo._unlockedView._upgradeButton", new[] { new[] { typeof(Caves.UI.Badges.OutfitUpgradeBadge) } } },
+            { "OutfitUpgradeInfo._buyViaCoins", PriceButton },
+            { "OutfitUpgradeInfo._buyViaDiamonds", PriceButton },
+            { "OutfitUpgradeInfo._progress", Pips(15) },
+            { "BoostInfo._buyViaDiamonds", PriceButton },
+            { "BoostInfo._buyViaAd", ClickButton },
+            { "BoostInfo._free", ClickButton },
+            { "WinOptions._soundToggle", Toggle },
+            { "WinOptions._ghostsToggle", Toggle },
+            { "WinOptions._gpSignIn", Toggle },
+        };
+
+        // A button whose click sends an FSM event with an id, with or without its price label beneath; an options
+        // toggle's localized label; n bare children (progress pips, array elements).
+        private static Type[][] ClickButton { get { return new[] { new[] { typeof(FSMClickSenderInteger) } }; } }
+        private static Type[][] PriceButton { get { return new[] { new[] { typeof(FSMClickSenderInteger) }, new[] { typeof(UILabel) } }; } }
+        private static Type[][] Toggle { get { return new[] { Type.EmptyTypes, new[] { typeof(UILabel), typeof(UILocalize) } }; } }
+
+        private static Type[][] Pips(int n)
+        {
+            var parts = new Type[n + 1][];
+            for (int i = 0; i <= n; i++)
+                parts[i] = Type.EmptyTypes;
+            return parts;
+        }
+
+        /// <summary>
         /// The build's scenes, in build order, and its Resources folder: ConfigSettings.json ships beside the program.
         /// </summary>
         public static void Register()
@@ -159,15 +202,15 @@ namespace Example
                 FieldInfo field = typeof(NewUIProvider).GetField(prefab.Key);
                 // The blank object the engine put in the unset field gives way to the prefab.
                 UnityEngine.Object.DestroyImmediate((GameObject)field.GetValue(provider));
-                GameObject go = new GameObject(prefab.Key);
-                go.transform.SetParent(prefabs.transform, false);
-                bool widget = prefab.Value[prefab.Value.Length - 1].IsSubclassOf(typeof(UIRect));
-                if (!widget)
-                    go.AddComponent(prefab.Key.StartsWith("Win") ? typeof(UIPanel) : typeof(UIWidget));
-                foreach (Type component in prefab.Value)
-                    go.AddComponent(component);
-                field.SetValue(provider, go);
+                field.SetValue(provider, Prefab(prefab.Key, prefabs, prefab.Value));
             }
+            foreach (KeyValuePair<string, Type[][]> part in PrefabParts)
+                AddParts(part.Key, part.Value, provider);
+            // The debug window's row is a prefab of its own.
+            WinDebug debug = provider.WinDebug.GetComponent<WinDebug>();
+            FieldInfo row = typeof(WinDebug).GetField("_incDecPrefab", BindingFlags.Instance | BindingFlags.NonPublic);
+            UnityEngine.Object.DestroyImmediate((GameObject)row.GetValue(debug));
+            row.SetValue(debug, Prefab("DebugIncDec", prefabs, new[] { typeof(DebugIncDec) }));
             roots.Add(ui);
 
             roots.Add(Root("Tweener", typeof(Tweener)));
@@ -193,6 +236,65 @@ namespace Example
 
             foreach (GameObject root in roots)
                 Activate(root);
+        }
+
+        /// <summary>
+        /// A prefab under the holder with its components, after the rect PrefabComponents tells of.
+        /// </summary>
+        private static GameObject Prefab(string name, GameObject holder, Type[] components)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(holder.transform, false);
+            bool widget = components[components.Length - 1].IsSubclassOf(typeof(UIRect));
+            if (!widget)
+                go.AddComponent(name.StartsWith("Win") ? typeof(UIPanel) : typeof(UIWidget));
+            foreach (Type component in components)
+                go.AddComponent(component);
+            return go;
+        }
+
+        /// <summary>
+        /// One PrefabParts entry, after the engine filled the blank fields: finds the field's object from the prefab's
+        /// last component and gives it its components and children.
+        /// </summary>
+        private static void AddParts(string path, Type[][] parts, NewUIProvider provider)
+        {
+            string[] names = path.Split('.');
+            GameObject prefab = (GameObject)typeof(NewUIProvider).GetField(names[0]).GetValue(provider);
+            Type[] components = PrefabComponents[names[0]];
+            object owner = prefab.GetComponent(components[components.Length - 1]);
+            FieldInfo field = null;
+            for (int i = 1; i < names.Length; i++)
+            {
+                if (field != null)
+                    owner = field.GetValue(owner);
+                field = owner.GetType().GetField(names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            }
+            object value = field.GetValue(owner);
+            if (value is Array)
+            {
+                // The engine left it empty: one element a child, on the prefab's object.
+                Type element = value.GetType().GetElementType();
+                Array elements = Array.CreateInstance(element, parts.Length - 1);
+                for (int i = 1; i < parts.Length; i++)
+                    elements.SetValue(Child(prefab, names[names.Length - 1] + i, parts[i]).AddComponent(element), i - 1);
+                field.SetValue(owner, elements);
+                return;
+            }
+            GameObject go = value is GameObject ? (GameObject)value : ((Component)value).gameObject;
+            foreach (Type component in parts[0])
+                go.AddComponent(component);
+            for (int i = 1; i < parts.Length; i++)
+                Child(go, go.name + i, parts[i]);
+        }
+
+        private static GameObject Child(GameObject parent, string name, Type[] components)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            foreach (Type component in components)
+                child.AddComponent(component);
+            return child;
         }
 
         private static SpriteContainer BlankArt()

@@ -151,7 +151,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = go;
             go.components.Add(c);
-            FillBlankFields(c, depth);
+            FillBlankFields(c, c, depth);
             if (go.activeInHierarchy) Activate(c);
             return c;
         }
@@ -420,13 +420,14 @@ namespace UnityEngine
                         yield return f;
         }
 
-        static void FillBlankFields(Component c, int depth)
+        // The fields of a component, or of a [Serializable] part of one (owner: the component whose object holds the blanks).
+        static void FillBlankFields(object c, Component owner, int depth)
         {
-            Type stop = c is MonoBehaviour ? typeof(MonoBehaviour) : typeof(Component);
+            Type stop = c is MonoBehaviour ? typeof(MonoBehaviour) : c is Component ? typeof(Component) : typeof(object);
             foreach (FieldInfo f in SerializedFields(c.GetType(), stop))
             {
                 if (f.GetValue(c) != null) continue;
-                object blank = BlankValue(f.FieldType, f.Name, c, f.DeclaringType, depth);
+                object blank = BlankValue(f.FieldType, f.Name, owner, f.DeclaringType, depth);
                 if (blank != null) f.SetValue(c, blank);
             }
         }
@@ -443,6 +444,14 @@ namespace UnityEngine
             {
                 GameObject child = NewChild(owner, name);
                 return AddComponent(child, type, depth + 1);
+            }
+            // The engine never leaves a field of one of the game's [Serializable] classes null.
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
+                && !type.IsGenericType && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                object part = Activator.CreateInstance(type);
+                FillBlankFields(part, owner, depth + 1);
+                return part;
             }
             return null;
         }

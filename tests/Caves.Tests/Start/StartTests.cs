@@ -1,5 +1,6 @@
 extern alias backend;
 using System.Linq;
+using System.Reflection;
 using Caves.ApplicationManager;
 using Caves.src;
 using NodeCanvas.Framework;
@@ -63,6 +64,29 @@ namespace Caves.Tests.Start
             Assert.True(score > 0 && PlayState.Instance.GameTimer > 1 && PlayState.Instance.GameCoins > 0);
             Assert.Equal(coins + PlayState.Instance.GameCoins, _server.Db.Get(backend::Backend.Db.PlayerObjects, userId).Value<int>("UserCoins"));
             Assert.Equal(score, _server.Db.Get("TableA", userId).Value<int>("Score"));
+        }
+
+        [Fact]
+        public void InTheMenu_EveryWindowOfPlayStateFSMButTheRunsHud_OpensAndClosesThroughGui()
+        {
+            StartBackend();
+            RunUntil("OnGameDataLoaded");
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
+            PlayStateFSM fsm = GameObject.FindWithTag("PlayStateFSM").GetComponent<PlayStateFSM>();
+
+            // What the absent graph shows: Gui.show calls OnShow itself, so a window's fault reaches the test.
+            // wPlay is the run's HUD, shown once a Play state has set the run's boosts.
+            foreach (PropertyInfo window in typeof(PlayStateFSM).GetProperties()
+                         .Where(p => typeof(WindowElementBase).IsAssignableFrom(p.PropertyType) && p.Name != "wPlay"))
+            {
+                var w = (WindowElementBase)window.GetValue(fsm);
+                Gui.show(w);
+                EngineLoop.Frame();
+                Assert.True(w.visible, window.Name);
+                Gui.hide(w);
+                EngineLoop.Frame();
+                Assert.False(w.visible, window.Name);
+            }
         }
 
         [Theory]
