@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using Caves.UI.Keyboard;
 using NodeCanvas.Framework;
 using UnityEngine;
@@ -13,9 +12,9 @@ namespace Example
     /// Stands in for the play-state FSM graph asset, which did not come with the code (graphs are engine assets,
     /// like scenes). It plays only the few calls the start needs, on the graph's object and a frame after the
     /// event, as a graph's transition would:
-    /// - "OnSignUpStarted": the keyboard and the sign-up window are shown; a frame later the keyboard's Enter is
-    ///   clicked, so the window submits the nickname it generated (the user's part, played here so the start
-    ///   runs unattended); the window raises "OnSignUpClicked"(name).
+    /// - "OnSignUpStarted": the keyboard and the sign-up window are shown; a second later the keyboard's Enter is
+    ///   pressed, so the window submits the name in its field, the one it generated unless one was typed (the
+    ///   user's part, played here so the start runs unattended); the window raises "OnSignUpClicked"(name).
     /// - "OnSignUpClicked"(name): both are hidden and PlayStateFSM.Register(name) is called.
     /// - "OnGameDataLoaded": PlayStateFSM.SwitchToMode(PSMode.Menu), and the menu and its header are shown.
     /// Every other event is left to whoever reads the event log (the start prints each one).
@@ -73,9 +72,8 @@ namespace Example
             // The keyboard first: the window's input field hooks onto the keyboard shown when it is enabled.
             Gui.show(_fsm.wKeyboard);
             Gui.show(_fsm.wPopupSignUp);
-            yield return null;
-            var enter = (UIButton)typeof(WinKeyboard).GetField("_enter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_fsm.wKeyboard);
-            UICamera.Click(enter.gameObject);
+            yield return new WaitForSeconds(1);
+            ((WinKeyboard)_fsm.wKeyboard).OnEnterPressed();
         }
     }
 }

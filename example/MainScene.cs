@@ -5,12 +5,18 @@ using System.IO;
 using System.Reflection;
 using Caves.ApplicationManager.Configuration;
 using Caves.CameraUtils;
+using Caves.Energy;
 using Caves.InApps;
+using Caves.SupplyBox;
 using Caves.System;
 using Caves.System.Reload;
 using Caves.System.RuntimeDebug;
 using Caves.UI;
+using Caves.UI.Atomic;
+using Caves.UI.Badges;
+using Caves.UI.Helpers;
 using Caves.UI.Keyboard;
+using Caves.UI.MainMenu;
 using Caves.UI.Parts;
 using Caves.UI.Popups;
 using NodeCanvas.StateMachines;
@@ -41,7 +47,7 @@ namespace Example
             { "WinOptionsButton", new[] { typeof(WinNGUIElement) } },
             { "WinKeyboard", new[] { typeof(WinKeyboard) } },
             { "WinPopupNoButtonsPrefab", new[] { typeof(WinPopupNoButtons) } },
-            { "WinPopupNeedCoins", new[] { typeof(WinPopupNeedCurrency) } },
+            { "WinPopupNeedCoins", new[] { typeof(WinPopupNeedCoins) } },
             { "WinPopupAdNotAvailable", new[] { typeof(WinNGUIElement) } },
             { "WinPopupAdReviveSuccess", new[] { typeof(WinNGUIElement) } },
             { "WinPopupAdReward", new[] { typeof(WinNGUIElement) } },
@@ -122,6 +128,35 @@ namespace Example
             { "WinOptions._soundToggle", Toggle },
             { "WinOptions._ghostsToggle", Toggle },
             { "WinOptions._gpSignIn", Toggle },
+            { "WinGameOver._buttons", new[] { new[] { typeof(UIPanel) } } },
+            { "WinGameOver._levelUp", new[] { new[] { typeof(UIWidget) } } },
+            { "WinMissions.missionsInProgress", Pips(3) },
+        };
+
+        /// <summary>
+        /// What the prefabs hold that no field of theirs names, by prefab: a child each, named after its last
+        /// component, that the window's code reaches by type (IOnShowListener, GetComponentsInChildren) or the engine
+        /// by its messages (OnClick, Update); a widget the part reads from its own object comes first.
+        /// </summary>
+        private static readonly Dictionary<string, Type[][]> PrefabChildren = new Dictionary<string, Type[][]>
+        {
+            { "WinLeagues", new[] { new[] { typeof(LeagueInfoCurrent) }, new[] { typeof(LeagueCurrentStatus) }, new[] { typeof(MedalsInfo) } } },
+            { "WinPopupResult", new[] { new[] { typeof(LeagueInfoPrevious) }, new[] { typeof(LeaguePreviousStatus) } } },
+            { "WinPlay", new[] { new[] { typeof(HealthBar) }, new[] { typeof(MissionsInGame) }, new[] { typeof(UILabel), typeof(CoinsInGameLabel) } } },
+            { "WinMenuHeader", new[] { new[] { typeof(UILabel), typeof(CoinsLabel) }, new[] { typeof(UILabel), typeof(DiamondsLabel) }, new[] { typeof(UISlider), typeof(LevelScoreSlider) } } },
+            {
+                "WinMenu", new[]
+                {
+                    new[] { typeof(ChatOpener) }, new[] { typeof(SupplyBoxButtonSwitcher) }, new[] { typeof(AutoEnergyBar) },
+                    new[] { typeof(MinimumEnergyBar) }, new[] { typeof(MaximumEnergyBar) }, new[] { typeof(UIPanel), typeof(WinMenuFooter) },
+                    // The buttons to the hats, the upgrades, the outfits and the missions, with their badges.
+                    new[] { typeof(UI2DSprite), typeof(CurrentHatIcon), typeof(HatLevelBadge), typeof(HatBadge) }, new[] { typeof(UpgradesBadge) },
+                    new[] { typeof(UISprite), typeof(CurrentOutfitIcon), typeof(OutfitLevelBadge) }, new[] { typeof(MissionBadge) }
+                }
+            },
+            { "WinOptions", new[] { new[] { typeof(FeedbackOpener) } } },
+            { "WinHallOfFame", new[] { new[] { typeof(HallOfFameAnalitika) } } },
+            { "WinPopupLoading", new[] { new[] { typeof(UILabel), typeof(RandomTip) }, new[] { typeof(PlayerReplayLoadingInfo) } } },
         };
 
         // A button whose click sends an FSM event with an id, with or without its price label beneath; an options
@@ -206,6 +241,10 @@ namespace Example
             }
             foreach (KeyValuePair<string, Type[][]> part in PrefabParts)
                 AddParts(part.Key, part.Value, provider);
+            foreach (KeyValuePair<string, Type[][]> children in PrefabChildren)
+                foreach (Type[] components in children.Value)
+                    Child((GameObject)typeof(NewUIProvider).GetField(children.Key).GetValue(provider), components[components.Length - 1].Name, components);
+            AddValues(provider);
             // The debug window's row is a prefab of its own.
             WinDebug debug = provider.WinDebug.GetComponent<WinDebug>();
             FieldInfo row = typeof(WinDebug).GetField("_incDecPrefab", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -214,20 +253,29 @@ namespace Example
             roots.Add(ui);
 
             roots.Add(Root("Tweener", typeof(Tweener)));
+            roots.Add(Root("GoogleAnalytics", typeof(GoogleAnalyticsV3)));
             roots.Add(Root("RenderOrder", typeof(RenderOrder)));
             roots.Add(Root("InApps", typeof(InAppBehaviour)));
             // The object the touch pads hand their presses to.
             roots.Add(Root("Main", typeof(Main)));
-            // The reload on tournament end or lost connection, the debug console's commands and the two frame
-            // counters (the console's and the one a run reports).
-            roots.Add(Root("System", typeof(CrashReporterInitializer), typeof(ReloadTrigger), typeof(DebugConsoleInitiliazer),
-                           typeof(Caves.System.RuntimeDebug.FPSDisplay), typeof(Caves.Utils.FPSDisplay)));
+            // The reload on tournament end or lost connection (a resume after five minutes asleep drops the session),
+            // the debug console's commands and the two frame counters (the console's and the one a run reports).
+            GameObject system = Root("System", typeof(CrashReporterInitializer), typeof(ReloadTrigger), typeof(DebugConsoleInitiliazer),
+                                     typeof(Caves.System.RuntimeDebug.FPSDisplay), typeof(Caves.Utils.FPSDisplay));
+            Set(system.GetComponent<ReloadTrigger>(), "_maxSleepSeconds", 300);
+            roots.Add(system);
 
             GameObject camera = Root("Main Camera", typeof(Camera), typeof(CameraKeepWidth), typeof(CameraFade));
             camera.tag = "MainCamera";
             roots.Add(camera);
 
             GameObject nguiRoot = Root("NGUIRoot", typeof(UIRoot));
+            // The popups the graph's states are handed (its blackboard's values), hidden once awake.
+            WinNGUIElement[] popups =
+            {
+                Child(nguiRoot, "WinSimplePopup", typeof(UIPanel), typeof(WinSimplePopup)).GetComponent<WinNGUIElement>(),
+                Child(nguiRoot, "WinPopupSupplyBoxReward", typeof(UIPanel), typeof(WinPopupSupplyBoxReward)).GetComponent<WinNGUIElement>()
+            };
             roots.Add(nguiRoot);
 
             GameObject fsm = Root("PlayStateFSM", typeof(FSMOwner), typeof(PlayStateFSM), typeof(AndroidBackButton), typeof(AbsentGraph));
@@ -236,6 +284,31 @@ namespace Example
 
             foreach (GameObject root in roots)
                 Activate(root);
+            foreach (WinNGUIElement popup in popups)
+                popup.visible = false;
+        }
+
+        /// <summary>
+        /// The values the prefabs' parts hold beyond their blanks: the keyboard's keys, the shop's products, the
+        /// three leagues' prizes, the missions of a run and its level bar.
+        /// </summary>
+        private static void AddValues(NewUIProvider provider)
+        {
+            // One key a character the sign-up name takes, named by it: WinKeyboard hooks each by its name.
+            var symbols = (Transform)Get(provider.WinKeyboard.GetComponent<WinKeyboard>(), "_symbols");
+            foreach (char symbol in "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789-")
+                Child(symbols.gameObject, symbol.ToString(), typeof(UIButton));
+            // One row a product InAppManager registers, named by its id, with its buy button.
+            for (int i = 1; i <= 6; i++)
+                foreach (string product in new[] { "Product" + i, "ProductDiamonds" + i })
+                    Child(Child(provider.WinShop, product, typeof(UIWidget), typeof(ProductInfo)), "Buy", typeof(FSMBuyClickSender));
+            for (int league = 0; league < 3; league++)
+                Set(Child(provider.WinLeagues, "LeaguePrizeInfo" + league, typeof(LeaguePrizeInfo)).GetComponent<LeaguePrizeInfo>(), "_league", league);
+            MissionsInGame missions = provider.WinPlay.GetComponentInChildren<MissionsInGame>(true);
+            missions.missionsInProgress = new[] { Child(missions.gameObject, "Mission1", typeof(UILabel)).GetComponent<UILabel>(),
+                                                  Child(missions.gameObject, "Mission2", typeof(UILabel)).GetComponent<UILabel>(),
+                                                  Child(missions.gameObject, "Mission3", typeof(UILabel)).GetComponent<UILabel>() };
+            Set(Child(provider.WinPlay, "LevelScoreSlider", typeof(UISlider), typeof(LevelScoreSlider)).GetComponent<LevelScoreSlider>(), "_inGame", true);
         }
 
         /// <summary>
@@ -288,7 +361,7 @@ namespace Example
                 Child(go, go.name + i, parts[i]);
         }
 
-        private static GameObject Child(GameObject parent, string name, Type[] components)
+        private static GameObject Child(GameObject parent, string name, params Type[] components)
         {
             GameObject child = new GameObject(name);
             child.transform.SetParent(parent.transform, false);
@@ -323,6 +396,11 @@ namespace Example
         private static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        private static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
         }
     }
 }

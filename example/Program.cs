@@ -13,8 +13,9 @@ namespace Example
     /// <summary>
     /// The start: the engine's part for the game. It points the back-end client at the API, opens the first
     /// scene (ApplicationInitializer, which loads "Main" and starts the application) and runs frames at 60 a
-    /// second until the game quits or Ctrl+C. Lines typed on standard input go to the debug console between
-    /// frames. The game's own log lines and each graph event (the graphs are absent) are what it prints.
+    /// second until the game quits or Ctrl+C (which pauses the application first). Lines typed on standard input
+    /// go to the debug console between frames. The game's own log lines and each graph event (the graphs are
+    /// absent) are what it prints.
     /// </summary>
     public static class Program
     {
@@ -66,6 +67,9 @@ namespace Example
                 if (wait > 0)
                     Thread.Sleep((int)wait);
             }
+            // Ctrl+C is the user leaving the game: the application is paused first, as on a phone.
+            if (stop.IsSet)
+                EngineLoop.Pause(true);
             return 0;
         }
     }

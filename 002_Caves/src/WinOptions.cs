@@ -68,10 +68,12 @@ public class WinOptions : WinNGUIElement
         if (Sounds.I.stateSound)
         {
             Sounds.I.pauseSound();
+            Caves.ApplicationManager.AM.I.SoundManager.PauseSound();
         }
         else
         {
             Sounds.I.unpauseSound();
+            Caves.ApplicationManager.AM.I.SoundManager.UnpauseSound();
         }
         UpdateLabels();
     }

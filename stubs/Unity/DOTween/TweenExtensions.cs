@@ -1,15 +1,28 @@
 // Stand-in for DOTween's TweenExtensions: control of a created tween (Kill, Complete, Restart, Duration).
+using UnityEngine;
+
 namespace DG.Tweening
 {
     public static class TweenExtensions
     {
+        /// <summary>True when the call is to be ignored: a dead or sequenced tween, or a null one (logged, as the plug-in does).</summary>
+        private static bool Ignored(Tween t)
+        {
+            if (t == null)
+            {
+                Debug.LogWarning("DOTween: this Tween is null");
+                return true;
+            }
+            return !t.active || t.isSequenced;
+        }
+
         /// <summary>
         /// Kills the tween (after sending it to its end when complete is true); a dead tween ignores later calls, and
         /// one inside a Sequence lives and dies with it.
         /// </summary>
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (!t.active || t.isSequenced)
+            if (Ignored(t))
             {
                 return;
             }
@@ -23,7 +36,7 @@ namespace DG.Tweening
         /// <summary>Sends the tween to its end (OnStart of what had not started runs) and kills it; no effect on infinite loops.</summary>
         public static void Complete(this Tween t)
         {
-            if (!t.active || t.isSequenced || t.loops < 0)
+            if (Ignored(t) || t.loops < 0)
             {
                 return;
             }
@@ -43,7 +56,7 @@ namespace DG.Tweening
         /// <summary>Rewinds to the start (values back, OnStart again) and plays; includeDelay false skips the delay.</summary>
         public static void Restart(this Tween t, bool includeDelay = true)
         {
-            if (!t.active || t.isSequenced)
+            if (Ignored(t))
             {
                 return;
             }

@@ -1,10 +1,9 @@
-// Stand-in for UniWebView 2's web view component: there is no browser; it records its url and Load/Show/Hide calls, and a Load reports failure on the next frame.
-using System.Collections.Generic;
+// Stand-in for UniWebView 2's web view component: there is no browser; a Load completes the next frame and Show records the page shown.
 using UnityEngine;
 
 /// <summary>
-/// Driver: <c>UniWebView.StandInCalls</c> holds every view's calls in order, as "Load url", "Show url",
-/// "Hide url". The frame after Load, OnLoadComplete is raised with success false.
+/// Driver: <c>UniWebView.StandInShown</c> is the view whose page is shown (null once hidden);
+/// <c>StandInUserClose()</c> is the user's close, asked of OnWebViewShouldClose as the plug-in does.
 /// </summary>
 public class UniWebView : MonoBehaviour
 {
@@ -12,11 +11,10 @@ public class UniWebView : MonoBehaviour
 
     public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
 
-    public static readonly List<string> StandInCalls = new List<string>();
+    public static UniWebView StandInShown;
 
     public event LoadCompleteDelegate OnLoadComplete;
 
-    /// <summary>Asked when the user closes the page; with no browser nobody does.</summary>
     public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 
     public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
@@ -27,18 +25,30 @@ public class UniWebView : MonoBehaviour
 
     public void Load()
     {
-        StandInCalls.Add("Load " + url);
         _loading = true;
     }
 
     public void Show()
     {
-        StandInCalls.Add("Show " + url);
+        StandInShown = this;
+        Debug.Log("web view shows " + url);
     }
 
     public void Hide()
     {
-        StandInCalls.Add("Hide " + url);
+        if (StandInShown == this)
+        {
+            StandInShown = null;
+        }
+    }
+
+    public void StandInUserClose()
+    {
+        var handlers = OnWebViewShouldClose;
+        if (handlers == null || handlers(this))
+        {
+            Hide();
+        }
     }
 
     private void Update()
@@ -51,7 +61,7 @@ public class UniWebView : MonoBehaviour
         var handlers = OnLoadComplete;
         if (handlers != null)
         {
-            handlers(this, false, "no browser in this build");
+            handlers(this, true, null);
         }
     }
 }

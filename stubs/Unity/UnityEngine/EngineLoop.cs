@@ -102,6 +102,13 @@ namespace UnityEngine
             if (!down) keysHeld.Remove(key);
         }
 
+        /// <summary>The application goes to the background (true) or comes back (false): OnApplicationPause to every active MonoBehaviour.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in LiveBehaviours())
+                if (b.isActiveAndEnabled && !b.destroyed) Invoke(b, "OnApplicationPause", paused);
+        }
+
         /// <summary>True once Application.Quit was called (until Reset); the loop's owner stops on it.</summary>
         public static bool QuitRequested { get; private set; }
 

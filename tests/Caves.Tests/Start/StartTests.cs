@@ -17,11 +17,22 @@ namespace Caves.Tests.Start
         public void FromApplicationInitializer_SignsUpSignsInLoadsTheGameAndOpensTheMenu()
         {
             StartBackend();
+            RunUntil("OnSignUpStarted");
+            // The user's part, before the graph's Enter: the generated name is cleared and a name typed on the keys.
+            PlayStateFSM fsm = UnityEngine.Object.FindObjectOfType<PlayStateFSM>();
+            Assert.True(EngineLoop.RunUntil(() => fsm.wKeyboard.visible && fsm.wPopupSignUp.visible, 2));
+            EngineLoop.Frame();
+            UIButton[] keys = fsm.wKeyboard.GetComponentsInChildren<UIButton>();
+            for (int i = 0; i < 12; i++)
+                UICamera.Click(keys.Single(k => k.name == "_backSpace").gameObject);
+            foreach (char symbol in "Typed-Name1")
+                UICamera.Click(keys.Single(k => k.name == symbol.ToString()).gameObject);
 
             RunUntil("OnGameDataLoaded", "OnSignUpError", "OnReloadGameError");
             GraphEvent[] events = Events();
             Assert.Equal(new[] { "OnSignUpStarted", "OnSignUpClicked", "OnConnectStarted", "OnGameDataLoaded" }, events.Select(e => e.Name));
             string nickname = (string)events[1].Value;
+            Assert.Equal("Typed-Name1", nickname);
             Assert.Equal(nickname, Save.I.loginName);
             Assert.Equal(nickname, User.I.name);
             Assert.Equal(CONFIG.I.ServerVersion, Registry.I.settingsServerVersion);
@@ -29,7 +40,6 @@ namespace Caves.Tests.Start
 
             // The graph's part: the menu mode behind the menu windows.
             Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
-            PlayStateFSM fsm = UnityEngine.Object.FindObjectOfType<PlayStateFSM>();
             Assert.Equal(nickname, fsm.wMenuHeader.NameText.text);
             TournamentInfo[] rows = fsm.wMenu.GetComponentsInChildren<TournamentInfo>();
             // The short board: six rows at most, players and their prize rows.
@@ -38,9 +48,12 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
-        public void ARunFromTheMenu_IsPlayedToTheLavaAcceptedByTheBackEndAndReachesOnGameOver()
+        public void ARunFromTheMenu_IsPlayedToTheLavaAcceptedByTheBackEndAndItsGameOverWindowCountsTheLevelUp()
         {
             StartBackend();
+            // One point short of level 4: the run levels up.
+            _server.Db.PlayerTemplate["UserLevel"] = 3;
+            _server.Db.PlayerTemplate["UserScore"] = 1499;
             RunUntil("OnGameDataLoaded");
             Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Menu, 120));
             // The menu runs a second before its play button is pressed.
@@ -64,6 +77,20 @@ namespace Caves.Tests.Start
             Assert.True(score > 0 && PlayState.Instance.GameTimer > 1 && PlayState.Instance.GameCoins > 0);
             Assert.Equal(coins + PlayState.Instance.GameCoins, _server.Db.Get(backend::Backend.Db.PlayerObjects, userId).Value<int>("UserCoins"));
             Assert.Equal(score, _server.Db.Get("TableA", userId).Value<int>("Score"));
+
+            // The graph's part on "OnGameOver": the fresh game-over window counts the score up, shows the level-up
+            // and fades its buttons in; the game's level and gems are then the back-end's.
+            WinGameOver window = GameObject.FindWithTag("PlayStateFSM").GetComponent<PlayStateFSM>().wGameOver;
+            window.SetFresh();
+            Gui.show(window);
+            for (int i = 0; i < 300; i++)
+                EngineLoop.Frame();
+            Assert.Contains(window.GetComponentsInChildren<UILabel>(), l => l.text == score.ToString());
+            Assert.Equal(1f, window.GetComponentInChildren<GameOverButtons>(true).GetComponent<UIPanel>().alpha);
+            var player = _server.Db.Get(backend::Backend.Db.PlayerObjects, userId);
+            Assert.Equal(4, User.I.Level);
+            Assert.Equal(4, player.Value<int>("UserLevel"));
+            Assert.Equal(player.Value<int>("UserDiamonds"), User.I.diamonds);
         }
 
         [Fact]

@@ -91,6 +91,7 @@ namespace Caves.ApplicationManager
 
             WebViewManager = new WebViewManager();
             _managers.Add(WebViewManager);
+            _unityProvider.EventApplicationPause += WebViewManager.OnApplicationPause;
 
             ResourceManager = new ResourceManager();
             _managers.Add(ResourceManager);

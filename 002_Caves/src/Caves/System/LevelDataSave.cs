@@ -35,6 +35,7 @@ namespace Caves.System
             Days = new List<int>();
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public int DailyRuns
         {
             get

@@ -62,7 +62,7 @@ namespace Caves.System.LocalNotification
                     {
                         // Any cup above Rest counts as top; the localization key then gets the
                         // _STILLINTOP or _GETINTOP suffix.
-                        if (AM.I.GameSettings.CupMath.GetPlace(AM.I.LeaderboardManager.PlayerPosition, AM.I.LeaderboardManager.LeaderboardCount) != ServersideGameCode.Cups.Cup.Rest)
+                        if (AM.I.GameSettings.CupMath.GetPlace(AM.I.LeaderboardManager.PlayerPosition - 1, AM.I.LeaderboardManager.LeaderboardCount) != ServersideGameCode.Cups.Cup.Rest)
                         {
                             notificationKey += "_STILLINTOP";
                         }
