@@ -162,6 +162,8 @@ namespace Caves.Tests.Start
         {
             SignInToTheMenu();
             Assert.False(new CheckAdAvailable().Check());
+            // Game-overs since the last advert; the ad boost's answer starts the count again.
+            Save.I.AdGameOversCount = 2;
 
             // With an advert (the switch is back off before any assert): the graph shows it and hears it was watched.
             Vungle.StandInAdvertAvailable = true;
