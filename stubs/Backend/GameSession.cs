@@ -185,7 +185,8 @@ namespace Backend
 
         /// <summary>
         /// A run starts: it costs one energy unless energy is unlimited for the player, and with
-        /// none left it is refused.
+        /// none left it is refused. A started run spends the activated boosts, as the game does
+        /// when it sends RequestEnter.
         /// </summary>
         void Enter(Message m)
         {
@@ -193,8 +194,14 @@ namespace Backend
             int energy = RestoreEnergy();
             EnergyStatus status = Settings.EnergySettings.GetEnergyStatus(player.Int(PlayerKeys.Level), energy, player.Obj.Value<bool>(PlayerKeys.Pro));
             if (status == EnergyStatus.Zero)
+            {
                 Refuse("No energy left");
-            else if (status == EnergyStatus.Exist)
+                return;
+            }
+            BoostState[] boosts = player.Boosts;
+            boosts.ExtractActivatedAndFlush();
+            player.Boosts = boosts;
+            if (status == EnergyStatus.Exist)
             {
                 if (energy == Settings.EnergySettings.Total)
                     player.SetDate(PlayerKeys.EnergyTime, DateTime.UtcNow);

@@ -158,6 +158,19 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void ARunAfterABoostWasBought_SpendsTheBoostOnBothSides()
+        {
+            SignInToTheMenu();
+            Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(0) }, "RequestBoostBuy", "OnBoostBuySuccess");
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => !Player.Boosts[0].Activated, 300));
+            Assert.True(Boosts.I.Activated[0]);
+            Assert.False(Boosts.I.State[0].Activated);
+        }
+
+        [Fact]
         public void TheAdBoost_WithNoAdvertTheGraphIsToldNone_WithOneWatchedItIsActivated()
         {
             SignInToTheMenu();
