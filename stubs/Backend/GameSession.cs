@@ -471,7 +471,9 @@ namespace Backend
         #region Missions
 
         /// <summary>
-        /// A mission counts while active; a new one (not yet seen) counts from 0.
+        /// A mission counts while active; a new one (not yet seen) counts from 0. At its
+        /// MissionSettings Need it is completed, as the game completes counted missions only on
+        /// the server's word.
         /// </summary>
         void MissionInc(Message m)
         {
@@ -481,11 +483,14 @@ namespace Backend
                 states[mission] = 0;
             if (states[mission] >= 0)
                 states[mission]++;
-            player.SetInts(PlayerKeys.MissionState, states);
+            if (states[mission] >= Settings.MissionSettings.Missions[mission].Need)
+                Complete(mission, states);
+            else
+                player.SetInts(PlayerKeys.MissionState, states);
         }
 
         /// <summary>
-        /// An open mission is completed and its MissionSettings reward paid in coins.
+        /// An open mission is completed.
         /// </summary>
         void MissionActivate(Message m)
         {
@@ -496,6 +501,15 @@ namespace Backend
                 Refuse("Mission " + mission + " is not open");
                 return;
             }
+            Complete(mission, states);
+        }
+
+        /// <summary>
+        /// Marks the mission completed, pays its MissionSettings reward in coins and answers
+        /// ResponseMissionActivateSuccess(int mission).
+        /// </summary>
+        void Complete(int mission, int[] states)
+        {
             states[mission] = Mission.StateCompleted;
             player.SetInts(PlayerKeys.MissionState, states);
             player.Add(PlayerKeys.Coins, Settings.MissionSettings.Missions[mission].Reward);

@@ -204,6 +204,23 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void TheThirdGameOfPlayThreeGames_CompletesTheMissionAndPaysItsReward()
+        {
+            SignInToTheMenu();
+            // Two games played, on both sides.
+            Mission.I.state[Mission.MISSION_PLAY_TOTAL] = 2;
+            int[] states = Player.Ints("MissionState");
+            states[Mission.MISSION_PLAY_TOTAL] = 2;
+            Player.SetInts("MissionState", states);
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => Mission.I.state[Mission.MISSION_PLAY_TOTAL] == Mission.STATE_COMPLETED, 300));
+            Assert.Equal(Mission.STATE_COMPLETED, Player.Ints("MissionState")[Mission.MISSION_PLAY_TOTAL]);
+            AssertBoth(5000 + Registry.I.missionRewards["MISSION_PLAY_TOTAL"], User.I.coins, "UserCoins");
+        }
+
+        [Fact]
         public void EnergyStatus_TheServersCountReachesTheEnergyModel()
         {
             SignInToTheMenu();
