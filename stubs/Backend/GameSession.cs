@@ -185,7 +185,8 @@ namespace Backend
 
         /// <summary>
         /// A run starts: it costs one energy unless energy is unlimited for the player, and with
-        /// none left it is refused.
+        /// none left it is refused. A started run spends the activated boosts, as the game does
+        /// when it sends RequestEnter.
         /// </summary>
         void Enter(Message m)
         {
@@ -193,8 +194,14 @@ namespace Backend
             int energy = RestoreEnergy();
             EnergyStatus status = Settings.EnergySettings.GetEnergyStatus(player.Int(PlayerKeys.Level), energy, player.Obj.Value<bool>(PlayerKeys.Pro));
             if (status == EnergyStatus.Zero)
+            {
                 Refuse("No energy left");
-            else if (status == EnergyStatus.Exist)
+                return;
+            }
+            BoostState[] boosts = player.Boosts;
+            boosts.ExtractActivatedAndFlush();
+            player.Boosts = boosts;
+            if (status == EnergyStatus.Exist)
             {
                 if (energy == Settings.EnergySettings.Total)
                     player.SetDate(PlayerKeys.EnergyTime, DateTime.UtcNow);
@@ -464,7 +471,9 @@ namespace Backend
         #region Missions
 
         /// <summary>
-        /// A mission counts while active; a new one (not yet seen) counts from 0.
+        /// A mission counts while active; a new one (not yet seen) counts from 0. At its
+        /// MissionSettings Need it is completed, as the game completes counted missions only on
+        /// the server's word.
         /// </summary>
         void MissionInc(Message m)
         {
@@ -474,11 +483,14 @@ namespace Backend
                 states[mission] = 0;
             if (states[mission] >= 0)
                 states[mission]++;
-            player.SetInts(PlayerKeys.MissionState, states);
+            if (states[mission] >= Settings.MissionSettings.Missions[mission].Need)
+                Complete(mission, states);
+            else
+                player.SetInts(PlayerKeys.MissionState, states);
         }
 
         /// <summary>
-        /// An open mission is completed and its MissionSettings reward paid in coins.
+        /// An open mission is completed.
         /// </summary>
         void MissionActivate(Message m)
         {
@@ -489,6 +501,15 @@ namespace Backend
                 Refuse("Mission " + mission + " is not open");
                 return;
             }
+            Complete(mission, states);
+        }
+
+        /// <summary>
+        /// Marks the mission completed, pays its MissionSettings reward in coins and answers
+        /// ResponseMissionActivateSuccess(int mission).
+        /// </summary>
+        void Complete(int mission, int[] states)
+        {
             states[mission] = Mission.StateCompleted;
             player.SetInts(PlayerKeys.MissionState, states);
             player.Add(PlayerKeys.Coins, Settings.MissionSettings.Missions[mission].Reward);

@@ -158,10 +158,25 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void ARunAfterABoostWasBought_SpendsTheBoostOnBothSides()
+        {
+            SignInToTheMenu();
+            Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(0) }, "RequestBoostBuy", "OnBoostBuySuccess");
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => !Player.Boosts[0].Activated, 300));
+            Assert.True(Boosts.I.Activated[0]);
+            Assert.False(Boosts.I.State[0].Activated);
+        }
+
+        [Fact]
         public void TheAdBoost_WithNoAdvertTheGraphIsToldNone_WithOneWatchedItIsActivated()
         {
             SignInToTheMenu();
             Assert.False(new CheckAdAvailable().Check());
+            // Game-overs since the last advert; the ad boost's answer starts the count again.
+            Save.I.AdGameOversCount = 2;
 
             // With an advert (the switch is back off before any assert): the graph shows it and hears it was watched.
             Vungle.StandInAdvertAvailable = true;
@@ -186,6 +201,23 @@ namespace Caves.Tests.Start
 
             Assert.Equal(Player.Ints("MissionState"), Mission.I.state);
             AssertBoth(90, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void TheThirdGameOfPlayThreeGames_CompletesTheMissionAndPaysItsReward()
+        {
+            SignInToTheMenu();
+            // Two games played, on both sides.
+            Mission.I.state[Mission.MISSION_PLAY_TOTAL] = 2;
+            int[] states = Player.Ints("MissionState");
+            states[Mission.MISSION_PLAY_TOTAL] = 2;
+            Player.SetInts("MissionState", states);
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => Mission.I.state[Mission.MISSION_PLAY_TOTAL] == Mission.STATE_COMPLETED, 300));
+            Assert.Equal(Mission.STATE_COMPLETED, Player.Ints("MissionState")[Mission.MISSION_PLAY_TOTAL]);
+            AssertBoth(5000 + Registry.I.missionRewards["MISSION_PLAY_TOTAL"], User.I.coins, "UserCoins");
         }
 
         [Fact]
