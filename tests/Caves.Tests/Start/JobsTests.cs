@@ -2,16 +2,21 @@ extern alias backend;
 using System.Linq;
 using Caves.Boost;
 using Caves.InApps;
+using Caves.ApplicationManager;
 using Caves.Logic;
 using Caves.Nodes;
 using Caves.Nodes.Conditions;
 using Caves.Outfit;
 using Caves.src;
 using Caves.SupplyBox;
+using Caves.System.Time;
+using Caves.UI.Helpers;
 using Caves.UI.Popups;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
+using Newtonsoft.Json.Linq;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Db = backend::Backend.Db;
 using PlayerObject = backend::Backend.PlayerObject;
@@ -29,9 +34,10 @@ namespace Caves.Tests.Start
         private FSM _graph;
 
         // A new account with coins, gems and a level that opens every shop, signed in to the menu.
-        private void SignInToTheMenu()
+        private void SignInToTheMenu(int league = 1)
         {
             StartBackend();
+            _server.Db.PlayerTemplate["CaveCurrent"] = league;
             _server.Db.PlayerTemplate["UserCoins"] = 5000;
             _server.Db.PlayerTemplate["UserDiamonds"] = 100;
             _server.Db.PlayerTemplate["UserLevel"] = 5;
@@ -276,6 +282,72 @@ namespace Caves.Tests.Start
             for (int i = 0; i < 60; i++)
                 EngineLoop.Frame();
             AssertBoth(100, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void TheMenusChat_OpensItsPageUntilTheUserClosesItOrTheApplicationPauses()
+        {
+            // The chat opens from the second league on.
+            SignInToTheMenu(2);
+            GameObject chat = _fsm.wMenu.GetComponentInChildren<ChatOpener>().gameObject;
+
+            UICamera.Click(chat);
+            Assert.True(EngineLoop.RunUntil(() => UniWebView.StandInShown != null, 10));
+            Assert.Equal("CHAT_LINK", UniWebView.StandInShown.url);
+            UniWebView.StandInShown.StandInUserClose();
+            Assert.False(AM.I.WebViewManager.IsOpened);
+
+            UICamera.Click(chat);
+            Assert.True(EngineLoop.RunUntil(() => UniWebView.StandInShown != null, 10));
+            EngineLoop.Pause(true);
+            Assert.False(AM.I.WebViewManager.IsOpened);
+            Assert.Null(UniWebView.StandInShown);
+        }
+
+        [Fact]
+        public void TheOptionsSoundToggle_SilencesBothSoundPlayersAndTurnsThemBackOn()
+        {
+            SignInToTheMenu();
+            Gui.show(_fsm.wOptions);
+            GameObject toggle = _fsm.wOptions.GetComponentsInChildren<UIButton>().Single(b => b.name == "_soundToggle").gameObject;
+
+            UICamera.Click(toggle);
+            Assert.False(Sounds.I.stateSound);
+            Assert.False(AM.I.SoundManager.StateSound);
+            UICamera.Click(toggle);
+            Assert.True(Sounds.I.stateSound);
+            Assert.True(AM.I.SoundManager.StateSound);
+        }
+
+        [Fact]
+        public void APause_SchedulesTheLeagueNotificationsAtTheDelaysTheCodeComputes_TheResumeCancelsThem()
+        {
+            SignInToTheMenu();
+            // The back-end's board holds the player third of three (Bronze); the reload screen signs in again.
+            JObject first = _server.Db.Get("TableA", "simpleDigger"), second = _server.Db.Get("TableA", "simpleNugget");
+            _server.Db.Clear("TableA");
+            _server.Db.Put("TableA", "simpleDigger", first);
+            _server.Db.Put("TableA", "simpleNugget", second);
+            _server.Db.Put("TableA", Registry.I.playerObject.Key, new JObject
+            {
+                ["Score"] = 100, ["UserName"] = User.I.name, ["UserSkin"] = 0, ["UserLevel"] = 5, ["ReplayGuid"] = first["ReplayGuid"]
+            });
+            Graph.EventLog.Clear();
+            SceneManager.LoadScene(1);
+            RunUntil("OnGameDataLoaded");
+
+            int before = ServerTime.I.SecondsLeft;
+            EngineLoop.Pause(true);
+            int after = ServerTime.I.SecondsLeft;
+            // From two hours before the end, worded for a player in the top; and at the end.
+            string[] scheduled = LocalNotification.StandInScheduled.Values.OrderBy(line => line).ToArray();
+            Assert.Contains(Enumerable.Range(after, before - after + 1), left => scheduled.SequenceEqual(new[]
+            {
+                "in " + left + " s: GAME_NAME: NOTIFICATION_TOURNAMENT_END",
+                "in " + (left - 7200) + " s: GAME_NAME: NOTIFICATION_TOURNAMENT_ENDSOON_STILLINTOP"
+            }.OrderBy(line => line)));
+            EngineLoop.Pause(false);
+            Assert.Empty(LocalNotification.StandInScheduled);
         }
     }
 }
