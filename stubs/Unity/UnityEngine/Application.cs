@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, LinuxPlayer = 13, WebGLPlayer = 17,
+        OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, IPhonePlayer = 8, LinuxPlayer = 13, WebGLPlayer = 17,
     }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
