@@ -128,13 +128,7 @@ public class Load
         Registry.I.settingsMaxLoadBots = gameSettings.MaxLoadBots;
         Registry.I.settingsMapSeedCurrent = tournamentSettings.MapSeedCurrent;
         Registry.I.settingsMaintenance = tournamentSettings.Maintenance;
-        Registry.I.settingsRewardRegister = gameSettings.RewardRegister;
-        Registry.I.settingsFPSAllowed = gameSettings.FpsAllowed;
-        Registry.I.settingsCaveCapacity = gameSettingsObject.GetInt("CaveCapacity");
-        Registry.I.settingsCavesTotal = gameSettingsObject.GetInt("CavesTotal");
         Registry.I.settingsCoinsPerDiamond = gameSettings.CoinsPerDiamond;
-        Registry.I.settingsStartTournamentEndNotificationAtHour = gameSettingsObject.GetInt("StartTournamentEndNotificationAtHour");
-        Registry.I.adReward = gameSettingsObject.GetInt("AdReward");
 
         Registry.I.missionRewards = gameSettings.MissionSettings.Missions.ToDictionary(m => m.Key, m => m.Reward);
         Registry.I.powerupPrices = gameSettings.PowerupSettings.Powerups.ToDictionary(p => p.Key, p => p.Prices);
