@@ -10,16 +10,16 @@ namespace PlayerIOClient
 	public abstract class Message
 	{
 		/// <summary>
+		/// The bytes NetworkClient serialized this message into on its first send.
+		/// </summary>
+		internal identifier1013.identifier1019 SerializedCache_Binary;
+
+		/// <summary>
 		/// Creates a new Message type with optional parameters
 		/// </summary>
 		/// <param name="type">The type of the message</param>
 		/// <param name="parameters">A list of optional parameters</param>
 		/// <returns>A new Message instance</returns>
-		/// <summary>
-		/// The bytes NetworkClient serialized this message into on its first send.
-		/// </summary>
-		internal identifier1013.identifier1019 SerializedCache_Binary;
-
 		public static Message Create(String type, params Object[] parameters)
 		{
 			// Every Message built by this factory is an identifier1013 made from the type and

@@ -175,7 +175,6 @@ public class Leaderboard {
 	public static void addListHall(GameObject gameObject, LeaderboardHallState hallType) {
         List<HallOfFameData> dataContext = null;
 
-		// hallOfFame2 is the hall WinHallOfFame asks for (Hall2); Load fills it.
 		if (hallType == LeaderboardHallState.Hall2) {
 			dataContext = Registry.I.hallOfFame2;
         } else {

@@ -3,6 +3,5 @@
 /// </summary>
 public enum LeaderboardHallState
 {
-    HallMonth,
     Hall2
 }

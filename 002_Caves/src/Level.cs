@@ -201,7 +201,7 @@ public class Level
         }
         for (int i = 0; index >= 2 && i < platformLength; i++)
         {
-            CoinType coinType = (index >= 2 && i == platformLength / 2 && random.Next(100) < 15) ? CoinType.Crown : CoinType.Default;
+            CoinType coinType = (i == platformLength / 2 && random.Next(100) < 15) ? CoinType.Crown : CoinType.Default;
             place(chunk, coins, new Coin((firstColumn + platformStart + i) * TILE, (platformRow - 2) * TILE, coinType));
         }
 

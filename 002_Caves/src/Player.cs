@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -220,10 +221,10 @@ public class Player : FlxSprite
         FlxControl.members[num].setCursorControl(false, false, true, true);
         
         if (Type == PlayerType.Player)
-            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, JUMP_HEIGHT, string.Empty);
+            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, JUMP_HEIGHT, String.Empty);
 
         if (Type == PlayerType.Bot)
-            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, SPEED_GRAVITY, string.Empty);
+            FlxControl.members[num].setJumpButton("UP", JUMP_HEIGHT, FlxObject.FLOOR, 250, SPEED_GRAVITY, String.Empty);
 
         FlxControl.members[num].setMovementSpeed(SPEED_ACCELERATION_NORMAL, 0, SpeedMaxX, SPEED_MAX_Y_NORMAL, SPEED_DECELERATION_NORMAL, 0);
 		FlxControl.members[num].setGravity(0, SPEED_GRAVITY);

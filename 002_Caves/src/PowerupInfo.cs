@@ -12,7 +12,6 @@ public class PowerupInfo
     public int levelMax;
     public uint color;
     public SpriteContainer img;
-    public SpriteContainer Img { get { return img; } }
     public String desc;
     /// <summary>
     /// Base duration in seconds. Actual time is duration * action[level] / 100, for example 4.0 *

@@ -91,12 +91,12 @@ public class Tweener : MonoBehaviour
     /// <summary>
     /// Requires a Tweener to have woken first; otherwise _instance is null and this throws.
     /// </summary>
-    public static void addTween(FlxSprite sprite, Dictionary<string, double> params_cs3, double time, double delay = 0, Ease transition = Ease.Linear, OnCompleteDelegate onComplete = null)
+    public static void addTween(FlxSprite sprite, Dictionary<string, double> params_cs3, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
 	{
 	    _instance.StartCoroutine(_instance.internalAddTween(sprite, params_cs3, time, delay, transition, onComplete));
 	}
 
-    public static void addTween(WindowElementBase sprite, Dictionary<string, double> params_cs4, double time, double delay = 0, Ease transition = Ease.Linear, OnCompleteDelegate onComplete = null)
+    public static void addTween(WindowElementBase sprite, Dictionary<string, double> params_cs4, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
     {
         _instance.StartCoroutine(_instance.internalAddTween(sprite, params_cs4, time, delay, transition, onComplete));
     }

@@ -23,9 +23,8 @@ namespace Caves.UI
         {
             var incDecObject = NGUITools.AddChild(_grid.gameObject, _incDecPrefab);
             var incDec = incDecObject.GetComponent<DebugIncDec>();
-            // If the field is renamed, GetField returns null and the row gets no field.
             var fi = HealthSettings.I.GetType().GetField("_startDamage", BindingFlags.NonPublic | BindingFlags.Instance);
-            incDec.InitFloat(1, 10000000, 1, HealthSettings.I, fi);
+            incDec.InitFloat(10, 10000000, 10, HealthSettings.I, fi);
 
             var incDecObject2 = NGUITools.AddChild(_grid.gameObject, _incDecPrefab);
             var incDec2 = incDecObject2.GetComponent<DebugIncDec>();
