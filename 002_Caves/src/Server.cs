@@ -6,6 +6,5 @@ public enum Server
 {
     Staging,
     Release_Local,
-    Local,
-    Release
+    Local
 }

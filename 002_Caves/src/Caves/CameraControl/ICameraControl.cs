@@ -5,14 +5,5 @@ namespace Caves.CameraControl
     /// </summary>
     public interface ICameraControl
     {
-        FlxPoint Position { get; }
-
-        void TrackObject(FlxObject track);
-
-        int BorderLeft { get; }
-
-        int BorderRight { get; }
-
-        void MoveCamera();
     }
 }

@@ -6,8 +6,6 @@ namespace Caves.System
     [global::System.Flags]
     public enum Platform
     {
-        Android = 1,
-        IOS = 2,
-        Editor = 4
+        Android = 1
     }
 }

@@ -5,8 +5,5 @@ namespace Caves.ApplicationManager.GameManagement
     /// </summary>
     public enum Lifecycle
     {
-        None,
-        Menu,
-        Game
     }
 }

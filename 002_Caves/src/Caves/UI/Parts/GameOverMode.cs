@@ -1,12 +1,10 @@
 namespace Caves.UI.Parts
 {
     /// <summary>
-    /// Button set of the game-over screen: the tutorial and low levels get no revive.
+    /// Button set of the game-over screen: Full shows the revive.
     /// </summary>
     public enum GameOverMode
     {
-        Tutorial,
-        LowLevel,
         Full
     }
 }
