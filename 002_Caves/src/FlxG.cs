@@ -18,7 +18,7 @@ public static class FlxG{
     public static FlxKeyboard keys = new FlxKeyboard();
 
     /// <summary>
-    /// Random per game; a replay keeps the seed it was created with.
+    /// Random per game.
     /// </summary>
     public static int globalSeed;
 

@@ -41,7 +41,6 @@ public class FlxObject : FlxBasic{
     /// standing on something.
     /// </summary>
     public uint touching;
-    public uint wasTouching;
 
     public GameObject unityGO;
 
@@ -65,7 +64,6 @@ public class FlxObject : FlxBasic{
         maxVelocity  = new FlxPoint(10000, 10000);
         immovable    = false;
         touching     = NONE;
-        wasTouching  = NONE;
 
         unityGO = new GameObject(GetType().Name);
     }
@@ -83,7 +81,6 @@ public class FlxObject : FlxBasic{
     public override void postUpdate(){
         updateMotion();
 
-        wasTouching = touching;
         touching = NONE;
 
         // A negative duration flickers until flicker(0) is called.

@@ -13,7 +13,6 @@ using ServersideGameCode;
 /// Example: "812k275:2,x301y208p2t7.5c13s". load and playNextFrame play a run back for a ghost.
 /// </summary>
 public class FlxReplay{
-    public int seed;
     public int frameCount;
     public bool finished;
 
@@ -27,7 +26,6 @@ public class FlxReplay{
     /// Starts an empty recording.
     /// </summary>
     public void create(int Seed){
-        seed               = Seed;
         frameCount         = 0;
         finished           = false;
         _record            = new StringBuilder();

@@ -14,9 +14,6 @@ public class FlxSprite : FlxObject{
     public uint facing;            //!< LEFT shows the mirrored frame if the graphic was loaded with Reverse
     public bool finished;          //!< the current animation has reached its last frame
 
-    public int frameWidth;
-    public int frameHeight;
-
     private class Anim{
         public string name;
         public int[] frames;
@@ -59,8 +56,6 @@ public class FlxSprite : FlxObject{
             Width = (int)Graphic.Default.rect.width;
         if(Height == 0)
             Height = (int)Graphic.Default.rect.height;
-        frameWidth  = Width;
-        frameHeight = Height;
         width       = Width;
         height      = Height;
         _curAnim    = null;

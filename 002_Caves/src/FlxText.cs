@@ -6,14 +6,11 @@ using UnityEngine;
 /// label this sprite's colour and alpha.
 /// </summary>
 public class FlxText : FlxSprite{
-    public int size;
-
     private string _text;
     private readonly UILabel _label;
 
     public FlxText(double X, double Y, int Width, int Size, string Text, GameObject Prefab) : base(X, Y){
         width = Width;
-        size  = Size;
 
         GameObject labelObject = Object.Instantiate(Prefab, unityGO.transform);
         _label = labelObject.GetComponent<UILabel>();

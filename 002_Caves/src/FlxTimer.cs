@@ -13,7 +13,6 @@ public class FlxTimer{
 
     public double time;            //!< seconds per loop
     public int loops;
-    public bool paused;
     public bool finished;
 
     private Action<FlxTimer> _callback;
@@ -32,7 +31,6 @@ public class FlxTimer{
     /// </summary>
     public FlxTimer start(double Time = 1, int Loops = 1, Action<FlxTimer> Callback = null){
         manager.add(this);
-        paused        = false;
         finished      = false;
         time          = Time;
         loops         = Loops;
@@ -61,7 +59,7 @@ public class FlxTimer{
     /// </summary>
     internal void update(){
         _timeCounter += FlxG.elapsed;
-        while(_timeCounter >= time && !paused && !finished){
+        while(_timeCounter >= time && !finished){
             _timeCounter -= time;
             _loopsCounter++;
             if(loops > 0 && _loopsCounter >= loops)

@@ -11,7 +11,7 @@ public class FlxTimerManager : FlxBasic{
     /// </summary>
     public override void update(){
         foreach(FlxTimer timer in _timers.ToArray()){
-            if(!timer.paused && !timer.finished)
+            if(!timer.finished)
                 timer.update();
         }
     }

@@ -5,7 +5,6 @@ namespace Caves.BuildUtils
     /// <summary>
     /// Facts about the build, kept in the Resources asset "BuildInfo" that the build writes.
     /// </summary>
-    [CreateAssetMenu]
     public class BuildInfo : ScriptableObject
     {
         public string Version;
