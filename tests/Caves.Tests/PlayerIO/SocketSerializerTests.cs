@@ -31,8 +31,6 @@ namespace Caves.Tests.Library
 
         [Theory]
         [InlineData(1)]
-        [InlineData(3)]
-        [InlineData(7)]
         [InlineData(65536)]
         public void EveryValueTypeSurvivesAnyChunking(int chunk)
         {

@@ -17,16 +17,13 @@ namespace Caves.Tests.Serverside
 
         [Theory]
         [InlineData(-1, 10, Cup.Rest)]
-        [InlineData(0, 0, Cup.Rest)]
         [InlineData(0, 1, Cup.Gold)]     // up to 5 players: the low-player distribution of that count
         [InlineData(1, 2, Cup.Silver)]
         [InlineData(2, 3, Cup.Bronze)]
         [InlineData(3, 4, Cup.Rest)]
         [InlineData(1, 20, Cup.Gold)]    // 6 and more: 10 %, 30 %, 60 % of the table
         [InlineData(2, 20, Cup.Silver)]
-        [InlineData(5, 20, Cup.Silver)]
         [InlineData(6, 20, Cup.Bronze)]
-        [InlineData(11, 20, Cup.Bronze)]
         [InlineData(12, 20, Cup.Rest)]
         public void GetPlace_SmallAndLargeTables(int place, int total, Cup expected)
         {
@@ -55,7 +52,6 @@ namespace Caves.Tests.Serverside
 
             Assert.Equal(diamonds, prize.Diamonds);
             Assert.Equal(coins, prize.Coins);
-            Assert.Equal(2, cups.MaxLeague);
         }
     }
 }

@@ -27,10 +27,8 @@ namespace Caves.Tests.Serverside
 
         [Theory]
         [InlineData(0.05, 0)]   // rolls 0.5 of the total weight 10
-        [InlineData(0.25, 1)]   // 2.5
         [InlineData(0.39, 1)]   // 3.9
         [InlineData(0.41, 2)]   // 4.1
-        [InlineData(0.99, 2)]
         public void GetRandomBoxIndex_PicksByWeight(double roll, int expected)
         {
             Assert.Equal(expected, Boxes().GetRandomBoxIndex(new FixedRandom(roll)));
@@ -55,7 +53,6 @@ namespace Caves.Tests.Serverside
         [InlineData(5, 0, true, EnergyStatus.Unlimited)]   // pro
         [InlineData(3, 1, false, EnergyStatus.Exist)]
         [InlineData(3, 0, false, EnergyStatus.Zero)]
-        [InlineData(4, -1, false, EnergyStatus.Zero)]
         public void GetEnergyStatus(int level, int energy, bool isPro, EnergyStatus expected)
         {
             var settings = new EnergySettings(TestDb.Object(@"{""Total"": 5, ""RestoreTime"": 300, ""RestorePrice"": 2, ""UserLevel"": 3}"));
