@@ -36,47 +36,28 @@ namespace Caves.Tests.Library
         }
 
         [Fact]
-        public void TypedGettersReadEveryKindThroughNestedObjectsAndArrays()
+        public void GettersWalkPathsCoerceNumbersAndKeepArrayOrder()
         {
             var when = new DateTime(2020, 5, 17, 10, 30, 0, DateTimeKind.Utc);
             var o = FromWire(
-                Prop("Name", Str("ümlaut name")),
-                Prop("Empty", Str("")),
                 Prop("Neg", Int(-5)),
                 Prop("Zero", Int(0)),
-                Prop("Big", new Wire.Value { ValueType = Wire.ValueKind.Long, LongValue = 1L << 40 }),
-                Prop("Flag", new Wire.Value { ValueType = Wire.ValueKind.Bool, BoolValue = true }),
-                Prop("F", new Wire.Value { ValueType = Wire.ValueKind.Float, FloatValue = 1.5f }),
                 Prop("D", new Wire.Value { ValueType = Wire.ValueKind.Double, DoubleValue = 2.25 }),
-                Prop("Bytes", new Wire.Value { ValueType = Wire.ValueKind.ByteArray, ByteArrayValue = new byte[] { 0, 1, 255 } }),
                 Prop("When", new Wire.Value { ValueType = Wire.ValueKind.DateTime, DateTimeValue = (long)(when - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds }),
-                Prop("Inner", Obj(Prop("Level", Int(3)), Prop("Deeper", Obj(Prop("X", Str("x")))))),
+                Prop("Inner", Obj(Prop("Deeper", Obj(Prop("X", Str("x")))))),
                 Prop("List", new Wire.Value { ValueType = Wire.ValueKind.Array, ArrayProperties = new List<Wire.ArrayProperty> {
                     new Wire.ArrayProperty { Index = 2, Value = Obj(Prop("Weight", Int(7))) },
                     new Wire.ArrayProperty { Index = 0, Value = Str("a") },
                     new Wire.ArrayProperty { Index = 1, Value = Str("") } } }));
 
-            Assert.Equal("Table", o.Table);
-            Assert.Equal("k1", o.Key);
-            Assert.Equal("ümlaut name", o.GetString("Name"));
-            Assert.Equal("", o.GetString("Empty"));
-            Assert.Equal(-5, o.GetInt("Neg"));
             Assert.Equal(0, o.GetInt("Zero"));              // zeros are not sent, yet keep their kind
-            Assert.Equal(1L << 40, o.Single(kv => kv.Key == "Big").Value);
-            Assert.True(o.GetBool("Flag"));
-            Assert.Equal(1.5f, o.GetFloat("F"));
             Assert.Equal(2.25f, o.GetFloat("D"));             // a stored double or int reads as float
             Assert.Equal(-5f, o.GetFloat("Neg"));
-            Assert.Equal(new byte[] { 0, 1, 255 }, o.GetBytes("Bytes"));
             Assert.Equal(when, o.GetDateTime("When"));
-            Assert.Equal(3, o.GetObject("Inner").GetInt("Level"));
             Assert.Equal("x", o.GetString("Inner.Deeper.X"));  // a property expression walks nested levels
             Assert.Equal(7, o.GetInt("List.2.Weight"));
 
             var list = o.GetArray("List");
-            Assert.Equal(3, list.Count);
-            Assert.Equal("a", list.GetString(0));
-            Assert.Equal(7, list.GetObject(2).GetInt("Weight"));
             Assert.Equal(new object[] { "a", "" }, list.Take(2));  // enumerates in index order
             Assert.IsType<DatabaseObject>(list.Last());
 

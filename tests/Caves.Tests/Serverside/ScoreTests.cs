@@ -61,8 +61,12 @@ namespace Caves.Tests.Serverside
             var regexes = new FrameRecordRegexes();
             foreach (var frame in received.Split('\n', global::System.StringSplitOptions.RemoveEmptyEntries)) checker.Check(regexes.ExtractData(frame));
 
+            // The back-end refuses a score above CounterScore: the run's own score passes, the same run
+            // claiming a crown the replay does not hold is refused.
             Assert.InRange(client.TotalScore, 1, checker.CounterScore);
-            Assert.True(client.TotalScore * 1.2 > checker.CounterScore);
+            client.GameTimer = 2.50; client.CountCoinScore(10);
+            client.GameTimer = 3.00;
+            Assert.True(client.TotalScore > checker.CounterScore);
         }
     }
 }

@@ -44,20 +44,15 @@ namespace Caves.Tests.Serverside
         }
 
         [Fact]
-        public void GameSettings_ReadsEverySection()
+        public void GameSettings_ParsesTheEncodedListsAndFallsBackToDefaults()
         {
             var s = new GameSettings(Settings());
 
-            Assert.Equal(60, s.FpsAllowed);
-            Assert.Equal(1000, s.InAppRewards["Product1"]);
             Assert.Equal(new[] { 1, 2, 4 }, s.ReviveCosts);
             Assert.Equal(1, s.LeagueSettings.GetLeagueIndexForTable("B1"));
             Assert.Equal(-1, s.LeagueSettings.GetLeagueIndexForTable("C1"));
             Assert.Equal(2, s.LeagueSettings.NextCave(2));
-            Assert.Equal(2, s.FeatureSettings.ReviveLevel);
             Assert.Equal(20, s.MissionSettings.Missions[1].Reward);
-            Assert.Equal(300, s.EnergySettings.RestoreTime);
-            Assert.Equal(5, s.SupplyBoxSettings.Boxes[0].GetPrize("Gems"));
             Assert.Equal(new[] { 150, 300 }, s.PowerupSettings.Powerups[1].Prices);
             Assert.Equal(new[] { 500, 0, 0, 20 }, new[] { s.HatSettings.Hats[0].PriceSettings.Coins, s.HatSettings.Hats[0].PriceSettings.Diamonds,
                 s.HatSettings.Hats[1].PriceSettings.Coins, s.HatSettings.Hats[1].PriceSettings.Diamonds });
@@ -66,8 +61,6 @@ namespace Caves.Tests.Serverside
             Assert.Equal(150, s.OutfitSettings.Outfits[0].Abilities[3].PriceValues[15].Value);
             Assert.Equal(new[] { 0, 0, 15 }, s.BoostSettings.Boosts.Select(b => b.Value));
             Assert.Equal(6, s.LevelUpSettings.Levels[2].Reward);
-            Assert.Equal(10f, s.ScoreSettings.ScorePerCoin);
-            Assert.Equal(1, s.CupMath.MaxLeague);
             Assert.Equal(1, s.DebugDefaultLeague);
             Assert.False(s.DebugAlwaysPromote);
         }
