@@ -22,9 +22,8 @@ namespace Caves.ApplicationManager.Notification
         {
             _notifications = new List<INotification>();
 
-            // As the old NotificationCreator: the "ends soon" reminder is armed from 2 hours before
-            // the end, with sound, and worded by top place; the "ended" notice fires at the end,
-            // silent.
+            // The "ends soon" reminder is armed from 2 hours before the end, with sound, and worded
+            // by top place; the "ended" notice fires at the end, silent.
             _notifications.Add(new LeagueNotification("NOTIFICATION_TOURNAMENT_ENDSOON",
                 true, true, 2, 100000, true));
             _notifications.Add(new LeagueNotification("NOTIFICATION_TOURNAMENT_END",
