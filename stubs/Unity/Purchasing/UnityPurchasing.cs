@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP's UnityPurchasing: no store is reached; billing is unavailable and nothing is paid unless a test's own call turns the switches on.
+// Stand-in for Unity IAP's UnityPurchasing: no store is reached; Initialize fails (PurchasingUnavailable) unless a test sets StandInStoreAvailable, and a purchase is declined unless it sets StandInPurchasesSucceed, else ProcessPurchase gets it with an unsigned Google Play receipt. Products carry no price.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,18 +7,10 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    /// <summary>
-    /// Switches (test only, default false): <c>UnityPurchasing.StandInStoreAvailable</c> lets Initialize call
-    /// OnInitialized (else OnInitializeFailed(PurchasingUnavailable)); <c>UnityPurchasing.StandInPurchasesSucceed</c>
-    /// lets InitiatePurchase hand ProcessPurchase a purchase with an unsigned receipt (else OnPurchaseFailed
-    /// (PaymentDeclined)). <c>UnityPurchasing.StandInPendingPurchases</c> holds the product ids whose purchase
-    /// ProcessPurchase left Pending and ConfirmPendingPurchase has not yet closed. Products carry no price.
-    /// </summary>
     public static class UnityPurchasing
     {
         public static bool StandInStoreAvailable;
         public static bool StandInPurchasesSucceed;
-        public static readonly List<string> StandInPendingPurchases = new List<string>();
 
         private static readonly JsonSerializerOptions ReceiptJson = new JsonSerializerOptions {Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping};
 
@@ -78,18 +70,11 @@ namespace UnityEngine.Purchasing
                     {"TransactionID", Guid.NewGuid().ToString()},
                     {"Payload", payload}
                 }, ReceiptJson);
-                if (_listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
-                {
-                    StandInPendingPurchases.Add(productId);
-                }
+                _listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
 
             public void ConfirmPendingPurchase(Product product)
             {
-                if (product != null)
-                {
-                    StandInPendingPurchases.Remove(product.definition.id);
-                }
             }
         }
     }

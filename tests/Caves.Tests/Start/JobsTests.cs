@@ -15,6 +15,7 @@ using Caves.UI.Popups;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -281,6 +282,26 @@ namespace Caves.Tests.Start
             Assert.Equal("OnPurchaseFailed", Events().Last().Name);
             for (int i = 0; i < 60; i++)
                 EngineLoop.Frame();
+            AssertBoth(100, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void APaidPurchase_IsSentToTheBackEndWhichRefusesIt_NothingIsGranted()
+        {
+            SignInToTheMenu();
+            bool refused = false;
+            Registry.I.connection.addMessageHandler("ResponseVerifyPurchaseFailed", m => refused = true);
+            // The scene's manager is kept for the process and met the store unavailable when the first session loaded
+            // its game data; a manager of its own meets the store open and the payment made (the switches are back off
+            // before any assert).
+            var inApps = new InAppManager();
+            UnityPurchasing.StandInStoreAvailable = UnityPurchasing.StandInPurchasesSucceed = true;
+            inApps.Initialize();
+            inApps.StartPurchase("ProductDiamonds1");
+            UnityPurchasing.StandInStoreAvailable = UnityPurchasing.StandInPurchasesSucceed = false;
+
+            RunUntil("OnPurchaseFailed");
+            Assert.True(refused);
             AssertBoth(100, User.I.diamonds, "UserDiamonds");
         }
 
