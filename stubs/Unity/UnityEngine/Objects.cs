@@ -88,11 +88,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, EngineLoop.CreatingAsset) { }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool asset)
         {
             this.name = name;

@@ -252,8 +252,7 @@ namespace Caves.Tests.Start
             open.Enter(_graph);
             Assert.True(EngineLoop.RunUntil(() => { open.Update(); return open.IsFinished && User.I.SupplyBoxSystem.SupplyBox.SupplyBoxes == 2; }, 300));
             open.Exit();
-            // The reward window as its prefab holds it: a panel to fade.
-            var window = new GameObject("WinPopupSupplyBoxReward", typeof(UIPanel)).AddComponent<WinPopupSupplyBoxReward>();
+            var window = GameObject.Find("NGUIRoot").GetComponentInChildren<WinPopupSupplyBoxReward>(true);
             var popup = new BoxSupplyRewardPopupState
             {
                 Popup = new BBParameter<WinPopupSupplyBoxReward>(window),
