@@ -17,8 +17,6 @@ namespace Backend
         public class Ticket
         {
             public string UserId;
-            public string RoomId;
-            public Dictionary<string, string> JoinData = new Dictionary<string, string>();
         }
 
         readonly Db db;

@@ -163,10 +163,8 @@ namespace Backend
                         {
                             var args = Read<ServiceChannel.CreateJoinRoomArgs>(body);
                             what = "CreateJoinRoom " + args.RoomId;
-                            var ticket = new Accounts.Ticket { UserId = accounts.UserOf(token), RoomId = args.RoomId };
+                            var ticket = new Accounts.Ticket { UserId = accounts.UserOf(token) };
                             what += " for " + ticket.UserId;
-                            foreach (var kv in args.JoinData ?? new List<ServiceChannel.KeyValueEntry>())
-                                ticket.JoinData[kv.Key] = kv.Value;
                             output = new ServiceChannel.CreateJoinRoomOutput
                             {
                                 RoomId = args.RoomId,

@@ -90,8 +90,6 @@ namespace Backend
                 connection.Disconnect();
                 return;
             }
-            for (uint i = 1; i + 1 < message.Count; i += 2)
-                ticket.JoinData[message.GetString(i)] = message.GetString(i + 1);
             connection.Session = new GameSession(server, ticket.UserId, connection.Send);
             connection.Send(Message.Create("playerio.joinresult", true));
             connection.Session.Joined(server.Accounts.FirstJoinAfterRegistration(ticket.UserId));

@@ -169,14 +169,13 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
 
         static float levelLoadTime;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             unscaledTime += dt;
         }
@@ -187,7 +186,6 @@ namespace UnityEngine
         {
             deltaTime = time = unscaledTime = levelLoadTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 

@@ -27,10 +27,6 @@ namespace NodeCanvas.Framework
         internal static void Post(GraphEvent graphEvent)
         {
             EventLog.Add(graphEvent);
-            if (graphEvent.Owner != null)
-            {
-                graphEvent.Owner.EventLog.Add(graphEvent);
-            }
             var handlers = EventSent;
             if (handlers != null)
             {
