@@ -21,8 +21,6 @@ public class UIWidget : UIRect
     protected int mWidth = 100;
     protected int mHeight = 100;
     protected int mDepth;
-    /// <summary>Set by MarkAsChanged: the geometry is to be rebuilt on the next draw.</summary>
-    protected bool mChanged = true;
 
     /// <summary>False when the geometry is filled from outside (a label's PrintOverlay) and not by the widget.</summary>
     public bool fillGeometry = true;
@@ -67,7 +65,6 @@ public class UIWidget : UIRect
 
     public void MarkAsChanged()
     {
-        mChanged = true;
     }
 
     /// <summary>Where the pivot sits in the rectangle: 0 left/bottom, 0.5 centre, 1 right/top.</summary>

@@ -100,13 +100,11 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 localEulerAngles
         {
-            get { return localRot.eulerAngles; }
             set { localRot = Quaternion.Euler(value); }
         }
 
