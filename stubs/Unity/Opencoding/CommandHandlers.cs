@@ -7,13 +7,6 @@ using UnityEngine;
 
 namespace Opencoding.CommandHandlerSystem
 {
-    /// <summary>
-    /// Driver: <c>CommandHandlers.Execute(line)</c> splits a typed line at white space, finds the command by its
-    /// first word (case ignored) and calls it with the other words converted to its parameters (string, int,
-    /// float, bool; invariant culture). A returned value is printed with Debug.Log; an unknown command, a wrong
-    /// argument count, an unconvertible argument or an exception is printed as one Debug.LogError line and
-    /// Execute returns false.
-    /// </summary>
     public static class CommandHandlers
     {
         private static readonly Dictionary<string, MethodInfo> _commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);

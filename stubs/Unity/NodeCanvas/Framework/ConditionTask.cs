@@ -1,10 +1,6 @@
 // Stand-in for NodeCanvas's ConditionTask: a condition node; its OnCheck runs when a test or the start asks (Check()).
 namespace NodeCanvas.Framework
 {
-    /// <summary>
-    /// Driver: <c>condition.Check()</c> runs OnCheck once and returns its answer, as a graph's transition
-    /// would; <c>ToString()</c> gives the node's info text.
-    /// </summary>
     public abstract class ConditionTask
     {
         protected virtual string info

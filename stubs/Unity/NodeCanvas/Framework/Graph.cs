@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 namespace NodeCanvas.Framework
 {
-    /// <summary>
-    /// Driver: <c>Graph.EventLog</c> holds every event sent (global, to an FSMOwner or through a driven FSM), in
-    /// order; the caller clears it between runs. <c>Graph.EventSent</c> is called with each event as it is sent.
-    /// </summary>
     public abstract class Graph
     {
         public static readonly List<GraphEvent> EventLog = new List<GraphEvent>();

@@ -1,4 +1,4 @@
-// Stand-in for one NodeCanvas graph event as the stand-in keeps it in its logs: the name, the value and where it was sent.
+// Stand-in for one NodeCanvas graph event as the stand-in keeps it in its log: the name, the value and where it was sent.
 using NodeCanvas.StateMachines;
 
 namespace NodeCanvas.Framework

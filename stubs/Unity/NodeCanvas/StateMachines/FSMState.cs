@@ -4,17 +4,12 @@ using NodeCanvas.Framework;
 
 namespace NodeCanvas.StateMachines
 {
-    /// <summary>
-    /// Driver: <c>state.Enter(new FSM(owner))</c> runs OnEnter, <c>state.Update()</c> one OnUpdate (call it once
-    /// a frame), <c>state.Exit()</c> OnExit. <c>IsFinished</c> turns true when the state calls Finish() and back
-    /// to false on the next Enter. BBParameter fields left null are given none-valued parameters, as a graph's
-    /// data would.
-    /// </summary>
     public abstract class FSMState
     {
         private FSM _fsm;
         private bool _isFinished;
 
+        // BBParameter fields left null are given none-valued parameters, as a graph's data would.
         protected FSMState()
         {
             foreach (var field in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
