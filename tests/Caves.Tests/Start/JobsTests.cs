@@ -15,6 +15,7 @@ using Caves.UI.Popups;
 using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -251,8 +252,7 @@ namespace Caves.Tests.Start
             open.Enter(_graph);
             Assert.True(EngineLoop.RunUntil(() => { open.Update(); return open.IsFinished && User.I.SupplyBoxSystem.SupplyBox.SupplyBoxes == 2; }, 300));
             open.Exit();
-            // The reward window as its prefab holds it: a panel to fade.
-            var window = new GameObject("WinPopupSupplyBoxReward", typeof(UIPanel)).AddComponent<WinPopupSupplyBoxReward>();
+            var window = GameObject.Find("NGUIRoot").GetComponentInChildren<WinPopupSupplyBoxReward>(true);
             var popup = new BoxSupplyRewardPopupState
             {
                 Popup = new BBParameter<WinPopupSupplyBoxReward>(window),
@@ -281,6 +281,26 @@ namespace Caves.Tests.Start
             Assert.Equal("OnPurchaseFailed", Events().Last().Name);
             for (int i = 0; i < 60; i++)
                 EngineLoop.Frame();
+            AssertBoth(100, User.I.diamonds, "UserDiamonds");
+        }
+
+        [Fact]
+        public void APaidPurchase_IsSentToTheBackEndWhichRefusesIt_NothingIsGranted()
+        {
+            SignInToTheMenu();
+            bool refused = false;
+            Registry.I.connection.addMessageHandler("ResponseVerifyPurchaseFailed", m => refused = true);
+            // The scene's manager is kept for the process and met the store unavailable when the first session loaded
+            // its game data; a manager of its own meets the store open and the payment made (the switches are back off
+            // before any assert).
+            var inApps = new InAppManager();
+            UnityPurchasing.StandInStoreAvailable = UnityPurchasing.StandInPurchasesSucceed = true;
+            inApps.Initialize();
+            inApps.StartPurchase("ProductDiamonds1");
+            UnityPurchasing.StandInStoreAvailable = UnityPurchasing.StandInPurchasesSucceed = false;
+
+            RunUntil("OnPurchaseFailed");
+            Assert.True(refused);
             AssertBoth(100, User.I.diamonds, "UserDiamonds");
         }
 
