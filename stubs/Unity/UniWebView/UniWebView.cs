@@ -1,16 +1,13 @@
 // Stand-in for UniWebView 2's web view component: there is no browser; a Load completes the next frame and Show records the page shown.
 using UnityEngine;
 
-/// <summary>
-/// Driver: <c>UniWebView.StandInShown</c> is the view whose page is shown (null once hidden);
-/// <c>StandInUserClose()</c> is the user's close, asked of OnWebViewShouldClose as the plug-in does.
-/// </summary>
 public class UniWebView : MonoBehaviour
 {
     public delegate void LoadCompleteDelegate(UniWebView webView, bool success, string errorMessage);
 
     public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
 
+    /// <summary>The view whose page is shown; null once hidden.</summary>
     public static UniWebView StandInShown;
 
     public event LoadCompleteDelegate OnLoadComplete;
@@ -42,6 +39,7 @@ public class UniWebView : MonoBehaviour
         }
     }
 
+    /// <summary>The user's close: asked of OnWebViewShouldClose, as the plug-in does.</summary>
     public void StandInUserClose()
     {
         var handlers = OnWebViewShouldClose;
