@@ -10,6 +10,7 @@ namespace PlayerIOClient.Internal
     abstract class NetworkClient : MessageHandler
     {
         private MessageDeserializer deserializer;
+        private WebsocketSerializer websocket;
         /// <summary>
         /// Throwing here makes every use of NetworkClient fail on a big-endian host.
         /// EndianBitConverter reverses bytes unconditionally, so it relies on a little-endian host.
@@ -51,6 +52,8 @@ namespace PlayerIOClient.Internal
             switch (_protocol)
             {
                 case Protocol.Binary: deserializer = serializer; break;
+                case Protocol.WebsocketRfc6544Binary:
+                case Protocol.WebsocketV76Base64: deserializer = websocket = new WebsocketSerializer(newProtocol, serializer); break;
             }
             // Only a protocol picked from received data fires the callback; SendProtocolSelection
             // does not.
@@ -75,6 +78,8 @@ namespace PlayerIOClient.Internal
             switch (CurrentProtocol)
             {
                 case Protocol.Binary:
+                case Protocol.WebsocketRfc6544Binary:
+                case Protocol.WebsocketV76Base64:
                     // The serialized bytes are cached on the message, so sending one message on
                     // many connections serializes it once. The cache is never cleared here, so
                     // changes to the message after its first send are not sent.
@@ -87,6 +92,9 @@ namespace PlayerIOClient.Internal
                         }
                     }
                     bufferData = message.SerializedCache_Binary;
+                    // A websocket peer gets the same bytes inside a frame.
+                    if (CurrentProtocol != Protocol.Binary)
+                        bufferData = new identifier1013.identifier1019(websocket.Frame(bufferData.Array, bufferData.Start, bufferData.Count));
                     break;
                 // Sending needs a chosen protocol. Call SendProtocolSelection first, or wait until
                 // the first received byte picks one.
@@ -175,9 +183,11 @@ namespace PlayerIOClient.Internal
                     // Send a HTTP response, as specified
                     using (var ms = new MemoryStream(2048))
                     {
-                        using (StreamWriter writer = new StreamWriter(ms, Encoding.UTF8))
+                        using (StreamWriter writer = new StreamWriter(ms, new UTF8Encoding(false)))
                         {
                             var headers = httpRequest.Headers;
+                            // HTTP lines end with CR LF, whatever the machine's own line end.
+                            writer.NewLine = "\r\n";
 
                             writer.WriteLine("HTTP/1.1 101 WebSocket Protocol Handshake");
                             writer.WriteLine("Upgrade: websocket");

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Text;
 using System.Threading;
 using PlayerIOClient;
 using UnityEngine;
@@ -127,6 +130,37 @@ namespace Caves.Tests.Backend
             new Connection(new IPEndPoint(IPAddress.Loopback, 8184), "made-up-key", null, c => Assert.Fail("joined"),
                            s => Assert.Fail(s.ToString()), e => refused = e, false);
             Assert.Equal("GeneralError; Unknown or used join key", Await(() => refused).Message);
+        }
+
+        [Fact]
+        public void Room_AWebsocketPeerGetsTheSameAnswersInFrames()
+        {
+            var join = Caves.Tests.Library.SocketSerializerTests.Bytes(Message.Create("join", "made-up-key"));
+            var refusal = Caves.Tests.Library.SocketSerializerTests.Bytes(Message.Create("playerio.joinresult", false, (int)ErrorCode.GeneralError, "Unknown or used join key"));
+
+            // The HTTP upgrade, then binary frames.
+            using (var socket = new ClientWebSocket())
+            {
+                socket.ConnectAsync(new Uri("ws://127.0.0.1:8184/"), CancellationToken.None).Wait(5000);
+                socket.SendAsync(new ArraySegment<byte>(join), WebSocketMessageType.Binary, true, CancellationToken.None).Wait(5000);
+                var buffer = new byte[1024];
+                var received = socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                Assert.True(received.Wait(5000));
+                Assert.Equal(refusal, buffer.Take(received.Result.Count));
+            }
+
+            // The first byte 12, then Base64 text between 0x00 and 0xFF.
+            using (var tcp = new TcpClient("127.0.0.1", 8184))
+            {
+                var stream = tcp.GetStream();
+                stream.ReadTimeout = 5000;
+                var frame = new[] { (byte)12, (byte)0 }.Concat(Encoding.ASCII.GetBytes(Convert.ToBase64String(join))).Concat(new[] { (byte)0xFF }).ToArray();
+                stream.Write(frame, 0, frame.Length);
+                var reply = new List<byte>();
+                for (int b = stream.ReadByte(); b != 0xFF; b = stream.ReadByte()) reply.Add((byte)b);
+                Assert.Equal(0, reply[0]);
+                Assert.Equal(refusal, Convert.FromBase64String(Encoding.ASCII.GetString(reply.Skip(1).ToArray())));
+            }
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Caves.Tests.Library
             public override void Disconnected(SocketError error, string message) { }
         }
 
-        private static byte[] Bytes(params Message[] messages)
+        internal static byte[] Bytes(params Message[] messages)
         {
             using (var stream = new MessageStreamWriter())
             {
