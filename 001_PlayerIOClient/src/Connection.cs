@@ -125,7 +125,7 @@ namespace PlayerIOClient
             {
                 var args = new SocketAsyncEventArgs();
                 args.RemoteEndPoint = ipEndpoint;
-                args.Completed += (sender, e) =>
+                EventHandler<SocketAsyncEventArgs> connected = (sender, e) =>
                 {
                     if (args.SocketError != SocketError.Success)
                     {
@@ -138,7 +138,9 @@ namespace PlayerIOClient
                     OnMessage += joinResultHandler;
                     sendJoin(socket, ipEndpoint, joinKey, joinData, useSecureConnection);
                 };
-                socket.ConnectAsync(args);
+                args.Completed += connected;
+                // A connect that completes at once returns false and raises no Completed event.
+                if (!socket.ConnectAsync(args)) connected(socket, args);
                 return;
             }
 

@@ -46,8 +46,8 @@ namespace PlayerIOClient.Internal
 		/// </summary>
 		public void WriteError(string source,string error,string details,string stacktrace,Dictionary<string,string> extraData)
 		{
-			// The 2-argument Call overload is used here, with no callbacks.
-			Call<WriteErrorArgs,WriteErrorOutput,PlayerIOError>(50,new WriteErrorArgs(){Source=source,Error=error,Details=details,Stacktrace=stacktrace,ExtraData=KeyValueConverter.Convert(extraData)});
+			// The callback overload is used here, with no callbacks.
+			Call<WriteErrorArgs,WriteErrorOutput,PlayerIOError>(50,new WriteErrorArgs(){Source=source,Error=error,Details=details,Stacktrace=stacktrace,ExtraData=KeyValueConverter.Convert(extraData)},null,null);
 		}
 
 		/// <summary>

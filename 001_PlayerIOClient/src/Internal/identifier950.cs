@@ -73,11 +73,16 @@ namespace PlayerIOClient.Internal {
 		}
 
 		/// <summary>
-		/// endpoints must hold at least one entry, since endpoints[0] is read at once. Each failure
-		/// retries with a shorter or expanded list, so attempts run one after another, never in
-		/// parallel.
+		/// An empty list fails through errorCallback. Each failure retries with a shorter or
+		/// expanded list, so attempts run one after another, never in parallel.
 		/// </summary>
 		private void connect(List<IPEndPoint> endpoints, string joinKey, Dictionary<string, bool> dnsExpanded, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback) {
+			if (endpoints.Count == 0) {
+				if (errorCallback != null) {
+					fireCallback(errorCallback, new PlayerIOError(ErrorCode.GeneralError, "Unable to connect, no endpoints"));
+				}
+				return;
+			}
 			if (debugChannel != null) {
 				debugChannel("Connecting to: " + endpoints[0].Address + ":" + endpoints[0].Port);
 			}

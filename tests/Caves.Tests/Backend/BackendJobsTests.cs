@@ -130,6 +130,15 @@ namespace Caves.Tests.Backend
             new Connection(new IPEndPoint(IPAddress.Loopback, 8184), "made-up-key", null, c => Assert.Fail("joined"),
                            s => Assert.Fail(s.ToString()), e => refused = e, false);
             Assert.Equal("GeneralError; Unknown or used join key", Await(() => refused).Message);
+
+            // A connect refused at once, as the IPv6 loopback refuses a closed port.
+            var closed = new TcpListener(IPAddress.IPv6Loopback, 0);
+            closed.Start();
+            client.Multiplayer.DevelopmentServer = new ServerEndpoint("::1", ((IPEndPoint)closed.LocalEndpoint).Port);
+            closed.Stop();
+            PlayerIOError unreachable = null;
+            client.Multiplayer.CreateJoinRoom("$service-room$", "CavesRoomType", false, null, null, c => Assert.Fail("joined"), e => unreachable = e);
+            Assert.Equal("GeneralError; Unable to connect, errorcode=ConnectionRefused", Await(() => unreachable).Message);
         }
 
         [Fact]

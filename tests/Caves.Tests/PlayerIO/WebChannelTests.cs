@@ -146,6 +146,19 @@ namespace Caves.Tests.Library
 
             Reply(new byte[0], 500);
             Assert.Equal(ErrorCode.NetworkIssue, LoadPlayerObjectFails().ErrorCode);
+
+            // A room answered with no server to connect to.
+            Reply(Framed(true, new ServiceChannel.CreateJoinRoomOutput { RoomId = "room", JoinKey = "key" }));
+            PlayerIOError noEndpoint = null;
+            new identifier950(channel).CreateJoinRoom("room", "type", false, null, null, c => Assert.Fail("joined"), e => noEndpoint = e);
+            Until(() => noEndpoint != null);
+            Assert.Equal("GeneralError; Unable to connect, no endpoints", noEndpoint.Message);
+
+            // An error report is posted with no callbacks to answer.
+            Reply(Framed(true, new ServiceChannel.WriteErrorOutput()));
+            channel.WriteError("game", "crash", "details", "stack", null);
+            Until(() => { lock (requests) return requests.Count == 5; });
+            Assert.StartsWith("POST /api/50 ", requests[4]);
         }
     }
 }
