@@ -23,6 +23,11 @@ namespace Caves.Energy
 			BuildBlocks();
 		}
 
+		public void OnDestroy()
+		{
+			User.I.OnProChanged -= HandleProChanged;
+		}
+
 		private void UpdateView()
 		{
 			NGUITools.SetActive(_battery.gameObject, !User.I.Pro);
