@@ -296,9 +296,8 @@ public class Mission
 	{
 		if (Registry.I.isShowingReplay)
 			return;
-		// STATE_ACTIVATEREQUESTSENT is not excluded, so its negative value can be incremented and
-		// the mission would then count as active again.
-		if (state[mis] != STATE_LOCKED && state[mis] != STATE_COMPLETED && state[mis] != STATE_NEW)
+		// A mission waiting for its activation reply is not counted, nor reported.
+		if (state[mis] != STATE_LOCKED && state[mis] != STATE_COMPLETED && state[mis] != STATE_ACTIVATEREQUESTSENT && state[mis] != STATE_NEW)
 		{
 			state[mis]++;
 			Registry.I.connection.Send("RequestMissionInc", mis);

@@ -228,6 +228,19 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void AGameStartedWhileAMissionsActivationIsUnanswered_LeavesItWaiting()
+        {
+            SignInToTheMenu();
+            // The mission's activation request is sent; its answer has not come yet.
+            Mission.I.state[Mission.MISSION_PLAY_TOTAL] = Mission.STATE_ACTIVATEREQUESTSENT;
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Play && PlayState.Instance.GameTimer > 0, 600));
+            Assert.Equal(Mission.STATE_ACTIVATEREQUESTSENT, Mission.I.state[Mission.MISSION_PLAY_TOTAL]);
+        }
+
+        [Fact]
         public void EnergyStatus_TheServersCountReachesTheEnergyModel()
         {
             SignInToTheMenu();
