@@ -253,6 +253,19 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void AUnitSpentFromAFullBar_ComesBackAfterTheRestoreTime()
+        {
+            SignInToTheMenu();
+            var settings = AM.I.GameSettings.EnergySettings;
+            Assert.True(EngineLoop.RunUntil(() => User.I.EnergySystem.Energy.Energy == settings.Total, 300));
+
+            User.I.EnergySystem.LocalSpend();
+
+            Assert.Equal(settings.Total - 1, User.I.EnergySystem.Energy.Energy);
+            Assert.InRange(User.I.EnergySystem.Energy.NextEnergyIn, settings.RestoreTime - 60, settings.RestoreTime);
+        }
+
+        [Fact]
         public void SupplyBoxOpen_GivesThePrizeCountsTheBoxAndTheRewardPopupShowsIt()
         {
             SignInToTheMenu();

@@ -55,6 +55,12 @@ namespace Caves.Energy
 
 		public void LocalSpend()
 		{
+			// A unit spent from a full bar starts the countdown to the next one now.
+			if (_data.Energy == AM.I.GameSettings.EnergySettings.Total)
+			{
+				_data.NextEnergyIn = AM.I.GameSettings.EnergySettings.RestoreTime;
+				_lastRequest = DateTime.UtcNow;
+			}
 			_data.Energy--;
 		}
 
