@@ -188,7 +188,7 @@ public class Skin{
     /// Adds one HatInfo row per hat to gameObject, in showOrder order rather than hat-index order.
     /// </summary>
     public void addList(UnityEngine.GameObject gameObject){
-        for(int i = 0, leng = 20; i < leng; i++){
+        for(int i = 0, leng = MAX; i < leng; i++){
             var newChild = NGUITools.AddChild (gameObject, NewUIProvider.Instance().HatInfo);
             var hInfo = newChild.GetComponent<HatInfo> ();
             // showOrder holds 1-based hat numbers. For example, i = 2 reads 10, giving realIndex

@@ -111,6 +111,17 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void TheHatsWindow_ListsEveryHat()
+        {
+            SignInToTheMenu();
+            Gui.show(_fsm.wHats);
+            EngineLoop.Frame();
+
+            string[] shown = _fsm.wHats.GetComponentsInChildren<HatInfo>().Select(h => h.HatName.text).ToArray();
+            Assert.Equal(Skin.I.info.Select(i => i.title).OrderBy(t => t), shown.OrderBy(t => t));
+        }
+
+        [Fact]
         public void HatBuyThenEquip_OwnsAndWearsTheHatThenPutsTheOldOneBackOn()
         {
             SignInToTheMenu();
