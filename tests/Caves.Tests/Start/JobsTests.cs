@@ -196,13 +196,19 @@ namespace Caves.Tests.Start
             // Game-overs since the last advert; the ad boost's answer starts the count again.
             Save.I.AdGameOversCount = 2;
 
-            // With an advert (the switch is back off before any assert): the graph shows it and hears it was watched.
+            // No advert plays and the graph leaves the state by another transition.
+            var show = new ShowVungleAdState();
+            show.Enter(_graph);
+            show.Exit();
+
+            // With an advert (the switch is back off before any assert): the graph shows it and hears once it was watched.
             Vungle.StandInAdvertAvailable = true;
             bool available = new CheckAdAvailable().Check();
-            new ShowVungleAdState().Enter(_graph);
+            show.Enter(_graph);
             Vungle.StandInAdvertAvailable = false;
             Assert.True(available);
             Assert.Equal("OnAdWatched", Events().Last().Name);
+            Assert.Single(Events(), e => e.Name == "OnAdWatched");
             Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(1) }, "RequestBoostAd", "OnBoostAdSuccess");
 
             Assert.True(Boosts.I.State[1].Activated && Player.Boosts[1].Activated);

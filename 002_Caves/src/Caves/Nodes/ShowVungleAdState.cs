@@ -13,8 +13,8 @@ namespace Caves.Nodes
         {
             // Ad sound follows the game's own sound setting.
             Vungle.setSoundEnabled(Sounds.I.stateSound);
-            // Subscribed per entry and removed in the handler, so an ad that never finishes leaves
-            // the handler attached.
+            // Subscribed per entry and removed in the handler or when the state is left, so an ad
+            // finish reaches only the active state.
             Vungle.onAdFinishedEvent += VungleOnOnAdFinishedEvent;
             Vungle.playAdWithOptions(new Dictionary<string, object>
             {
@@ -31,6 +31,11 @@ namespace Caves.Nodes
             // "OnAdIgnored".
             FSM.SendEvent(adFinishedEventArgs.IsCompletedView ? "OnAdWatched" : "OnAdIgnored");
             Finish();
+        }
+
+        protected override void OnExit()
+        {
+            Vungle.onAdFinishedEvent -= VungleOnOnAdFinishedEvent;
         }
     }
 }
