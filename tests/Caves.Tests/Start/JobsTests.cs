@@ -365,6 +365,9 @@ namespace Caves.Tests.Start
             EngineLoop.Pause(true);
             Assert.False(AM.I.WebViewManager.IsOpened);
             Assert.Null(UniWebView.StandInShown);
+            // Each closed view is gone.
+            EngineLoop.Frame();
+            Assert.Empty(GameObject.Find("WebViewManager").GetComponents<UniWebView>());
         }
 
         [Fact]

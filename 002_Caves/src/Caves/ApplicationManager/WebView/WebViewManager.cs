@@ -13,7 +13,8 @@ namespace Caves.ApplicationManager.WebView
 
         public void ShowInWebView(string url)
         {
-            // A new component is added on every call; IsOpened reflects only the most recent one.
+            // A new component is added on every call and destroyed when it closes; IsOpened reflects
+            // only the most recent one.
             _currentWebView = _webViewGO.AddComponent<UniWebView>();
             // The insets are a small margin based on screen size. For example, at 1080 x 1920 the
             // margins are 21 and 38 px, with a bottom margin of 32 px.
@@ -58,6 +59,7 @@ namespace Caves.ApplicationManager.WebView
         private void OnWebViewClosed()
         {
             AnimationUtils.I.hideProcessing();
+            Object.Destroy(_currentWebView);
             _currentWebView = null;
         }
 
