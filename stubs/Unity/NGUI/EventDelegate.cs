@@ -12,6 +12,18 @@ public class EventDelegate
         mCallback = call;
     }
 
+    /// <summary>Adds a delegate of the callback to the list unless one is there already; returns the list's delegate.</summary>
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        EventDelegate held = list.Find(del => del != null && del.mCallback == callback);
+        if (held == null)
+        {
+            held = new EventDelegate(callback);
+            list.Add(held);
+        }
+        return held;
+    }
+
     /// <summary>Runs the callback; false when there is none.</summary>
     public bool Execute()
     {

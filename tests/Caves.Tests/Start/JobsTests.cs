@@ -162,6 +162,20 @@ namespace Caves.Tests.Start
             AssertBoth(5000 - upgradePrice, User.I.coins, "UserCoins");
         }
 
+        [Fact]
+        public void TheWornOutfitsRowShownAgain_SendsItsUpgradeOnceAClick()
+        {
+            SignInToTheMenu();
+            Gui.show(_fsm.wOutfits);
+            EngineLoop.Frame();
+            Caves.UI.Parts.OutfitInfoUI row = _fsm.wOutfits.GetComponentsInChildren<Caves.UI.Parts.OutfitInfoUI>()[User.I.Outfit];
+            row.Init(User.I.Outfit);
+
+            UICamera.Click(row.GetComponentInChildren<Caves.UI.Badges.OutfitUpgradeBadge>(true).gameObject);
+
+            Assert.Single(Events(), e => e.Name == "OnOutfitUpgrade");
+        }
+
         [Theory]
         [InlineData("RequestBoostBuy", 0, "OnBoostBuySuccess", 5)]
         [InlineData("RequestBoostFree", 1, "OnFreeBoostActivated", 0)]

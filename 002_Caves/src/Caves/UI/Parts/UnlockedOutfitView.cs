@@ -47,9 +47,8 @@ namespace Caves.UI.Parts
             _power1.SetView(outfit, 2);
             _power2.SetView(outfit, 3);
             _upgradeButton.GetComponent<OutfitUpgradeBadge>().Outfit = _outfit;
-            // A new delegate is added on every Show and never removed, so a click after several
-            // shows runs the handler once per Show.
-            _upgradeButton.onClick.Add(new EventDelegate(SetHackAndSendEvent));
+            // Added once however often the view is shown, so a click sends the event once.
+            EventDelegate.Add(_upgradeButton.onClick, SetHackAndSendEvent);
         }
 
         public void Hide()
