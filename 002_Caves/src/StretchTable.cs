@@ -22,9 +22,9 @@ public class StretchTable : MonoBehaviour
 
     void OnReposition()
     {
-        // Integer division counts only full rows. For example, 7 children in 2 columns, row 50 and
-        // shift 10 give 3*50+10=160. The authored height is the floor.
-        var newHeight = _table.transform.childCount/_table.columns*_rowHeight + _shift;
+        // A partly filled last row counts as a row. For example, 7 children in 2 columns, row 50 and
+        // shift 10 give 4*50+10=210. The authored height is the floor.
+        var newHeight = (_table.transform.childCount + _table.columns - 1)/_table.columns*_rowHeight + _shift;
         _widget.height = newHeight > _startHeight ? newHeight : _startHeight;
     }
 }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Caves.UI;
 using Caves.UI.Parts;
 using UnityEngine;
@@ -55,6 +56,27 @@ namespace Caves.Tests.Game
             Assert.True(window.visible);
             Assert.True(EngineLoop.RunUntil(() => !window.visible, 60));
             Assert.Equal(2, window.GetComponent<HideCounter>().Hides);
+        }
+
+        [Fact]
+        public void AStretchTableCountsAPartlyFilledLastRow()
+        {
+            GameScene.Build("gui");
+            GameObject box = new GameObject("Box");
+            box.AddComponent<UIWidget>().height = 100;
+            StretchTable stretch = box.AddComponent<StretchTable>();
+            typeof(StretchTable).GetField("_rowHeight", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(stretch, 50);
+            typeof(StretchTable).GetField("_shift", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(stretch, 10);
+            GameObject table = new GameObject("Table");
+            table.transform.parent = box.transform;
+            table.AddComponent<UITable>().columns = 2;
+            for (int i = 0; i < 7; i++)
+                new GameObject("Cell").transform.parent = table.transform;
+            EngineLoop.Frame();
+
+            table.GetComponent<UITable>().Reposition();
+
+            Assert.Equal(4 * 50 + 10, box.GetComponent<UIWidget>().height);
         }
     }
 }
