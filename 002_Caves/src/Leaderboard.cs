@@ -194,11 +194,11 @@ public class Leaderboard {
 				GameObject item = NGUITools.AddChild(gameObject, NewUIProvider.Instance().HallItemInfo );
 				HallItemInfo playerInfoParts = item.GetComponent<HallItemInfo>();
 				
-				if (dataContext[i].name.Length > 12){
-					// The truncation is written back into the shared entry, so later reads see the
-					// shortened name with "..." appended.
-					dataContext[i].name = dataContext[i].name.Substring(0,12);
-					dataContext[i].name += "...";
+				string shownName = dataContext[i].name;
+				if (shownName.Length > 12){
+					// Only the shown name is cut; the shared entry keeps the whole name.
+					shownName = shownName.Substring(0,12);
+					shownName += "...";
 				}
 
 				Color colorCupsCounter;
@@ -217,7 +217,7 @@ public class Leaderboard {
 
 				playerInfoParts.League.spriteName = "League" + dataContext[i].league + "Small";
 
-				playerInfoParts.Player.text = dataContext[i].name;
+				playerInfoParts.Player.text = shownName;
 				playerInfoParts.Player.color = colorNickname;
 
 				playerInfoParts.Level.text = dataContext[i].level.ToString();

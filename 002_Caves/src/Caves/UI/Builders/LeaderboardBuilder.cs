@@ -105,18 +105,19 @@ namespace Caves.UI.Builders
                 }
                 var hallItemInfo = ApplicationManager.AM.I.ResourceManager.InstantiateUi<HallItemInfo>("Screens/Parts/HallItemInfo", gameObject);
 
-                // Names over 12 characters are cut to 12 plus "...", which changes the shared
-                // registry entry itself.
-                if (hallData[i].name.Length > 12)
+                // Names over 12 characters are shown cut to 12 plus "..."; the shared registry entry
+                // keeps the whole name.
+                var shownName = hallData[i].name;
+                if (shownName.Length > 12)
                 {
-                    hallData[i].name = hallData[i].name.Substring(0, 12);
-                    hallData[i].name += "...";
+                    shownName = shownName.Substring(0, 12);
+                    shownName += "...";
                 }
 
                 Color colorPlaces;
                 Color colorNames;
 
-                // Compared after truncation, so a long own name is not matched.
+                // The whole name is compared, so a long own name is matched too.
                 if (hallData[i].name == User.I.name)
                 {
                     colorPlaces = Color.yellow;
@@ -133,7 +134,7 @@ namespace Caves.UI.Builders
 
                 // Sprite name built from the league number, e.g. league 3 gives "League3Small".
                 hallItemInfo.League.spriteName = "League" + hallData[i].league + "Small";
-                hallItemInfo.Player.text = hallData[i].name;
+                hallItemInfo.Player.text = shownName;
                 hallItemInfo.Player.color = colorNames;
                 hallItemInfo.Level.text = hallData[i].level.ToString();
 
