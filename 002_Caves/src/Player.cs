@@ -438,10 +438,10 @@ public class Player : FlxSprite
         if (type == Powerup.TYPE_SPEED)
         {
             // SpeedMaxX keeps the sprint-boost cap, so ending the speed power-up does not remove
-            // the boost's speed.
+            // the boost's speed, nor its trail.
             FlxControl.members[num].setMovementSpeed(SPEED_ACCELERATION_NORMAL, 0, SpeedMaxX, SPEED_MAX_Y_NORMAL, SPEED_DECELERATION_NORMAL, 0);
             foreach (var trail in _trailLayer.members)
-                trail.visible = false;
+                trail.visible = _sprintBoost;
         }
         else if (type == Powerup.TYPE_SHIELD)
         {
