@@ -32,6 +32,7 @@ public class WinHats : WinNGUIElement
     {
         Skin.I.addList(_table.gameObject);
         _table.Reposition();
+        base.OnShow();
     }
 
     /// <summary>
@@ -40,6 +41,7 @@ public class WinHats : WinNGUIElement
     public override void OnHide()
     {
         NGUITools.DestroyChildrenMod(_table.transform);
+        base.OnHide();
     }
 
     public void Start()
