@@ -7,6 +7,6 @@ public class WinPopupError : WinPopupNoButtons
     {
         // The error text is upper-cased to form the localization key, so "timeout" looks up
         // "TIMEOUT".
-        PopupText.text = Localization.Get(error.ToUpper());
+        PopupText.text = Localization.Get(error.ToUpperInvariant());
     }
 }

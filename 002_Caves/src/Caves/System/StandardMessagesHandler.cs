@@ -28,7 +28,7 @@ namespace Caves.System
                     break;
                 default:
                     // Other error messages are upper-cased to serve as lookup keys.
-                    result = e.Message.ToUpper();
+                    result = e.Message.ToUpperInvariant();
                     break;
             }
 
@@ -55,13 +55,13 @@ namespace Caves.System
                         NodeCanvas.Framework.Graph.SendGlobalEvent("OnSignUpError", "ERROR_USERNAME_EXISTS");
                         break;
                     default:
-                        NodeCanvas.Framework.Graph.SendGlobalEvent("OnSignUpError", e.UsernameError.ToUpper());
+                        NodeCanvas.Framework.Graph.SendGlobalEvent("OnSignUpError", e.UsernameError.ToUpperInvariant());
                         break;
                 }
             }
             else if (e.PasswordError != null)
             {
-                NodeCanvas.Framework.Graph.SendGlobalEvent("OnSignUpError", e.PasswordError.ToUpper());
+                NodeCanvas.Framework.Graph.SendGlobalEvent("OnSignUpError", e.PasswordError.ToUpperInvariant());
             }
 
             else

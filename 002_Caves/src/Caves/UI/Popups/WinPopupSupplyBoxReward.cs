@@ -33,7 +33,7 @@ namespace Caves.UI.Popups
             }
             else
             {
-                _prize.text = Localization.Get("BOX_PRIZE_" + result.Prize.ToUpper()).Replace("###", amount.ToString());
+                _prize.text = Localization.Get("BOX_PRIZE_" + result.Prize.ToUpperInvariant()).Replace("###", amount.ToString());
             }
         }
     }
