@@ -17,8 +17,8 @@ namespace Caves.ApplicationManager.WebView
             // only the most recent one.
             _currentWebView = _webViewGO.AddComponent<UniWebView>();
             // The insets are a small margin based on screen size. For example, at 1080 x 1920 the
-            // margins are 21 and 38 px, with a bottom margin of 32 px.
-            _currentWebView.insets = new UniWebViewEdgeInsets((int)(Screen.height * 0.02f), (int)(Screen.width * 0.02f), (int)(Screen.height * 0.02f), (int)(Screen.height * 0.03f));
+            // margins are 21 and 38 px, with a right margin of 32 px.
+            _currentWebView.insets = new UniWebViewEdgeInsets((int)(Screen.height * 0.02f), (int)(Screen.width * 0.02f), (int)(Screen.height * 0.02f), (int)(Screen.width * 0.03f));
             _currentWebView.OnLoadComplete += OnLoadComplete;
             _currentWebView.OnWebViewShouldClose += OnWebViewShouldClose;
             _currentWebView.url = url;
