@@ -38,6 +38,10 @@ namespace Caves.Energy
 				// Pro users have no energy limit, so per-frame redraws are switched off.
 				enabled = false;
 			}
+			else
+			{
+				enabled = true;
+			}
 		}
 
 		private void HandleProChanged()
