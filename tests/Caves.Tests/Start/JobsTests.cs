@@ -111,6 +111,17 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void TheHatsWindow_ListsEveryHat()
+        {
+            SignInToTheMenu();
+            Gui.show(_fsm.wHats);
+            EngineLoop.Frame();
+
+            string[] shown = _fsm.wHats.GetComponentsInChildren<HatInfo>().Select(h => h.HatName.text).ToArray();
+            Assert.Equal(Skin.I.info.Select(i => i.title).OrderBy(t => t), shown.OrderBy(t => t));
+        }
+
+        [Fact]
         public void HatBuyThenEquip_OwnsAndWearsTheHatThenPutsTheOldOneBackOn()
         {
             SignInToTheMenu();
@@ -151,6 +162,20 @@ namespace Caves.Tests.Start
             AssertBoth(5000 - upgradePrice, User.I.coins, "UserCoins");
         }
 
+        [Fact]
+        public void TheWornOutfitsRowShownAgain_SendsItsUpgradeOnceAClick()
+        {
+            SignInToTheMenu();
+            Gui.show(_fsm.wOutfits);
+            EngineLoop.Frame();
+            Caves.UI.Parts.OutfitInfoUI row = _fsm.wOutfits.GetComponentsInChildren<Caves.UI.Parts.OutfitInfoUI>()[User.I.Outfit];
+            row.Init(User.I.Outfit);
+
+            UICamera.Click(row.GetComponentInChildren<Caves.UI.Badges.OutfitUpgradeBadge>(true).gameObject);
+
+            Assert.Single(Events(), e => e.Name == "OnOutfitUpgrade");
+        }
+
         [Theory]
         [InlineData("RequestBoostBuy", 0, "OnBoostBuySuccess", 5)]
         [InlineData("RequestBoostFree", 1, "OnFreeBoostActivated", 0)]
@@ -185,13 +210,19 @@ namespace Caves.Tests.Start
             // Game-overs since the last advert; the ad boost's answer starts the count again.
             Save.I.AdGameOversCount = 2;
 
-            // With an advert (the switch is back off before any assert): the graph shows it and hears it was watched.
+            // No advert plays and the graph leaves the state by another transition.
+            var show = new ShowVungleAdState();
+            show.Enter(_graph);
+            show.Exit();
+
+            // With an advert (the switch is back off before any assert): the graph shows it and hears once it was watched.
             Vungle.StandInAdvertAvailable = true;
             bool available = new CheckAdAvailable().Check();
-            new ShowVungleAdState().Enter(_graph);
+            show.Enter(_graph);
             Vungle.StandInAdvertAvailable = false;
             Assert.True(available);
             Assert.Equal("OnAdWatched", Events().Last().Name);
+            Assert.Single(Events(), e => e.Name == "OnAdWatched");
             Request(new RequestServerWithInteger { Param1 = new BBParameter<int>(1) }, "RequestBoostAd", "OnBoostAdSuccess");
 
             Assert.True(Boosts.I.State[1].Activated && Player.Boosts[1].Activated);
@@ -228,6 +259,19 @@ namespace Caves.Tests.Start
         }
 
         [Fact]
+        public void AGameStartedWhileAMissionsActivationIsUnanswered_LeavesItWaiting()
+        {
+            SignInToTheMenu();
+            // The mission's activation request is sent; its answer has not come yet.
+            Mission.I.state[Mission.MISSION_PLAY_TOTAL] = Mission.STATE_ACTIVATEREQUESTSENT;
+
+            _fsm.SwitchToMode(PSMode.Play);
+
+            Assert.True(EngineLoop.RunUntil(() => PlayState.Instance.Mode == PSMode.Play && PlayState.Instance.GameTimer > 0, 600));
+            Assert.Equal(Mission.STATE_ACTIVATEREQUESTSENT, Mission.I.state[Mission.MISSION_PLAY_TOTAL]);
+        }
+
+        [Fact]
         public void EnergyStatus_TheServersCountReachesTheEnergyModel()
         {
             SignInToTheMenu();
@@ -237,6 +281,19 @@ namespace Caves.Tests.Start
 
             Assert.True(EngineLoop.RunUntil(() => User.I.EnergySystem.Energy.Energy == 2, 300));
             Assert.True(User.I.EnergySystem.Energy.NextEnergyIn > 0);
+        }
+
+        [Fact]
+        public void AUnitSpentFromAFullBar_ComesBackAfterTheRestoreTime()
+        {
+            SignInToTheMenu();
+            var settings = AM.I.GameSettings.EnergySettings;
+            Assert.True(EngineLoop.RunUntil(() => User.I.EnergySystem.Energy.Energy == settings.Total, 300));
+
+            User.I.EnergySystem.LocalSpend();
+
+            Assert.Equal(settings.Total - 1, User.I.EnergySystem.Energy.Energy);
+            Assert.InRange(User.I.EnergySystem.Energy.NextEnergyIn, settings.RestoreTime - 60, settings.RestoreTime);
         }
 
         [Fact]
@@ -322,6 +379,9 @@ namespace Caves.Tests.Start
             EngineLoop.Pause(true);
             Assert.False(AM.I.WebViewManager.IsOpened);
             Assert.Null(UniWebView.StandInShown);
+            // Each closed view is gone.
+            EngineLoop.Frame();
+            Assert.Empty(GameObject.Find("WebViewManager").GetComponents<UniWebView>());
         }
 
         [Fact]

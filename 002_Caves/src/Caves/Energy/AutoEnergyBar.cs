@@ -23,6 +23,11 @@ namespace Caves.Energy
 			BuildBlocks();
 		}
 
+		public void OnDestroy()
+		{
+			User.I.OnProChanged -= HandleProChanged;
+		}
+
 		private void UpdateView()
 		{
 			NGUITools.SetActive(_battery.gameObject, !User.I.Pro);
@@ -32,6 +37,10 @@ namespace Caves.Energy
 			{
 				// Pro users have no energy limit, so per-frame redraws are switched off.
 				enabled = false;
+			}
+			else
+			{
+				enabled = true;
 			}
 		}
 
