@@ -12,8 +12,9 @@ namespace Backend
 {
     /// <summary>
     /// Each connection is the library's NetworkClient on the server side: its first byte picks the
-    /// protocol (0, binary; 11 or 12, or an HTTP upgrade, websocket frames), then come messages. The first must be "join" with a join key from
-    /// CreateJoinRoom and the join data as key, value strings; it is answered
+    /// protocol (0, binary; 11 or 12, or an HTTP upgrade, websocket frames), then come messages.
+    /// The first must be "join" with a join key from CreateJoinRoom and the join data as key,
+    /// value strings; it is answered
     /// "playerio.joinresult" true, or false with an error code and text and the connection is
     /// closed. After a join the player's messages go to its GameSession.
     /// </summary>

@@ -12,16 +12,11 @@ public class EventDelegate
         mCallback = call;
     }
 
-    /// <summary>Adds a delegate of the callback to the list unless one is there already; returns the list's delegate.</summary>
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    /// <summary>Adds a delegate of the callback to the list unless one is there already.</summary>
+    public static void Add(List<EventDelegate> list, Callback callback)
     {
-        EventDelegate held = list.Find(del => del != null && del.mCallback == callback);
-        if (held == null)
-        {
-            held = new EventDelegate(callback);
-            list.Add(held);
-        }
-        return held;
+        if (!list.Exists(del => del != null && del.mCallback == callback))
+            list.Add(new EventDelegate(callback));
     }
 
     /// <summary>Runs the callback; false when there is none.</summary>
