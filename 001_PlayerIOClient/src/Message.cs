@@ -12,7 +12,7 @@ namespace PlayerIOClient
 		/// <summary>
 		/// The bytes NetworkClient serialized this message into on its first send.
 		/// </summary>
-		internal identifier1013.identifier1019 SerializedCache_Binary;
+		internal MessageImpl.BufferSegment SerializedCache_Binary;
 
 		/// <summary>
 		/// Creates a new Message type with optional parameters
@@ -22,9 +22,9 @@ namespace PlayerIOClient
 		/// <returns>A new Message instance</returns>
 		public static Message Create(String type, params Object[] parameters)
 		{
-			// Every Message built by this factory is an identifier1013 made from the type and
+			// Every Message built by this factory is an MessageImpl made from the type and
 			// parameters.
-			return new identifier1013(type, parameters);
+			return new MessageImpl(type, parameters);
 		}
 
 		/// <summary>

@@ -141,7 +141,7 @@ namespace PlayerIOClient
 
             internal ClientImpl(ServiceChannel channel, string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, bool isSocialNetworkUser, ServiceChannel.PlayerInsightState playerInsightState)
 			{
-				identifier910.SetMap(gameId, gameFSRedirectMap);
+				GameFSRedirectMaps.SetMap(gameId, gameFSRedirectMap);
 
 				// The token is set on the inner channel before wrapping. The wrapper forwards
 				// later token changes through its setter.
@@ -156,12 +156,12 @@ namespace PlayerIOClient
 
             protected override Multiplayer CreateMultiplayer()
             {
-	            return new identifier950(channel);
+	            return new MultiplayerImpl(channel);
             }
 
             protected override BigDB CreateBigDB()
 			{
-				return new identifier912(channel);
+				return new BigDBImpl(channel);
 			}
         }
         public static string ApiServerHost { get { return apiServerHost; } set { apiServerHost = value; } }
@@ -176,7 +176,7 @@ namespace PlayerIOClient
 				// Each access builds a new QuickConnect, and each signed-in client gets its own
 				// new channel. partnerId is not passed on, and isSocialNetworkUser is always
 				// false.
-				return new identifier961(GetChannel(), (gameId, gameFSRedirectMap, token, connectUserId, showBranding, partnerId, playerInsightState) => new ClientImpl(GetChannel(), gameId, gameFSRedirectMap, token, connectUserId, showBranding, false, playerInsightState));
+				return new QuickConnectImpl(GetChannel(), (gameId, gameFSRedirectMap, token, connectUserId, showBranding, partnerId, playerInsightState) => new ClientImpl(GetChannel(), gameId, gameFSRedirectMap, token, connectUserId, showBranding, false, playerInsightState));
 			}
 		}
 	}

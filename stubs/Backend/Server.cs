@@ -55,7 +55,7 @@ namespace Backend
         internal PlayerIOClient.DatabaseObject SettingsObject(string key)
         {
             lock (Db)
-                return identifier912.ToDatabaseObject(null, Boards.Settings, DbJson.ToWire(key, Db.Get(Boards.Settings, key)));
+                return BigDBImpl.ToDatabaseObject(null, Boards.Settings, DbJson.ToWire(key, Db.Get(Boards.Settings, key)));
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Caves.Tests
     {
         public static DatabaseObject Object(string json)
         {
-            return identifier912.ToDatabaseObject(null, "Test", backend::Backend.DbJson.ToWire("test", backend::Backend.DbJson.Parse(json)));
+            return BigDBImpl.ToDatabaseObject(null, "Test", backend::Backend.DbJson.ToWire("test", backend::Backend.DbJson.Parse(json)));
         }
     }
 }

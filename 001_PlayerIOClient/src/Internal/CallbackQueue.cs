@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
         /// <summary>
         /// Calls Callback with Value.
         /// </summary>
-        public class identifier51<T> : Event
+        public class CallbackEvent<T> : Event
         {
             public Callback<T> Callback;
             public T Value;

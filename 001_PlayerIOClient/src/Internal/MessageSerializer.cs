@@ -148,7 +148,7 @@ namespace PlayerIOClient.Internal
         private int have;
         private int valuesLeft;
         private Kind kind;
-        private identifier1013 message;
+        private MessageImpl message;
 
         public MessageSerializer()
         {
@@ -245,7 +245,7 @@ namespace PlayerIOClient.Internal
         private void valueComplete(object value, MessageHandler messageHandler)
         {
             if (message == null)
-                message = new identifier1013((string)value);
+                message = new MessageImpl((string)value);
             else
                 message.Add(value);
 

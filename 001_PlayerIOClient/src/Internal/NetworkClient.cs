@@ -73,7 +73,7 @@ namespace PlayerIOClient.Internal
         {
             PerfMon.Sent(0, 1);
 
-            identifier1013.identifier1019 bufferData = null;
+            MessageImpl.BufferSegment bufferData = null;
             
             switch (CurrentProtocol)
             {
@@ -88,13 +88,13 @@ namespace PlayerIOClient.Internal
                         using (var stream = new MessageStreamWriter())
                         {
                             serializer.Serialize(message, stream);
-                            message.SerializedCache_Binary = new identifier1013.identifier1019(stream.GetBytes());
+                            message.SerializedCache_Binary = new MessageImpl.BufferSegment(stream.GetBytes());
                         }
                     }
                     bufferData = message.SerializedCache_Binary;
                     // A websocket peer gets the same bytes inside a frame.
                     if (CurrentProtocol != Protocol.Binary)
-                        bufferData = new identifier1013.identifier1019(websocket.Frame(bufferData.Array, bufferData.Start, bufferData.Count));
+                        bufferData = new MessageImpl.BufferSegment(websocket.Frame(bufferData.Array, bufferData.Start, bufferData.Count));
                     break;
                 // Sending needs a chosen protocol. Call SendProtocolSelection first, or wait until
                 // the first received byte picks one.
@@ -161,13 +161,13 @@ namespace PlayerIOClient.Internal
                         break;
             }
         }
-        WebSocket httpRequest;
+        HttpRequest httpRequest;
 
         private void handleHttp(byte[] buffer, int start, int count)
         {
             // Request bytes build up across calls. Nothing is sent until AddBytes returns true.
             if (httpRequest == null)
-                httpRequest = new WebSocket();
+                httpRequest = new HttpRequest();
             // Keep track of all the bytes we have received, so we may reply to some of them
             if (httpRequest.AddBytes(buffer, start, count))
             {
@@ -333,7 +333,7 @@ namespace PlayerIOClient.Internal
         /// <summary>
         /// Returning null closes the connection without sending any HTTP reply.
         /// </summary>
-        public virtual HttpResponse GetHttpReply(WebSocket request) { return null; }
+        public virtual HttpResponse GetHttpReply(HttpRequest request) { return null; }
 
         #endregion
 

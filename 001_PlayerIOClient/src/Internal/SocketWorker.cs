@@ -23,7 +23,7 @@ namespace PlayerIOClient.Internal
         private int isConnected;
         private bool socketIsClosed;
         private byte[] receiveBuffer = new byte[65536];
-        private Queue<identifier1013.identifier1019> sendQueue = new Queue<identifier1013.identifier1019>();
+        private Queue<MessageImpl.BufferSegment> sendQueue = new Queue<MessageImpl.BufferSegment>();
         private Socket socket;
 
         private Stream stream;
@@ -384,7 +384,7 @@ namespace PlayerIOClient.Internal
 
             lock (sendQueue)
             {
-                sendQueue.Enqueue(new identifier1013.identifier1019(bytes, start, count));
+                sendQueue.Enqueue(new MessageImpl.BufferSegment(bytes, start, count));
             }
             sendFromQueue();
         }
@@ -400,7 +400,7 @@ namespace PlayerIOClient.Internal
 
             try
             {
-                List<identifier1013.identifier1019> packagesToSend = new List<identifier1013.identifier1019>();
+                List<MessageImpl.BufferSegment> packagesToSend = new List<MessageImpl.BufferSegment>();
                 int packagesTotalCount = 0; //The total amounts of bytes in the current package batch.
 
                 lock (sendQueue)
@@ -414,7 +414,7 @@ namespace PlayerIOClient.Internal
                     {
                         // Peek keeps a null marker in the queue. Packets before it are sent first,
                         // and the next pass finds it at the head.
-                        identifier1013.identifier1019 package = sendQueue.Peek();
+                        MessageImpl.BufferSegment package = sendQueue.Peek();
 
                         // a null entry marks a requested disconnect
                         if (package == null)
@@ -435,7 +435,7 @@ namespace PlayerIOClient.Internal
                     } while (true);
                 }
 
-                identifier1013.identifier1019 packageToSend = null;
+                MessageImpl.BufferSegment packageToSend = null;
 
                 if (packagesToSend.Count == 1)
                 {
@@ -455,7 +455,7 @@ namespace PlayerIOClient.Internal
                         sendIndex += package.Count;
                     }
 
-                    packageToSend = new identifier1013.identifier1019(largeBuffer);
+                    packageToSend = new MessageImpl.BufferSegment(largeBuffer);
                 }
 
 
@@ -490,7 +490,7 @@ namespace PlayerIOClient.Internal
         {
             try
             {
-                var package = (identifier1013.identifier1019) ar.AsyncState;
+                var package = (MessageImpl.BufferSegment) ar.AsyncState;
 
                 try
                 {

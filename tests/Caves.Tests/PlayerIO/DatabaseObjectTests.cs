@@ -32,7 +32,7 @@ namespace Caves.Tests.Library
             var wire = new Wire.LoadObjectsOutput { Objects = new List<Wire.DatabaseObject> {
                 new Wire.DatabaseObject { Key = "k1", Version = "v1", Properties = properties.ToList() } } };
             var read = MessageSerializer.Deserialize<Wire.LoadObjectsOutput>(new MemoryStream(MessageSerializer.Serialize(wire)));
-            return identifier912.ToDatabaseObject(null, "Table", read.Objects[0]);
+            return BigDBImpl.ToDatabaseObject(null, "Table", read.Objects[0]);
         }
 
         [Fact]

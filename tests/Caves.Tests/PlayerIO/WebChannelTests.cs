@@ -150,7 +150,7 @@ namespace Caves.Tests.Library
             // A room answered with no server to connect to.
             Reply(Framed(true, new ServiceChannel.CreateJoinRoomOutput { RoomId = "room", JoinKey = "key" }));
             PlayerIOError noEndpoint = null;
-            new identifier950(channel).CreateJoinRoom("room", "type", false, null, null, c => Assert.Fail("joined"), e => noEndpoint = e);
+            new MultiplayerImpl(channel).CreateJoinRoom("room", "type", false, null, null, c => Assert.Fail("joined"), e => noEndpoint = e);
             Until(() => noEndpoint != null);
             Assert.Equal("GeneralError; Unable to connect, no endpoints", noEndpoint.Message);
 

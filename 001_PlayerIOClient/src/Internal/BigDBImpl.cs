@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal
     /// wire objects it returns into DatabaseObjects. Callbacks run where the channel delivers its
     /// results (the engine's main loop for the WebChannel).
     /// </summary>
-    internal class identifier912 : BigDB
+    internal class BigDBImpl : BigDB
     {
         /// <summary>
         /// The table that holds each user's player object.
@@ -17,7 +17,7 @@ namespace PlayerIOClient.Internal
 
         private ServiceChannel channel;
 
-        public identifier912(ServiceChannel channel)
+        public BigDBImpl(ServiceChannel channel)
         {
             this.channel = channel;
         }

@@ -7,9 +7,9 @@ namespace PlayerIOClient.Internal {
 	/// Every member locks on the wrapped dictionary, so code that uses it directly must lock the
 	/// same object to stay consistent.
 	/// </summary>
-	internal class identifier983<Kx, V> : IDictionary<Kx, V> {
+	internal class LockedDictionary<Kx, V> : IDictionary<Kx, V> {
 		private Dictionary<Kx, V> dict;
-		public identifier983(Dictionary<Kx, V> dict) { this.dict = dict; }
+		public LockedDictionary(Dictionary<Kx, V> dict) { this.dict = dict; }
 		public void Add(Kx key, V value) { lock (dict) dict.Add(key, value); }
 		public bool ContainsKey(Kx key) { lock (dict) return dict.ContainsKey(key); }
 		/// <summary>

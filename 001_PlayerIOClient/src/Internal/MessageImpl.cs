@@ -8,12 +8,12 @@ namespace PlayerIOClient.Internal
     /// uint, long, ulong, byte[], float, double or bool.
     /// </summary>
     [Serializable]
-    internal class identifier1013 : Message, IPlayerIOMessage
+    internal class MessageImpl : Message, IPlayerIOMessage
     {
         private string type;
         private List<object> values = new List<object>();
 
-        public identifier1013(string type, params object[] parameters)
+        public MessageImpl(string type, params object[] parameters)
         {
             this.type = type;
             Add(parameters);
@@ -88,20 +88,20 @@ namespace PlayerIOClient.Internal
         /// A slice of a byte array: the serialized form of a message, or a packet waiting in a
         /// socket's send queue.
         /// </summary>
-        public class identifier1019
+        public class BufferSegment
         {
             public readonly byte[] Array;
             public readonly int Start;
             public readonly int Count;
 
-            public identifier1019(byte[] array, int start, int count)
+            public BufferSegment(byte[] array, int start, int count)
             {
                 Array = array;
                 Start = start;
                 Count = count;
             }
 
-            public identifier1019(byte[] array)
+            public BufferSegment(byte[] array)
                 : this(array, 0, array.Length)
             {
             }

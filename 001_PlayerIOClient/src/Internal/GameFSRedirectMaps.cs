@@ -5,7 +5,7 @@ namespace PlayerIOClient.Internal
     /// <summary>
     /// The GameFS redirect map of each game, as the sign-in output gives it.
     /// </summary>
-    internal static class identifier910
+    internal static class GameFSRedirectMaps
     {
         static readonly Dictionary<string, string> maps = new Dictionary<string, string>();
 

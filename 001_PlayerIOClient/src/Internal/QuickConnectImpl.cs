@@ -4,17 +4,17 @@ namespace PlayerIOClient.Internal {
 	/// Signs in or registers through the API, then builds a Client from the returned user and
 	/// player insight data.
 	/// </summary>
-	internal class identifier961 : PlayerIOClient.QuickConnect {
+	internal class QuickConnectImpl : PlayerIOClient.QuickConnect {
 		private ServiceChannel channel;
 		private CreateClientDelegate createClient;
-		public identifier961(ServiceChannel channel, CreateClientDelegate createClient) {
+		public QuickConnectImpl(ServiceChannel channel, CreateClientDelegate createClient) {
 			this.channel = channel;
 			this.createClient = createClient;
 		}
 		public override void SimpleConnect(string gameId, string usernameOrEmail, string password, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback) {
-			// Segments are converted by identifier92 and sent together with the client API and
+			// Segments are converted by PlayerInsight and sent together with the client API and
 			// info, so the service sees the same client details on every call.
-			channel.SimpleConnect(gameId, usernameOrEmail, password, identifier92.GetSegments(playerInsightSegments), PlayerIO.GetClientAPI(), PlayerIO.GetClientInfo(),
+			channel.SimpleConnect(gameId, usernameOrEmail, password, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.GetClientAPI(), PlayerIO.GetClientInfo(),
 				result =>  {
 					// A success result is discarded when no success callback is given; errors go
 					// straight to errorCallback.
@@ -26,7 +26,7 @@ namespace PlayerIOClient.Internal {
 		public override void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback) {
 			// Registration failures reach the registration-specific error callback, not a general
 			// PlayerIOError one.
-			channel.SimpleRegister(gameId, username, password, email, captchaKey, captchaValue, extraData, partnerId, identifier92.GetSegments(playerInsightSegments), PlayerIO.GetClientAPI(), PlayerIO.GetClientInfo(),
+			channel.SimpleRegister(gameId, username, password, email, captchaKey, captchaValue, extraData, partnerId, PlayerInsight.GetSegments(playerInsightSegments), PlayerIO.GetClientAPI(), PlayerIO.GetClientInfo(),
 				result =>  {
 					if (successCallback != null) {
 						successCallback(createClient(gameId, result.GameFSRedirectMap, result.Token, result.UserId, result.ShowBranding, result.PartnerId, result.PlayerInsightState));

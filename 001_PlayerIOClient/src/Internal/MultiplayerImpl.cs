@@ -9,11 +9,11 @@ namespace PlayerIOClient.Internal {
 	/// Joins rooms through the API channel, then opens a game connection, trying resolved endpoints
 	/// in order until one connects or none remain.
 	/// </summary>
-	internal class identifier950 : Multiplayer {
+	internal class MultiplayerImpl : Multiplayer {
 		private ServiceChannel channel;
 		private Action<string> debugChannel;
 
-		public identifier950(ServiceChannel channel) {
+		public MultiplayerImpl(ServiceChannel channel) {
 			this.channel = channel;
 		}
 
@@ -197,7 +197,7 @@ namespace PlayerIOClient.Internal {
 		/// queue.
 		/// </summary>
 		private void fireCallback<T>(Callback<T> callback, T value) {
-			CallbackQueue.Enqueue(new CallbackQueue.identifier51<T>() {
+			CallbackQueue.Enqueue(new CallbackQueue.CallbackEvent<T>() {
 				Callback = callback,
 				Value = value
 			}, true);

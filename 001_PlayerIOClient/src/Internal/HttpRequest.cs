@@ -11,7 +11,7 @@ namespace PlayerIOClient.Internal
     /// Incremental parser for the HTTP request part of a WebSocket handshake; feed bytes until
     /// AddBytes returns true.
     /// </summary>
-    internal class WebSocket
+    internal class HttpRequest
     {
         public Dictionary<string, string> Headers = new Dictionary<string, string>();
         public string Resource;

@@ -5,7 +5,7 @@ namespace PlayerIOClient.Internal
     /// <summary>
     /// PlayerInsight segments as the sign-in calls send them.
     /// </summary>
-    internal static class identifier92
+    internal static class PlayerInsight
     {
         /// <summary>
         /// The segments as a list; null gives an empty list.
