@@ -14,11 +14,11 @@ public class Tweener : MonoBehaviour
     /// Waits for the delay, then starts one DOTween per known property, all with the same duration
     /// and ease.
     /// </summary>
-    private IEnumerator internalAddTween(FlxSprite sprite, Dictionary<string, double> params_cs1, double time, double delay, Ease transition, OnCompleteDelegate onComplete)
+    private IEnumerator internalAddTween(FlxSprite sprite, Dictionary<string, double> properties, double time, double delay, Ease transition, OnCompleteDelegate onComplete)
 	{
 		yield return new WaitForSeconds((float)delay);
 
-        foreach (KeyValuePair<string, double> kv in params_cs1)
+        foreach (KeyValuePair<string, double> kv in properties)
         {
             switch (kv.Key)
             {
@@ -55,11 +55,11 @@ public class Tweener : MonoBehaviour
 		}
 	}
 
-    private IEnumerator internalAddTween(WindowElementBase sprite, Dictionary<string, double> params_cs2, double time, double delay, Ease transition, OnCompleteDelegate onComplete)
+    private IEnumerator internalAddTween(WindowElementBase sprite, Dictionary<string, double> properties, double time, double delay, Ease transition, OnCompleteDelegate onComplete)
     {
         yield return new WaitForSeconds((float)delay);
 
-        foreach (KeyValuePair<string, double> kv in params_cs2)
+        foreach (KeyValuePair<string, double> kv in properties)
         {
             switch (kv.Key)
             {
@@ -91,14 +91,14 @@ public class Tweener : MonoBehaviour
     /// <summary>
     /// Requires a Tweener to have woken first; otherwise _instance is null and this throws.
     /// </summary>
-    public static void addTween(FlxSprite sprite, Dictionary<string, double> params_cs3, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
+    public static void addTween(FlxSprite sprite, Dictionary<string, double> properties, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
 	{
-	    _instance.StartCoroutine(_instance.internalAddTween(sprite, params_cs3, time, delay, transition, onComplete));
+	    _instance.StartCoroutine(_instance.internalAddTween(sprite, properties, time, delay, transition, onComplete));
 	}
 
-    public static void addTween(WindowElementBase sprite, Dictionary<string, double> params_cs4, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
+    public static void addTween(WindowElementBase sprite, Dictionary<string, double> properties, double time, double delay, Ease transition, OnCompleteDelegate onComplete = null)
     {
-        _instance.StartCoroutine(_instance.internalAddTween(sprite, params_cs4, time, delay, transition, onComplete));
+        _instance.StartCoroutine(_instance.internalAddTween(sprite, properties, time, delay, transition, onComplete));
     }
 
     /// <summary>
