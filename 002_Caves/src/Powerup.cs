@@ -68,10 +68,8 @@ public class Powerup {
         return false;
     }
 
-    private void addPowerupNew(GameObject gameObject, int type)
+    private void addPowerupNew(GameObject gameObject, int index)
     {
-        var index = type;
-
         var object1 = NGUITools.AddChild(gameObject, NewUIProvider.Instance().UpgradeInfo);
         var upgradeInfo = object1.GetComponent<UpgradeInfo>();
 

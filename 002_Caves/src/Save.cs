@@ -91,29 +91,18 @@ public class Save
 
     public string readString(string fieldName, string defaultV)
     {
-        string bufS = PlayerPrefs.GetString("item_" + fieldName, defaultV);
-
-        return bufS;
+        return PlayerPrefs.GetString("item_" + fieldName, defaultV);
     }
 
     public bool readBool(string fieldName, bool defaultV)
     {
-        bool defaultNum = defaultV ? true : false;
         // Any stored value other than 1 reads as false.
-        bool bufB = (PlayerPrefs.GetInt("item_" + fieldName, defaultNum ? 1 : 0) == 1);
-
-        return bufB;
+        return PlayerPrefs.GetInt("item_" + fieldName, defaultV ? 1 : 0) == 1;
     }
 
     public int readInt(string fieldName, int defaultV)
     {
-        int bufNum;
-        
-        int defaultValue = defaultV;
-
-        bufNum = PlayerPrefs.GetInt("item_" + fieldName, defaultValue);
-
-        return bufNum;
+        return PlayerPrefs.GetInt("item_" + fieldName, defaultV);
     }
 
     private void flushData()
