@@ -241,16 +241,16 @@ public class Mission
     /// </summary>
     private static string GetMissionDescription(MissionInfo info, int state)
     {
-        string h = "[c]" + info.need + "[/c]";
-        string k = Localization.Get(info.desc);
-        k = k.Replace("NNN", h);
-        if (k.Contains("XXX"))
+        string needText = "[c]" + info.need + "[/c]";
+        string text = Localization.Get(info.desc);
+        text = text.Replace("NNN", needText);
+        if (text.Contains("XXX"))
         {
             int left = info.need - state;
-            string p = "[c]" + left + "[/c]";
-            k = k.Replace("XXX", p);
+            string leftText = "[c]" + left + "[/c]";
+            text = text.Replace("XXX", leftText);
         }
-        return k;
+        return text;
     }
 
 	public bool addListComplete(GameObject gameObject)
@@ -265,11 +265,11 @@ public class Mission
 				GameObject missionInfoCompleted = NGUITools.AddChild(gameObject, NewUIProvider.Instance().MissionCompleteInfo);
 				MissionBaseInfo missionInfo = missionInfoCompleted.GetComponent<MissionBaseInfo>();
 				
-				string h = "[c]" + info[i].need + "[/c]";
-				string k = Localization.Get(info[i].desc);
-				k = k.Replace("NNN", h);
-				k = DeleteXXXToGo(k);
-				missionInfo.Mission.text = k;
+				string needText = "[c]" + info[i].need + "[/c]";
+				string text = Localization.Get(info[i].desc);
+				text = text.Replace("NNN", needText);
+				text = DeleteXXXToGo(text);
+				missionInfo.Mission.text = text;
 				result = true;
 			}
 		}
@@ -328,11 +328,11 @@ public class Mission
 
 		User.I.addCoins(this.info[mis].reward, CoinsAdd.Missions);
 		
-		string h = "[c]" + this.info[mis].need + "[/c]";
-		string k = Localization.Get(this.info[mis].desc);
-		k = k.Replace("NNN", h);
-		k = DeleteXXXToGo(k);
-		_notification.Mission.text = k;
+		string needText = "[c]" + this.info[mis].need + "[/c]";
+		string text = Localization.Get(this.info[mis].desc);
+		text = text.Replace("NNN", needText);
+		text = DeleteXXXToGo(text);
+		_notification.Mission.text = text;
 		_notification.Reward.text = "+" + this.info[mis].reward;
 
 		double delayHide = 0;

@@ -70,8 +70,8 @@ public class Powerup {
 
     private void addPowerupNew(GameObject gameObject, int index)
     {
-        var object1 = NGUITools.AddChild(gameObject, NewUIProvider.Instance().UpgradeInfo);
-        var upgradeInfo = object1.GetComponent<UpgradeInfo>();
+        var newChild = NGUITools.AddChild(gameObject, NewUIProvider.Instance().UpgradeInfo);
+        var upgradeInfo = newChild.GetComponent<UpgradeInfo>();
 
         upgradeInfo.Icon.sprite2D = info[index].img.Default;
 
