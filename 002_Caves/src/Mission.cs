@@ -69,7 +69,7 @@ public class Mission
 	/// One entry per mission id, 0 to MAX - 1. A value of 0 or more is the progress count of an
 	/// active mission; negative values are the STATE_ constants.
 	/// </summary>
-	public int[] state = new int[47];
+	public int[] state = new int[MAX];
 	public bool flagCompleted;
 	private MissionNotification _notification;
 	/// <summary>

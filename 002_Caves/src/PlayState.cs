@@ -168,21 +168,21 @@ public class PlayState : FlxState
             case PSMode.Play: //Total Play Conditions
             {
                 //Mission: Aloha
-                Mission.I.inc(0);
+                Mission.I.inc(Mission.MISSION_PLAY_TOTAL);
 
                 //Mission: Lose Your Head
-                if (Powerup.I.state[0] >= 1)
-                    Mission.I.activate(6);
+                if (Powerup.I.state[Powerup.TYPE_MAGNET] >= 1)
+                    Mission.I.activate(Mission.MISSION_PLAY_NEWUPGRADE1);
 
                 //Mission: I am a Warrior
-                if (Powerup.I.state[3] >= 2)
-                    Mission.I.activate(19);
+                if (Powerup.I.state[Powerup.TYPE_SHIELD] >= 2)
+                    Mission.I.activate(Mission.MISSION_PLAY_NEWUPGRADE2);
 
                 //Mission: Hipster
                 if (User.I.skin == 1)
-                    Mission.I.activate(14);
+                    Mission.I.activate(Mission.MISSION_PLAY_NEWSKIN1);
                 if (User.I.skin == 6)
-                    Mission.I.activate(30);
+                    Mission.I.activate(Mission.MISSION_PLAY_NEWSKIN2);
 
                 // The start point is random, with x in 40..189. It is sent with the recording in
                 // requestRecordCheck, so it must be set before recordStart and must not change
@@ -608,20 +608,20 @@ public class PlayState : FlxState
             }
 
             // Mission checks take whole seconds, so 12.9 s counts as 12.
-            Mission.I.check (1, (int)gameTimer);
-            Mission.I.check (17, (int)gameTimer);
-            Mission.I.check (32, (int)gameTimer);
+            Mission.I.check (Mission.MISSION_SURVIVE_SEC1, (int)gameTimer);
+            Mission.I.check (Mission.MISSION_SURVIVE_SEC2, (int)gameTimer);
+            Mission.I.check (Mission.MISSION_SURVIVE_SEC3, (int)gameTimer);
             if (missionAvoidedCoins)
             {
-                Mission.I.check (5, (int)gameTimer);
-                Mission.I.check (23, (int)gameTimer);
-                Mission.I.check (40, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOCOINS1, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOCOINS2, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOCOINS3, (int)gameTimer);
             }
             if (Registry.I.missionAvoidedGoingBack)
             {
-                Mission.I.check (13, (int)gameTimer);
-                Mission.I.check (28, (int)gameTimer);
-                Mission.I.check (36, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOWAYBACK1, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOWAYBACK2, (int)gameTimer);
+                Mission.I.check (Mission.MISSION_SURVIVE_SEC_NOWAYBACK3, (int)gameTimer);
             }
 
             // The camera drifts right by a fixed amount each frame, so real speed depends on frame
@@ -837,9 +837,9 @@ public class PlayState : FlxState
         PlacePlayerToSavePoint ();
 
         missionSave++;
-        Mission.I.check (8, missionSave);
-        Mission.I.check (31, missionSave);
-        Mission.I.check (43, missionSave);
+        Mission.I.check (Mission.MISSION_SAVE1, missionSave);
+        Mission.I.check (Mission.MISSION_SAVE2, missionSave);
+        Mission.I.check (Mission.MISSION_SAVE3, missionSave);
 
         gameRevives++;
     }
@@ -954,7 +954,7 @@ public class PlayState : FlxState
         DamagerBase enemy = (DamagerBase)_enemy;
         if (!enemy.isDead)
         {
-            if (player.arrPowerupTimer [3] <= 0)
+            if (player.arrPowerupTimer [Powerup.TYPE_SHIELD] <= 0)
             {
                 int hited = (int) enemy.Damage;
                 ShowInGameUI(enemy.x - 45, enemy.y - 15, "-" + hited, NewUIProvider.Instance().DamagePrefab, 0xFF0000, 1f);
@@ -991,9 +991,9 @@ public class PlayState : FlxState
         {
             elevator.isTaken = true;
 
-            Mission.I.inc (10);
-            Mission.I.inc (24);
-            Mission.I.inc (41);
+            Mission.I.inc (Mission.MISSION_ELEVATORS_TOTAL1);
+            Mission.I.inc (Mission.MISSION_ELEVATORS_TOTAL2);
+            Mission.I.inc (Mission.MISSION_ELEVATORS_TOTAL3);
         }
     }
 
@@ -1005,13 +1005,13 @@ public class PlayState : FlxState
             flower.isTaken = true;
 
             //Events
-            Mission.I.inc (7);
-            Mission.I.inc (12);
-            Mission.I.inc (35);
+            Mission.I.inc (Mission.MISSION_TOUCHFLOWERS_TOTAL1);
+            Mission.I.inc (Mission.MISSION_TOUCHFLOWERS_TOTAL2);
+            Mission.I.inc (Mission.MISSION_TOUCHFLOWERS_TOTAL3);
             Registry.I.missionFlowers++;
-            Mission.I.check (20, Registry.I.missionFlowers);
-            Mission.I.check (27, Registry.I.missionFlowers);
-            Mission.I.check (42, Registry.I.missionFlowers);
+            Mission.I.check (Mission.MISSION_TOUCHFLOWERS_ONEGAME1, Registry.I.missionFlowers);
+            Mission.I.check (Mission.MISSION_TOUCHFLOWERS_ONEGAME2, Registry.I.missionFlowers);
+            Mission.I.check (Mission.MISSION_TOUCHFLOWERS_ONEGAME3, Registry.I.missionFlowers);
         }
     }
 
@@ -1035,13 +1035,13 @@ public class PlayState : FlxState
             if (coin.type == CoinType.Default)
             {
                 missionCoins += coin.cost;
-                Mission.I.check (15, missionCoins);
-                Mission.I.check (29, missionCoins);
-                Mission.I.check (39, missionCoins);
+                Mission.I.check (Mission.MISSION_COLLECT_COINS_ONEGAME1, missionCoins);
+                Mission.I.check (Mission.MISSION_COLLECT_COINS_ONEGAME2, missionCoins);
+                Mission.I.check (Mission.MISSION_COLLECT_COINS_ONEGAME3, missionCoins);
 
-                Mission.I.inc (2);
-                Mission.I.inc (21);
-                Mission.I.inc (45);
+                Mission.I.inc (Mission.MISSION_COLLECT_COINS_TOTAL1);
+                Mission.I.inc (Mission.MISSION_COLLECT_COINS_TOTAL2);
+                Mission.I.inc (Mission.MISSION_COLLECT_COINS_TOTAL3);
 
                 missionAvoidedCoins = false;
 
@@ -1057,13 +1057,13 @@ public class PlayState : FlxState
             if (coin.type == CoinType.Crown)
             {
                 missionCrowns++;
-                Mission.I.check (11, missionCrowns);
-                Mission.I.check (34, missionCrowns);
-                Mission.I.check (46, missionCrowns);
+                Mission.I.check (Mission.MISSION_COLLECT_CROWNS_ONEGAME1, missionCrowns);
+                Mission.I.check (Mission.MISSION_COLLECT_CROWNS_ONEGAME2, missionCrowns);
+                Mission.I.check (Mission.MISSION_COLLECT_CROWNS_ONEGAME3, missionCrowns);
 
-                Mission.I.inc (16);
-                Mission.I.inc (26);
-                Mission.I.inc (38);
+                Mission.I.inc (Mission.MISSION_COLLECT_CROWNS_TOTAL1);
+                Mission.I.inc (Mission.MISSION_COLLECT_CROWNS_TOTAL2);
+                Mission.I.inc (Mission.MISSION_COLLECT_CROWNS_TOTAL3);
 
                 Registry.I.requestRecord.Crown++;
                 Sounds.I.play (Sounds.I.SndCoins);
@@ -1134,13 +1134,13 @@ public class PlayState : FlxState
 
             //Events
             missionPowerups++;
-            Mission.I.check (9, missionPowerups);
-            Mission.I.check (25, missionPowerups);
-            Mission.I.check (44, missionPowerups);
+            Mission.I.check (Mission.MISSION_COLLECT_POWERUPS_ONEGAME1, missionPowerups);
+            Mission.I.check (Mission.MISSION_COLLECT_POWERUPS_ONEGAME2, missionPowerups);
+            Mission.I.check (Mission.MISSION_COLLECT_POWERUPS_ONEGAME3, missionPowerups);
 
-            Mission.I.inc (4);
-            Mission.I.inc (18);
-            Mission.I.inc (33);
+            Mission.I.inc (Mission.MISSION_COLLECT_POWERUPS_TOTAL1);
+            Mission.I.inc (Mission.MISSION_COLLECT_POWERUPS_TOTAL2);
+            Mission.I.inc (Mission.MISSION_COLLECT_POWERUPS_TOTAL3);
         }
     }
 

@@ -117,7 +117,7 @@ public class Player : FlxSprite
         if (type == PlayerType.Player)
         {
             var coinScore = Caves.Boost.Boosts.I.IsActivated(ServersideGameCode.Boosts.BoostAbility.CoinScore) 
-                                ? Caves.Boost.Boosts.I.Definition[2].Value 
+                                ? Caves.Boost.Boosts.I.Definition[(int)ServersideGameCode.Boosts.BoostAbility.CoinScore].Value 
                                 : 0;
             // Only the local player gets a ScoreCounter, so update and CountCoinScore must never
             // run it for bots.
@@ -488,7 +488,7 @@ public class Player : FlxSprite
                 CurrentHealth = TotalHealth;
                 _scoreCounter.Revive();
                 Registry.I.requestRecord.DeathRevive = true;
-                displayName.alpha = 1;
+                displayName.alpha = DISPLAYNAME_ALPHA_PLAYER;
                 powerupStart(Powerup.TYPE_SHIELD);
                 powerupStart(Powerup.TYPE_MAGNET);
             }

@@ -116,7 +116,7 @@ public class Skeleton : DamagerBase
                 if (timerJump.finished)
                 {
                     // Negative y is upward, against the 420 gravity.
-                    velocity.y = -250;
+                    velocity.y = -JUMP_HEIGHT;
                     timerJump.start(Skeleton.JUMP_FREQUENCY, 1);
                 }
 

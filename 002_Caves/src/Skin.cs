@@ -28,7 +28,7 @@ public class Skin{
     /// Indexed by hat index. An entry becomes STATE_AVAILABLE once responseSkinBuySuccess handles a
     /// purchase of that hat.
     /// </summary>
-    public int[] state = new int[21];
+    public int[] state = new int[MAX];
 
     /// <summary>
     /// Supplies RequiredLevel and Price per hat index. It must be assigned before addList,
