@@ -324,16 +324,16 @@ public class Mission
 		state[mis] = STATE_COMPLETED;
 		flagCompleted = true;
 
-		Analitika.track2("Mission", "Complete", this.info[mis].key, this.info[mis].reward);
+		Analitika.track2("Mission", "Complete", info[mis].key, info[mis].reward);
 
-		User.I.addCoins(this.info[mis].reward, CoinsAdd.Missions);
+		User.I.addCoins(info[mis].reward, CoinsAdd.Missions);
 		
-		string needText = "[c]" + this.info[mis].need + "[/c]";
-		string text = Localization.Get(this.info[mis].desc);
+		string needText = "[c]" + info[mis].need + "[/c]";
+		string text = Localization.Get(info[mis].desc);
 		text = text.Replace("NNN", needText);
 		text = DeleteXXXToGo(text);
 		_notification.Mission.text = text;
-		_notification.Reward.text = "+" + this.info[mis].reward;
+		_notification.Reward.text = "+" + info[mis].reward;
 
 		double delayHide = 0;
 		// Missions finished by starting a game keep the notice up twice as long, 8 seconds instead

@@ -102,12 +102,12 @@ public class Skeleton : DamagerBase
 		        if (!isTouching(FlxObject.FLOOR))
 		        {
                     // reached an edge
-                    this.turnAround();
+                    turnAround();
 		        }
 		        else if (isTouching(FlxObject.LEFT) || isTouching(FlxObject.RIGHT))
 		        {
                     // hit wall
-                    this.turnAround();
+                    turnAround();
 		        }
             }
 
