@@ -208,7 +208,7 @@ public class Leaderboard {
 					colorCupsCounter = Color.yellow;
 					colorNickname = Color.yellow;
 				} else {
-					colorCupsCounter = FH.convertColorInt(16248994, 1);
+					colorCupsCounter = FH.convertColorInt(0xF7F0A2, 1);
 					colorNickname = Color.white;
 				}
 
