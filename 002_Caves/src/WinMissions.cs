@@ -52,7 +52,7 @@ public class WinMissions : WinNGUIElement
         // The all done marker shows when addListCurrent reports false.
         NGUITools.SetActive(allMissionIsDone, !isPassed);
 
-        _resetPrice.text = 10.ToString();
+        _resetPrice.text = Mission.RESET_COST.ToString();
         bool isCompleted = Mission.I.addListComplete(_grid.gameObject);
         NGUITools.SetActive(MissionsEmptyLabel.gameObject, !isCompleted);
         
