@@ -48,9 +48,9 @@ public class WinMissions : WinNGUIElement
             NGUITools.SetActive(mipInfo.gameObject, false);
         }
         
-        var isPassed = Mission.I.addListCurrent(missionsInProgress);
+        var anyInProgress = Mission.I.addListCurrent(missionsInProgress);
         // The all done marker shows when addListCurrent reports false.
-        NGUITools.SetActive(allMissionIsDone, !isPassed);
+        NGUITools.SetActive(allMissionIsDone, !anyInProgress);
 
         _resetPrice.text = Mission.RESET_COST.ToString();
         bool isCompleted = Mission.I.addListComplete(_grid.gameObject);

@@ -49,17 +49,17 @@ namespace Caves.UI.Keyboard
                 }
             }));
 
-            // _button is declared inside the loop, so each closure captures its own button.
+            // button is declared inside the loop, so each closure captures its own button.
             for (int i = 0, iMax = _symbols.childCount; i < iMax; i++)
             {
-                var _button = _symbols.GetChild(i).GetComponent<UIButton>();
-                _button.onClick.Add(new EventDelegate(delegate
+                var button = _symbols.GetChild(i).GetComponent<UIButton>();
+                button.onClick.Add(new EventDelegate(delegate
                 {
                     if (OnSymbolPressed != null)
                     {
                         // Each symbol button sends its own object name, so the child names under
                         // _symbols are the characters typed.
-                        OnSymbolPressed(_button.name);
+                        OnSymbolPressed(button.name);
                     }
                 }));
             }
