@@ -36,7 +36,7 @@ public class FlxBackdrop : FlxObject{
         if(!constantY)
             unityGO.transform.parent = UnityEngine.Camera.main.transform; //Make backdrop like child of camera. It also will be moved by camera
 
-        unityGO.name = this.GetType().ToString();
+        unityGO.name = GetType().ToString();
 
         var spriteRenderer             = unityGO.AddComponent<UnityEngine.SpriteRenderer>();
                                          spriteRenderer.sprite = bitmap.tiles[0];
@@ -92,12 +92,12 @@ public class FlxBackdrop : FlxObject{
         if(_repeatX){
             // C# % keeps the dividend's sign, so tx ends in (-_scrollW, 0]. Example: width 320 and
             // 250 gives 250, shifted to -70. -400 gives -80 and is left as is.
-            tx = (this.x + flashPointX * _scrollX) % _scrollW;
+            tx = (x + flashPointX * _scrollX) % _scrollW;
             if(tx > 0){
                 tx -= _scrollW;
             }
         }else{
-            tx = (this.x + flashPointX * _scrollX);
+            tx = (x + flashPointX * _scrollX);
         }
             
         // Pinned to the camera's x at a fixed y, ignoring both scroll factors.
