@@ -14,8 +14,7 @@ namespace Caves.Nodes.Conditions
         /// </summary>
         protected override bool OnCheck()
         {
-            bool available = Vungle.isAdvertAvailable();
-            return available;
+            return Vungle.isAdvertAvailable();
         }
     }
 }
