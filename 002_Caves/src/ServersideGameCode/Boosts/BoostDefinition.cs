@@ -19,15 +19,15 @@ namespace ServersideGameCode.Boosts
         /// <summary>
         /// Value is optional and defaults to 0; Key and Price are read directly.
         /// </summary>
-        public static BoostDefinition[] ConvertDbToDefinitions(DatabaseArray outfitsArray)
+        public static BoostDefinition[] ConvertDbToDefinitions(DatabaseArray boostsArray)
         {
             List<BoostDefinition> list = new List<BoostDefinition>();
-            foreach (DatabaseObject obj in outfitsArray)
+            foreach (DatabaseObject obj in boostsArray)
             {
                 string key = obj.GetString("Key");
-                int unlockPrice = obj.GetInt("Price");
+                int price = obj.GetInt("Price");
                 int value = obj.GetInt("Value", 0);
-                list.Add(new BoostDefinition(key, unlockPrice, value));
+                list.Add(new BoostDefinition(key, price, value));
             }
             return list.ToArray();
         }
