@@ -12,12 +12,12 @@ namespace ServersideGameCode.Outfits
             for(int i=2; i<4; ++i)
             {
                 OutfitAbilityDefinition def = definitions[outfit].Abilities[i];
-                AbilityState ld = states[outfit].Abilities[i];
-                if(def.OutfitAbility == ability && ld.Unlocked)
+                AbilityState state = states[outfit].Abilities[i];
+                if(def.OutfitAbility == ability && state.Unlocked)
                 {
                     // The saved level indexes PriceValues directly, so it must stay below that
                     // array's length.
-                    return def.PriceValues[(int)ld.Level].Value;
+                    return def.PriceValues[(int)state.Level].Value;
                 }
             }
 

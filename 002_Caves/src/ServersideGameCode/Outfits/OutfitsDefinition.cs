@@ -63,13 +63,13 @@ namespace ServersideGameCode.Outfits
                 int unlockPrice = obj.GetInt("UnlockPrice");
                 List<OutfitAbilityDefinition> abilities = new List<OutfitAbilityDefinition>();
                 DatabaseArray abilitiesArray = obj.GetArray("Abilities");
-                foreach (DatabaseObject obj2 in abilitiesArray)
+                foreach (DatabaseObject abilityObj in abilitiesArray)
                 {
                     // Name must match an OutfitAbility member exactly, or parsing throws.
-                    OutfitAbility outfitAbility = (OutfitAbility)System.Enum.Parse(typeof(OutfitAbility), obj2.GetString("Name"));
-                    int abilityUnlockPrice = obj2.GetInt("UnlockPrice");
-                    int[] prices = obj2.GetString("Prices").Split(',').Select(i => int.Parse(i)).ToArray();
-                    int[] values = obj2.GetString("Values").Split(',').Select(i => int.Parse(i)).ToArray();
+                    OutfitAbility outfitAbility = (OutfitAbility)System.Enum.Parse(typeof(OutfitAbility), abilityObj.GetString("Name"));
+                    int abilityUnlockPrice = abilityObj.GetInt("UnlockPrice");
+                    int[] prices = abilityObj.GetString("Prices").Split(',').Select(i => int.Parse(i)).ToArray();
+                    int[] values = abilityObj.GetString("Values").Split(',').Select(i => int.Parse(i)).ToArray();
                     abilities.Add(new OutfitAbilityDefinition(outfitAbility, abilityUnlockPrice, prices, values));
                 }
                 list.Add(new OutfitDefinition(key, requiredLevel, unlockPrice, abilities.ToArray()));

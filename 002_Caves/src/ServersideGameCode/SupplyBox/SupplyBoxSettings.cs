@@ -92,11 +92,11 @@ namespace ServersideGameCode.SupplyBox
             // Roll in [0, total weight). For example, weights 1, 3 and 6 with a roll of 2.5 give
             // index 1.
             var weight = (float) random.NextDouble()*_commonWeight;
-            var ic = 0f;
+            var cumulativeWeight = 0f;
             for (var i = 0; i < Boxes.Length; ++i)
             {
-                ic += Boxes[i].Weight;
-                if (ic >= weight)
+                cumulativeWeight += Boxes[i].Weight;
+                if (cumulativeWeight >= weight)
                 {
                     return i;
                 }
