@@ -1,4 +1,4 @@
-// Namespaces the client scripts import; no type of them is used yet.
+// Namespaces the client scripts import; none of their types is used.
 namespace ServersideGameCode.ServerMessages.RequestsWithResponses
 {
 }
