@@ -116,21 +116,18 @@ namespace Caves.ApplicationManager.Save
 
         private string ReadString(string fieldName, string defaultV)
         {
-            var result = PlayerPrefs.GetString("item_" + fieldName, defaultV);
-            return result;
+            return PlayerPrefs.GetString("item_" + fieldName, defaultV);
         }
 
         public bool ReadBool(string fieldName, bool defaultV)
         {
             // Only a stored value of 1 reads as true.
-            var result = PlayerPrefs.GetInt("item_" + fieldName, defaultV ? 1 : 0) == 1;
-            return result;
+            return PlayerPrefs.GetInt("item_" + fieldName, defaultV ? 1 : 0) == 1;
         }
 
         private int ReadInt(string fieldName, int defaultV)
         {
-            var result = PlayerPrefs.GetInt("item_" + fieldName, defaultV);
-            return result;
+            return PlayerPrefs.GetInt("item_" + fieldName, defaultV);
         }
 
 		private bool HasKey(string fieldName) {
