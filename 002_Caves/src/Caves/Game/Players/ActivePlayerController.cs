@@ -237,8 +237,8 @@ namespace Caves.Game.Players
 
 				// A zero duration takes the default from settings, so powerups 0 and 3 run for
 				// their full configured time after a revive.
-				PowerupStart(0, 0);
-				PowerupStart(3, 0);
+				PowerupStart(Powerup.TYPE_MAGNET, 0);
+				PowerupStart(Powerup.TYPE_SHIELD, 0);
 
 				CurrentHealth = TotalHealth;
 

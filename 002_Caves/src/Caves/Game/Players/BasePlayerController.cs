@@ -237,7 +237,7 @@ namespace Caves.Game.Players
 
 	        // Jump height and the vertical speed cap both rise by 30 with sprint boost or while
 	        // powerup 2 runs.
-	        if (_sprintBoost || ArrPowerupTimer[2] > 0)
+	        if (_sprintBoost || ArrPowerupTimer[Powerup.TYPE_SPEED] > 0)
 	            jumpHeight += JumpHeightPowerup;
 
 	        return jumpHeight;
@@ -333,11 +333,11 @@ namespace Caves.Game.Players
 
 	        _view.SetPowerup(type, true);
 	    
-	        if (type == 2)
+	        if (type == Powerup.TYPE_SPEED)
 	        {
 	            _view.ShowTrail(TrailReason.Powerup);
 	        }
-	        else if (type == 3)
+	        else if (type == Powerup.TYPE_SHIELD)
 	        {
 	            _view.ShowShield();
 	        }
@@ -347,11 +347,11 @@ namespace Caves.Game.Players
 	    {
 	        _view.SetPowerup(type, false);
 
-	        if (type == 2)
+	        if (type == Powerup.TYPE_SPEED)
 	        {
 	            _view.HideTrail(TrailReason.Powerup);
 	        }
-	        else if (type == 3)
+	        else if (type == Powerup.TYPE_SHIELD)
 	        {
 	            _view.HideShield();
 	        }
