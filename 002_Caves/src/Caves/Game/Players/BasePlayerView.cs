@@ -79,17 +79,13 @@ namespace Caves.Game.Players
 		{
 			var powerup = new FlxSprite(x, y, container);
 
-		    List<PowerupView> powerImg = _powerImg;
             PowerupView powerupView = new PowerupView(powerup);
 
-		    powerImg.Add(powerupView);
+		    _powerImg.Add(powerupView);
 
 			powerup.visible = false;
 
-		    FlxGroup parentLayer = _parentLayer;
-            FlxSprite power = powerup;
-
-		    parentLayer.add(power);
+		    _parentLayer.add(powerup);
 
 			return powerup;
 		}
