@@ -276,8 +276,8 @@ namespace Caves.Game.Players
 
 		private void RegenerateHealth()
 		{
-			float perSecond = (float)FlxG.elapsed;
-			float regeneration = perSecond * Outfits.I.RegenerationPerSec;
+			float elapsed = (float)FlxG.elapsed;
+			float regeneration = elapsed * Outfits.I.RegenerationPerSec;
 
 			// Lava regeneration multiplies the base rate by 1 + level. Example: level 2 gives
 			// three times the normal regeneration.

@@ -284,15 +284,15 @@ namespace Caves.Game.Players
 	        if (_movementMode == MovementMode.StopAtStart)
 	            return;
 
-	        double car2Begin = cameraX - _view.x;
+	        double distance = cameraX - _view.x;
 
-	        if (_movementMode == MovementMode.Stop && car2Begin > IdealDistance)
+	        if (_movementMode == MovementMode.Stop && distance > IdealDistance)
 	        {
 	            _movementMode = MovementMode.Normal;
 	            return;
 	        }
 
-	        if (_movementMode == MovementMode.CatchingUp && car2Begin < IdealDistance)
+	        if (_movementMode == MovementMode.CatchingUp && distance < IdealDistance)
 	        {
 	            _movementMode = MovementMode.Normal;
 	            return;
@@ -300,13 +300,13 @@ namespace Caves.Game.Players
 
 	        if (_movementMode == MovementMode.Normal)
 	        {
-	            if (car2Begin < StopDistance)
+	            if (distance < StopDistance)
 	            {
 	                _movementMode = MovementMode.Stop;
 	                return;
 	            }
 
-	            if (car2Begin > CatchingUpDistance)
+	            if (distance > CatchingUpDistance)
 	            {
 	                _movementMode = MovementMode.CatchingUp;
 	                return;
