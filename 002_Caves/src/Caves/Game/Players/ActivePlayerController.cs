@@ -133,9 +133,9 @@ namespace Caves.Game.Players
 			AM.I.SoundManager.Play(AM.I.SoundManager.SndJump);
 
 			Registry.I.missionJumps++;
-			Mission.I.check(3, Registry.I.missionJumps);
-			Mission.I.check(22, Registry.I.missionJumps);
-            Mission.I.check(37, Registry.I.missionJumps);
+			Mission.I.check(Mission.MISSION_JUMPS_ONEGAME1, Registry.I.missionJumps);
+			Mission.I.check(Mission.MISSION_JUMPS_ONEGAME2, Registry.I.missionJumps);
+            Mission.I.check(Mission.MISSION_JUMPS_ONEGAME3, Registry.I.missionJumps);
 			_recorder.RequestRecord.Coordinates = true;
 		}
 
