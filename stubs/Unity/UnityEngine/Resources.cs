@@ -14,7 +14,7 @@ namespace UnityEngine
         static bool folderSearched;
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        // Default: the 002_Caves/Resources folder found walking up from the program's and the current directory.
+        // Default: the Caves/Resources folder found walking up from the program's and the current directory.
         public static string Folder
         {
             get
@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
             {
-                string candidate = Path.Combine(d.FullName, "002_Caves", "Resources");
+                string candidate = Path.Combine(d.FullName, "Caves", "Resources");
                 if (Directory.Exists(candidate)) return candidate;
             }
             return null;
